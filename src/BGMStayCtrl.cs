@@ -1,0 +1,23 @@
+using UnityEngine;
+using DarkTonic.MasterAudio;
+
+public class BGMStayCtrl : MonoBehaviour
+{
+    // Use this for initialization
+    public string MusicName = "Cover";
+    void Start()
+    {
+        // Delayed by 0.1 seconds, presumably so the playlist controller exists first.
+        Invoke("PlayBGM", 0.1f);
+    }
+
+    void PlayBGM()
+    {
+        // Starts the playlist when nothing is playing, or when a different playlist is playing; if
+        // both apply, StartPlaylist is called twice.
+        if (MasterAudio.OnlyPlaylistController.PlaylistState != PlaylistController.PlaylistStates.Playing)
+            MasterAudio.StartPlaylist(MusicName);
+        if (MasterAudio.OnlyPlaylistController.PlaylistName != MusicName)
+            MasterAudio.StartPlaylist(MusicName);
+    }
+}

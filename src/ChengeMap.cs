@@ -1,0 +1,12 @@
+using UnityEngine;
+ 
+ 
+/// <summary>
+/// Has no behaviour; Start is empty.
+/// </summary>
+public class ChengeMap : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	}
+}

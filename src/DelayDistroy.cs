@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DelayDistroy : MonoBehaviour {
+	public float dalaySecond = 10f;
+	/// <summary>
+	/// Destroys the whole object, not just this component, dalaySecond seconds after it starts.
+	/// </summary>
+	void Start () {
+		Destroy (this.gameObject, dalaySecond);
+	}
+}

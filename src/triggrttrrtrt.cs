@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class triggrttrrtrt : MonoBehaviour {
+	/// <summary>
+	/// Logs every trigger entry, whatever the collider.
+	/// </summary>
+	void OnTriggerEnter (Collider other) {
+		
+		Debug.Log ("hhhhhh");
+	}
+}
