@@ -251,7 +251,7 @@ public class CurvySplineRectangleMaker : CurvySplineMeshMaker
                 var lengthY = rectangeSize.y * 0.5f * percentValue.y;
                 if (pointDirectionType == PointDirectionType.FollowCurve)
                 {
-                    var segment = FluffyUnderware.Curvy.CurvySplineAdapter.TfToSegment(targetCurvySpline, tempTf);
+                    var segment = CurvySplineAdapter.TfToSegment(targetCurvySpline, tempTf);
                     upTemp = segment.transform.up;
                     rightTemp = segment.transform.right;
                 }
@@ -260,8 +260,8 @@ public class CurvySplineRectangleMaker : CurvySplineMeshMaker
                 {
                     // Sample step in tf, at most 0.01, smaller for splines longer than 100 units.
                     var delta = Mathf.Min(0.01f, 1 / targetCurvySpline.Length);
-                    tempDirection1 = FluffyUnderware.Curvy.CurvySplineAdapter.TfToUpward(targetCurvySpline, tempTf - delta);
-                    tempDirection2 = FluffyUnderware.Curvy.CurvySplineAdapter.TfToUpward(targetCurvySpline, tempTf + delta);
+                    tempDirection1 = CurvySplineAdapter.TfToUpward(targetCurvySpline, tempTf - delta);
+                    tempDirection2 = CurvySplineAdapter.TfToUpward(targetCurvySpline, tempTf + delta);
                     tempDirectionCenter = ((tempDirection1 + tempDirection2) / 2);
                     var tempDirection = tempDirectionCenter.normalized;
                     var angel = Vector3.Angle(tempDirection1, tempDirection);
@@ -270,8 +270,8 @@ public class CurvySplineRectangleMaker : CurvySplineMeshMaker
                     // it grows by 1/cos 30, about 1.15.
                     upTemp = tempDirection / Mathf.Cos(angel * Mathf.Deg2Rad);
 
-                    tempDirection1 = Vector3.Cross(tempDirection1, FluffyUnderware.Curvy.CurvySplineAdapter.TfToForward(targetCurvySpline, tempTf - delta));
-                    tempDirection2 = Vector3.Cross(tempDirection2, FluffyUnderware.Curvy.CurvySplineAdapter.TfToForward(targetCurvySpline, tempTf + delta));
+                    tempDirection1 = Vector3.Cross(tempDirection1, CurvySplineAdapter.TfToForward(targetCurvySpline, tempTf - delta));
+                    tempDirection2 = Vector3.Cross(tempDirection2, CurvySplineAdapter.TfToForward(targetCurvySpline, tempTf + delta));
                     tempDirection = ((tempDirection1 + tempDirection2) / 2).normalized;
                     angel = Vector3.Angle(tempDirection1, tempDirection);
                     rightTemp = tempDirection / Mathf.Cos(angel * Mathf.Deg2Rad);
@@ -279,8 +279,8 @@ public class CurvySplineRectangleMaker : CurvySplineMeshMaker
                 }
                 else
                 {
-                    upTemp = FluffyUnderware.Curvy.CurvySplineAdapter.TfToUpward(targetCurvySpline, tempTf);
-                    rightTemp = Vector3.Cross(upTemp, FluffyUnderware.Curvy.CurvySplineAdapter.TfToForward(targetCurvySpline, tempTf));
+                    upTemp = CurvySplineAdapter.TfToUpward(targetCurvySpline, tempTf);
+                    rightTemp = Vector3.Cross(upTemp, CurvySplineAdapter.TfToForward(targetCurvySpline, tempTf));
                 }
 
                 for (int j = 0; j < eachSectionVertiesCount; j++)

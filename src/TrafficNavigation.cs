@@ -611,10 +611,10 @@ public partial class TrafficNavigation : MonoBehaviour {
     /// <returns></returns>
     public static List<TrafficCross> GetNearstCross(ref List<TrafficCross> targetList, List<TrafficCross> rangeCrossList, Vector3 position, int count) {
         targetList.Clear();
-        // The count is clamped to at least 1 and at most the number of candidates. When every
-        // candidate fits, all of them are copied without sorting.
+        // The count is clamped to at least 1 and at most the number of candidates. A single
+        // candidate is copied as it is; more are sorted, since the caller takes element 0 as nearest.
         count = Mathf.Clamp(count, 1, rangeCrossList.Count);
-        if (rangeCrossList.Count <= count) {
+        if (rangeCrossList.Count <= 1) {
             targetList.AddRange(rangeCrossList);
         } else {
             tempCacheCrossDistances.Clear();
@@ -625,8 +625,8 @@ public partial class TrafficNavigation : MonoBehaviour {
             for (int i = 0; i < rangeCrossList.Count; i++) {
                 distance = Vector3.Distance(position, rangeCrossList[i].transform.position);
                 // nearstDistance holds the distance of the worst cross still kept, so anything
-                // farther is skipped once the kept list is full. Until then it stays at the value
-                // of the last insert.
+                // farther is skipped once the kept list is full. Until then it stays at MaxValue,
+                // so every cross is kept.
                 if (distance <= nearstDistance) {
                     int index = tempCacheCrossDistances.Count;
                     // Scans back from the tail to find the insertion slot, which keeps the kept
@@ -645,7 +645,7 @@ public partial class TrafficNavigation : MonoBehaviour {
                         tempCacheCrossDistances.RemoveAt(tempCacheCrossDistances.Count - 1);
                         tempCacheCrossIndexs.RemoveAt(tempCacheCrossIndexs.Count - 1);
                     }
-                    nearstDistance = tempCacheCrossDistances[tempCacheCrossDistances.Count - 1];
+                    if (tempCacheCrossDistances.Count >= count) nearstDistance = tempCacheCrossDistances[tempCacheCrossDistances.Count - 1];
                 }
             }
 

@@ -1,0 +1,56 @@
+// The start: does Unity's part. Loads a scene (default Cover), runs frames at 30 a second of game time and
+// reads typed lines on standard input, the stand-in for the touch screen:
+//   tap NAME | key NAME | wait SECONDS | screen | quit
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string scene = args.Length > 0 ? args[0] : "Cover";
+		EngineLoop.Reset(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BusParking"));
+		Scenes.Register();
+		EngineLoop.LoadScene(scene);
+		EngineLoop.Frame();
+		string line;
+		while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			if (!Command(line.Trim(), Console.Out)) break;
+		}
+		return 0;
+	}
+
+	/// <summary>Runs one typed command; false ends the program.</summary>
+	public static bool Command(string line, TextWriter output)
+	{
+		if (line.Length == 0) return true;
+		int space = line.IndexOf(' ');
+		string verb = space < 0 ? line : line.Substring(0, space), arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+		switch (verb)
+		{
+			case "tap":
+				var go = GameObject.Find(arg);
+				if (go == null) output.WriteLine("no active object " + arg);
+				else { UnityEngine.EventSystems.EventSystem.Tap(go); EngineLoop.Frame(); }
+				return true;
+			case "key":
+				if (Enum.TryParse(arg, true, out KeyCode key)) { Input.PressKey(key); EngineLoop.Frame(); }
+				else output.WriteLine("no key " + arg);
+				return true;
+			case "wait":
+				EngineLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+				return true;
+			case "screen":
+				output.Write(Scenes.Screen());
+				return true;
+			case "quit":
+				return false;
+			default:
+				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, quit");
+				return true;
+		}
+	}
+}
