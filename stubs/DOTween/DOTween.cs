@@ -105,18 +105,9 @@ namespace DG.Tweening
 	public static class DOTween
 	{
 		static readonly List<Tween> tweens = new List<Tween>();
-		static GameObject world;
-		static DOTween() { EngineLoop.DG_Update += Update; }
+		static DOTween() { EngineLoop.DG_Update += Update; EngineLoop.Resetting += tweens.Clear; }
 
-		// A fresh engine world (EngineLoop.Reset destroys the marker) drops the tweens of the old one.
-		static void CheckWorld()
-		{
-			if (world) return;
-			tweens.Clear();
-			world = new GameObject("DOTween", true) { isAsset = true };
-			EngineLoop.Register(world);
-		}
-		internal static T Add<T>(T t) where T : Tween { CheckWorld(); t.frame = EngineLoop.FrameCount; tweens.Add(t); return t; }
+		internal static T Add<T>(T t) where T : Tween { t.frame = EngineLoop.FrameCount; tweens.Add(t); return t; }
 		internal static void Remove(Tween t) { tweens.Remove(t); }
 		internal static Tweener To<T>(UnityEngine.Object target, Func<T> get, Action<T> set, T end, float d, Func<T, T, float, T> lerp)
 		{
@@ -125,7 +116,6 @@ namespace DG.Tweening
 		}
 		static void Update()
 		{
-			CheckWorld();
 			foreach (var t in tweens.ToArray())
 				if (t.active && t.frame != EngineLoop.FrameCount) t.Update(t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime);
 			tweens.RemoveAll(t => !t.active);

@@ -13,29 +13,19 @@ public class IronSource
 	static readonly List<Pending> pending = new List<Pending>();
 	static Pending bannerLoad;
 	static bool rewarded, interstitial;
-	static GameObject world;
 
-	static IronSource() { EngineLoop.DG_Update += Pump; }
-	public static IronSource Agent { get { CheckWorld(); return agent; } }
+	static IronSource() { EngineLoop.DG_Update += Pump; EngineLoop.Resetting += () => { pending.Clear(); bannerLoad = null; rewarded = interstitial = false; }; }
+	public static IronSource Agent { get { return agent; } }
 	public static string pluginVersion() { return "stand-in"; }
 	public static string unityVersion() { return Application.unityVersion; }
 
 	// Test hook: makes one rewarded video and/or one interstitial available (events on the next frame).
 	public static void FillForTest(bool rewardedVideo, bool interstitialAd)
 	{
-		CheckWorld();
 		if (rewardedVideo && !rewarded) { rewarded = true; Later(1, () => Fire(IronSourceEvents.onRewardedVideoAvailabilityChangedEvent, true)); }
 		if (interstitialAd && !interstitial) { interstitial = true; Later(1, () => Fire(IronSourceEvents.onInterstitialAdReadyEvent)); }
 	}
 
-	// A fresh engine world (EngineLoop.Reset destroys the marker) is a fresh app start.
-	static void CheckWorld()
-	{
-		if (world) return;
-		pending.Clear(); bannerLoad = null; rewarded = interstitial = false;
-		world = new GameObject("IronSource", true) { isAsset = true };
-		EngineLoop.Register(world);
-	}
 	static Pending Later(int frames, Action fire)
 	{
 		var p = new Pending { frame = EngineLoop.FrameCount + frames, fire = fire };
@@ -44,7 +34,6 @@ public class IronSource
 	}
 	static void Pump()
 	{
-		CheckWorld();
 		foreach (var p in pending.ToArray())
 			if (p.frame <= EngineLoop.FrameCount && pending.Remove(p)) { if (p == bannerLoad) bannerLoad = null; p.fire(); }
 	}

@@ -14,13 +14,12 @@ public static class Unibiller
 {
 	class Pending { public int frame; public string id; public Action fire; }
 	static readonly List<Pending> pending = new List<Pending>();
-	static GameObject world;
 	public static event Action<bool> onBillerReady;
 	public static event Action<PurchaseEvent> onPurchaseCompleteEvent;
 	public static event Action<string> onPurchaseFailed;
 	public static event Action<bool> onTransactionsRestored;
 
-	static Unibiller() { EngineLoop.DG_Update += Pump; }
+	static Unibiller() { EngineLoop.DG_Update += Pump; EngineLoop.Resetting += pending.Clear; }
 
 	public static void Initialise() { Later(null, () => Fire(onBillerReady, true)); }
 	public static void initiatePurchase(string productId)
@@ -34,7 +33,6 @@ public static class Unibiller
 	// Test hook: the player pays for the product (its pending purchase, if any, succeeds).
 	public static void CompletePurchaseForTest(string productId)
 	{
-		CheckWorld();
 		pending.RemoveAll(p => p.id == productId);
 		PlayerPrefs.SetInt("Unibill." + productId, GetPurchaseCount(productId) + 1);
 		PlayerPrefs.SetInt("Unibill.total", GetTotalPurchaseCount() + 1);
@@ -42,18 +40,9 @@ public static class Unibiller
 		Fire(onPurchaseCompleteEvent, new PurchaseEvent(productId));
 	}
 
-	// A fresh engine world (EngineLoop.Reset destroys the marker) drops the answers still due in the old one.
-	static void CheckWorld()
-	{
-		if (world) return;
-		pending.Clear();
-		world = new GameObject("Unibill", true) { isAsset = true };
-		EngineLoop.Register(world);
-	}
-	static void Later(string id, Action fire) { CheckWorld(); pending.Add(new Pending { frame = EngineLoop.FrameCount + 1, id = id, fire = fire }); }
+	static void Later(string id, Action fire) { pending.Add(new Pending { frame = EngineLoop.FrameCount + 1, id = id, fire = fire }); }
 	static void Pump()
 	{
-		CheckWorld();
 		foreach (var p in pending.ToArray()) if (p.frame <= EngineLoop.FrameCount && pending.Remove(p)) p.fire();
 	}
 	// Handlers of destroyed objects are skipped.

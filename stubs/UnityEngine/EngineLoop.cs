@@ -39,6 +39,7 @@ namespace UnityEngine
 			SceneManagement.SceneManager.activeName = "";
 			Physics.ResetPhysics();
 			Resources.ClearCache();
+			Resetting?.Invoke();
 		}
 
 		static void MarkDestroyed(GameObject go) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
@@ -134,6 +135,8 @@ namespace UnityEngine
 		}
 		/// <summary>Hook for per-frame updaters of other stand-ins (tweens).</summary>
 		public static Action DG_Update;
+		/// <summary>Hook for other stand-ins to drop the state of the old world on Reset.</summary>
+		public static Action Resetting;
 
 		public static void Run(float seconds)
 		{

@@ -1,0 +1,28 @@
+using GameDataEditor;
+
+/// <summary>
+/// Grants a bought unlock item: a cash pack pays its coins, any other item unlocks the cars and maps
+/// sold under it. Its quota is used up and the open pages are told to refresh.
+/// </summary>
+public static class FirstPurchaseControl
+{
+	public static void RewardItem(AnalyticsEvent sender, GDEUnLockItemData item, string analyticsKeyWord, bool useAnalytics)
+	{
+		if (item.itemType.Key == GDEItemTypeDataKeys.CashPack.ToString())
+		{
+			Main.EarnMoney(item.coin);
+		}
+		else
+		{
+			foreach (GDECarData car in GDEDataExtensions.GetDataList<GDECarData>())
+				if (car.unLockItem.Key == item.Key)
+					car.isunlock = true;
+			foreach (GDESceneDataData scene in GDEDataExtensions.GetDataList<GDESceneDataData>())
+				if (scene.unLockItem.Key == item.Key)
+					scene.isunlock = true;
+		}
+		Main.SellUnlockItems(item);
+		AnalyticsEvent.CheckLogEvent(useAnalytics, () => { AnalyticsEvent.LogUnlockItemSuccessEvent(analyticsKeyWord, item.Key, "ByDollar"); });
+		NotificationCenter.DefaultCenter.PostNotification(sender, "FreashPage");
+	}
+}
