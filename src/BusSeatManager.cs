@@ -46,11 +46,11 @@ public class BusSeatManager : MonoBehaviour
 
     void Update()
     {
-		// Only passengers in PrepareSeated are pulled toward a seat. Outside the bus they head for
+		// Only passengers whose walk has ended (None) are pulled toward a seat. Outside the bus they head for
 		// the seat transform, and inside they head for its seated pose.
 		for (int i = 0; i < usedSeatPositions.Count; i++)
 		{
-			if (usedSeatPositions[i].people != null && usedSeatPositions[i].people.walkingState == DancePeople.WalkingStateEnum.PrepareSeated)
+			if (usedSeatPositions[i].people != null && usedSeatPositions[i].people.walkingState == DancePeople.WalkingState.None)
 			{
                 Transform targetPoint = usedSeatPositions[i].transform;
                 if (roadInfo.InBusSpace(usedSeatPositions[i].people))

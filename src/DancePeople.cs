@@ -191,11 +191,11 @@ public class DancePeople : MonoBehaviour
 
     public void SetIdleState (Transform finalPoint)
     {
-        // A Stand marker puts the character into sit idle, offset by sitOffset; any other marker
+        // A BesideSit marker puts the character into sit idle, offset by sitOffset; any other marker
         // uses its own idle state.
         if (finalPoint.GetComponent<BusStationPeoplePosition> () != null) {
             var sitPosition = finalPoint.GetComponent<BusStationPeoplePosition> ();
-            if (sitPosition.state == BusStationPeoplePosition.State.Stand) {
+            if (sitPosition.state == BusStationPeoplePosition.PositionState.BesideSit) {
                 idle_State = idleState.idleSit;
                 transform.DOMove (finalPoint.position + sitOffset, 0.5f);
             } else {

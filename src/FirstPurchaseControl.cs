@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GameDataEditor;
 
 /// <summary>
@@ -14,7 +15,9 @@ public static class FirstPurchaseControl
 		}
 		else
 		{
-			foreach (GDECarData car in GDEDataExtensions.GetDataList<GDECarData>())
+			// The garage's own car list when a garage is open, so it shows the unlock.
+			List<GDECarData> cars = Garage.garage != null ? Garage.garage.cars : GDEDataExtensions.GetDataList<GDECarData>();
+			foreach (GDECarData car in cars)
 				if (car.unLockItem.Key == item.Key)
 					car.isunlock = true;
 			foreach (GDESceneDataData scene in GDEDataExtensions.GetDataList<GDESceneDataData>())

@@ -61,7 +61,7 @@ public class Loading : MonoBehaviour {
 	}
 
 	//调用方法
-	public static void LoadScene(string sceneName,string loadingScene){
+	public static void LoadScene(string sceneName,string loadingScene="Loading"){
 		// The target scene is kept in a static field because this object only exists in the
 		// loading scene loaded next.
 		loadName=sceneName;				

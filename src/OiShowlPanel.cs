@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DarkTonic.MasterAudio;
 using Tools;
 using UnityEngine;
 using UnityEngine.UI;

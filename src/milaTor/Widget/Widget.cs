@@ -16,7 +16,7 @@ namespace milaTor.Widget
         CanvasGroup canvasGroup;
 
         /// <summary>
-        /// Added when the panel has none, so subclasses that skip base.Awake still have one.
+        /// Added when the panel has none.
         /// </summary>
         public CanvasGroup CanvasGroup
         {
@@ -34,7 +34,6 @@ namespace milaTor.Widget
 
         protected virtual void Awake()
         {
-            canvasGroup = CanvasGroup;
         }
 
         /// <summary>
