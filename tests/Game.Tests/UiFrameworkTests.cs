@@ -7,9 +7,6 @@ using Xunit;
 
 public class UiFrameworkTests
 {
-	// The scene's caller of the cash dialog, which opens the shop from its GoShop.
-	class ShopCaller : MonoBehaviour { public int shops; void GoShop() { shops++; } }
-
 	static T Add<T>(string name) where T : Component
 	{
 		var go = new GameObject(name);
@@ -36,37 +33,37 @@ public class UiFrameworkTests
 	public void WidgetButtonsOpenStackCacheAndClosePanels()
 	{
 		World.Fresh();
-		var settingTween = Tween<UITween>("SettingButton");
-		var setting = Add<WidgetButton>("Setting");
-		setting.widgetData = new WidgetPushData(WidgetName.SettingPanel);
+		var coinAdder = Tween<UITween>("CoinAdder");
+		Add<WidgetButton>("Shop").widgetData = new WidgetPushData(WidgetName.ShopPanle);
 		Add<WidgetButton>("Daily");
-		Add<WidgetPopAndCacheButton>("Cache");
+		Add<WidgetPopAndCacheButton>("Cache").Reset();
 		foreach (var b in Object.FindObjectsOfType<WidgetButton>()) b.Reset();
-		Object.FindObjectOfType<WidgetPopAndCacheButton>().Reset();
 		EngineLoop.Frame();
 		var manager = WidgetManager.Instance;
 
-		Tap("Setting");
-		Assert.True(manager.CheckTopWidget(WidgetName.SettingPanel));
+		Tap("Shop");
+		EngineLoop.Run(0.5f);
+		Assert.True(manager.CheckTopWidget(WidgetName.ShopPanle));
+		Assert.Equal(Vector3.zero, coinAdder.transform.localScale);
 		Tap("Daily");
 		EngineLoop.Run(0.5f);
 		Assert.Equal(2, manager.nowStackSize);
-		Assert.True(manager.CheckTopWidget(WidgetName.DailyPanel));
-		Assert.False(manager.GetWidget(WidgetName.SettingPanel).gameObject.activeSelf);
-		Assert.Equal(Vector3.zero, settingTween.transform.localScale);
+		Assert.False(manager.GetWidget(WidgetName.ShopPanle).gameObject.activeSelf);
+		Assert.Equal(Vector3.one, coinAdder.transform.localScale);
 
 		Tap("Cache");
 		Assert.Equal(0, manager.nowStackSize);
 		Tap("Cache");
-		Assert.Equal(WidgetName.SettingPanel, manager.GetWidget(1).Id);
+		Assert.Equal(WidgetName.ShopPanle, manager.GetWidget(1).Id);
 		Assert.Equal(WidgetName.DailyPanel, manager.GetTopWidget().Id);
 
 		Tap("Daily");
-		Assert.True(manager.CheckTopWidget(WidgetName.SettingPanel));
-		Tap("Setting");
+		Assert.True(manager.CheckTopWidget(WidgetName.ShopPanle));
+		Tap("Shop");
 		EngineLoop.Run(0.5f);
 		Assert.Equal(0, manager.nowStackSize);
-		Assert.Null(GameObject.Find("SettingPanel"));
+		Assert.Null(GameObject.Find("ShopPanle"));
+		Assert.Equal(Vector3.one, coinAdder.transform.localScale);
 	}
 
 	[Fact]
@@ -109,17 +106,18 @@ public class UiFrameworkTests
 	public void InfoWindowYesCallsTheTargetNoClosesAndNoAdNoticeShows()
 	{
 		World.Fresh();
-		var caller = new GameObject("Garage").AddComponent<ShopCaller>();
-		InfoWindowsCtrl.AddInfo(caller.gameObject, "Not enough cash!", "GoShop");
+		var unlock = new GameObject("Unlock").AddComponent<UnlockTypePanel>();
+		InfoWindowsCtrl.AddInfo(unlock.gameObject, "Not enough cash!", "GoShop");
 		EngineLoop.Frame();
 		Assert.Equal("Not enough cash!", Shown("InfoText"));
 		Tap("InfoYes");
-		Assert.Equal(1, caller.shops);
+		Assert.True(WidgetManager.Instance.CheckTopWidget(WidgetName.ShopPanle));
 		Assert.Null(GameObject.Find("InfoWindow"));
-		InfoWindowsCtrl.AddInfo(caller.gameObject, "Not enough cash!", "GoShop", false);
+		WidgetManager.Instance.Pop();
+		InfoWindowsCtrl.AddInfo(unlock.gameObject, "Not enough cash!", "GoShop", false);
 		Tap("InfoNo");
 		Assert.Null(GameObject.Find("InfoWindow"));
-		Assert.Equal(1, caller.shops);
+		Assert.Equal(0, WidgetManager.Instance.nowStackSize);
 
 		var noAd = Add<NoADAvailable>("NoAd");
 		noAd.GetComponent<Button>().onClick.AddPersistentListener(noAd, "OnClick");
@@ -130,26 +128,31 @@ public class UiFrameworkTests
 	}
 
 	[Fact]
-	public void RewardedVideoPaysTheComponentThatAskedOnceWhenAnAdIsFilled()
+	public void RewardedVideoPaysTheButtonThatAskedOnceWhenAnAdIsFilled()
 	{
 		World.Fresh();
-		var noAdToWatch = Tween<UITween>("NoAdToWatch");
-		var watch = Add<ShopWacthAd>("WatchAd");
-		watch.GetComponent<Button>().onClick.AddPersistentListener(watch, "OnWatchVideo");
-		UITween.SetTweenHide("NoAdToWatch");
+		var go = new GameObject("SkipLevel");
+		go.SetActive(false);
+		go.AddComponent<Button>();
+		var button = go.AddComponent<RewardWatchAdButton>();
+		button.hasAdShow = new GameObject("Video");
+		button.noAdShow = new GameObject("NoVideo");
+		go.GetComponent<Button>().onClick.AddPersistentListener(button, "OnClickWatchVideo");
+		int paid = 0;
+		button.availableActionButton = b => SDKManager.Instance().WatchRewardAd(b);
+		button.finishWatchAdAction = () => paid++;
+		go.SetActive(true);
 		EngineLoop.Frame();
-		int money = Main.Sington().GetUserData().money;
-		Assert.Equal(Vector3.one, noAdToWatch.transform.localScale);
-		Tap("WatchAd");
-		EngineLoop.Run(2f);
-		Assert.Equal(money, Main.Sington().GetUserData().money);
+		Assert.Null(GameObject.Find("Video"));
+		Tap("SkipLevel");
+		Assert.Equal(InfoWindowsCtrl.noAdInfo, Shown("InfoText"));
 
 		IronSource.FillForTest(true, false);
 		EngineLoop.Frame();
-		Assert.Equal(Vector3.zero, noAdToWatch.transform.localScale);
-		Tap("WatchAd");
+		Assert.Null(GameObject.Find("NoVideo"));
+		Tap("SkipLevel");
 		EngineLoop.Run(2f);
-		Assert.Equal(money + watch.coinCount, Main.Sington().GetUserData().money);
+		Assert.Equal(1, paid);
 		Assert.False(SDKManager.Instance().IsRewardAdReady());
 	}
 
