@@ -1,12 +1,106 @@
 // The scenes the code loads, each built with only the objects its scripts need (Unity's scenes are not here).
-using System.Linq;
 using System.Text;
+using milaTor.Widget;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scenes
 {
 	public static void Register()
 	{
+		EngineLoop.RegisterScene("Cover", Cover);
+		foreach (string map in new[] { "scene1", "scene2" }) EngineLoop.RegisterScene(map, () => Map(map));
+	}
+
+	/// <summary>The main menu: mode buttons, settings with music and sound, the unlock panels of the locked modes.</summary>
+	static void Cover()
+	{
+		var root = new GameObject("Cover");
+		var cover = root.AddComponent<Cover>();
+		Tween(root, "Cover");
+		var modes = Child("ModeButtons", root);
+		Tween(modes, "ShowModeButton");
+		Btn("ProModeButton", modes, cover, "OnProMode", "Pro Mode");
+		var free = Btn("FreeModeButton", modes, cover, "FreshStarNumber", "Free Run Mode");
+		free.onClick.AddPersistentListener(cover, "OnFreeMode");
+		cover.LockFreemodeImage = Child("FreeModeLock", free.gameObject);
+		cover.nomalFreemodeImage = Child("FreeModeNormal", free.gameObject);
+		var level = Btn("LevelModeButton", modes, cover, "FreshStarNumber", "Level Mode");
+		level.onClick.AddPersistentListener(cover, "OnlevelMode");
+		cover.LockLevelmodeImage = Child("LevelModeLock", level.gameObject);
+		cover.nomallevelmodeImage = Child("LevelModeNormal", level.gameObject);
+		Btn("SettingButton", root, cover, "OnSetting", "Settings");
+		Btn("HelpButton", root, cover, "OnHelp", "Help");
+		Btn("InfoButton", root, cover, "OpenInfo", "Info");
+
+		var setting = Panel("Setting", root);
+		cover.music = Tog("MusicToggle", setting, cover, "OnMusic");
+		cover.sound = Tog("SoundToggle", setting, cover, "OnSound");
+		Btn("CloseSettingButton", setting, cover, "OnCloseSetting", "Close");
+
+		var freePanel = Panel("FreeModePanel", root);
+		cover.nowStar = Label("NowStar", freePanel);
+		cover.destStar = Label("DestStar", freePanel);
+		cover.UnlockMoney = Label("UnlockMoney", Btn("CashBuyButton", freePanel, cover, "OnCashBuy").gameObject);
+		cover.freeModeFriceText = Label("FreeModePrice", Btn("RealMoneyBuyButton", freePanel, cover, "OnRealMoneyBuy").gameObject);
+		Btn("CloseFreePanelButton", freePanel, cover, "HideFreePanel", "Close");
+
+		var levelPanel = Panel("LevelModePanel", root);
+		cover.nowStar2 = Label("NowStar2", levelPanel);
+		cover.destStar2 = Label("DestStar2", levelPanel);
+		cover.destStar3 = Label("DestStar3", levelPanel);
+		Btn("CloseLevelPanelButton", levelPanel, cover, "HideLevelPanel", "Close");
+		foreach (var p in new[] { setting, freePanel, levelPanel }) p.SetActive(false);
+	}
+
+	/// <summary>A city map, loaded additively under the menu and the game: its root SceneItem, traffic (off until the map starts it) and light.</summary>
+	static void Map(string name)
+	{
+		var root = new GameObject(name);
+		var item = root.AddComponent<SceneItem>();
+		item.sceneName = name;
+		item.traffic = Child("Traffic", root).AddComponent<EasyTrafficSystem>();
+		item.traffic.enabled = false;
+		item.directLight = Child("Directional Light", root).AddComponent<Light>().transform;
+	}
+
+	static GameObject Child(string name, GameObject parent)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	static void Tween(GameObject go, string name) { go.AddComponent<UITween>().tweenName = name; }
+
+	/// <summary>A panel shown by its UITween of the same name; the caller hides it once built, as the scene starts it.</summary>
+	static GameObject Panel(string name, GameObject parent)
+	{
+		var go = Child(name, parent);
+		Tween(go, name);
+		return go;
+	}
+
+	static Text Label(string name, GameObject parent, string text = "")
+	{
+		var t = Child(name, parent).AddComponent<Text>();
+		t.text = text;
+		return t;
+	}
+
+	static Button Btn(string name, GameObject parent, Object target, string method, string label = null)
+	{
+		var b = Child(name, parent).AddComponent<Button>();
+		b.onClick.AddPersistentListener(target, method);
+		if (label != null) Label(name + "Text", b.gameObject, label);
+		return b;
+	}
+
+	static Toggle Tog(string name, GameObject parent, Object target, string method)
+	{
+		var t = Child(name, parent).AddComponent<Toggle>();
+		t.onValueChanged.AddPersistentListener(target, method);
+		return t;
 	}
 
 	/// <summary>The loaded scene's name and every active Text as "name: text".</summary>

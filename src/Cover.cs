@@ -291,7 +291,7 @@ public class Cover : SDKComponent
     /// </summary>
     public override void BuySucceeded()
     {
-        PlayerPrefs.SetInt("hasunlocked", 1);
+        ModeInfo.GetSington().UnlockFreeMode();
         HideFreePanel();
         CheckFreeModeIsUnlock();
     }
