@@ -9,6 +9,7 @@ public static class Scenes
 	public static void Register()
 	{
 		EngineLoop.RegisterScene("Cover", Cover);
+		EngineLoop.RegisterScene("Loading", Loading);
 		foreach (string map in new[] { "scene1", "scene2" }) EngineLoop.RegisterScene(map, () => Map(map));
 	}
 
@@ -51,6 +52,14 @@ public static class Scenes
 		cover.destStar3 = Label("DestStar3", levelPanel);
 		Btn("CloseLevelPanelButton", levelPanel, cover, "HideLevelPanel", "Close");
 		foreach (var p in new[] { setting, freePanel, levelPanel }) p.SetActive(false);
+	}
+
+	/// <summary>The loading screen: its progress text and bar while it loads the scene named in Loading.loadName.</summary>
+	static void Loading()
+	{
+		var loading = new GameObject("Loading").AddComponent<Loading>();
+		loading.LoadingText = Label("LoadingText", loading.gameObject);
+		loading.LoadingImage = Child("LoadingBar", loading.gameObject).AddComponent<Image>();
 	}
 
 	/// <summary>A city map, loaded additively under the menu and the game: its root SceneItem, traffic (off until the map starts it) and light.</summary>

@@ -28,6 +28,8 @@ public class MenuTests
 		EngineLoop.Run(1f);
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.Equal("ingame", Loading.loadName);
+		EngineLoop.Run(1.5f);
+		Assert.Equal("ingame", Application.loadedLevelName);
 	}
 
 	[Fact]
