@@ -105,7 +105,7 @@ namespace DG.Tweening
 	public static class DOTween
 	{
 		static readonly List<Tween> tweens = new List<Tween>();
-		static DOTween() { EngineLoop.DG_Update += Update; EngineLoop.Resetting += tweens.Clear; }
+		static DOTween() { EngineLoop.Updating += Update; EngineLoop.Resetting += tweens.Clear; }
 
 		internal static T Add<T>(T t) where T : Tween { t.frame = EngineLoop.FrameCount; tweens.Add(t); return t; }
 		internal static void Remove(Tween t) { tweens.Remove(t); }

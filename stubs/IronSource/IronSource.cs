@@ -14,7 +14,7 @@ public class IronSource
 	static Pending bannerLoad;
 	static bool rewarded, interstitial;
 
-	static IronSource() { EngineLoop.DG_Update += Pump; EngineLoop.Resetting += () => { pending.Clear(); bannerLoad = null; rewarded = interstitial = false; }; }
+	static IronSource() { EngineLoop.Updating += Pump; EngineLoop.Resetting += () => { pending.Clear(); bannerLoad = null; rewarded = interstitial = false; }; }
 	public static IronSource Agent { get { return agent; } }
 	public static string pluginVersion() { return "stand-in"; }
 	public static string unityVersion() { return Application.unityVersion; }

@@ -19,7 +19,7 @@ public static class Unibiller
 	public static event Action<string> onPurchaseFailed;
 	public static event Action<bool> onTransactionsRestored;
 
-	static Unibiller() { EngineLoop.DG_Update += Pump; EngineLoop.Resetting += pending.Clear; }
+	static Unibiller() { EngineLoop.Updating += Pump; EngineLoop.Resetting += pending.Clear; }
 
 	public static void Initialise() { Later(null, () => Fire(onBillerReady, true)); }
 	public static void initiatePurchase(string productId)

@@ -125,16 +125,16 @@ namespace UnityEngine
 			Input.BeginFrame();
 			Each("Update");
 			RunInvokes();
-			Resume(y => y == null || y is WaitForSeconds || y is WaitForSecondsRealtime || y is CustomYieldInstruction || y is Coroutine || y is AsyncOperation || y is IEnumerator);
-			DG_Update?.Invoke();
+			Resume(y => !(y is WaitForFixedUpdate || y is WaitForEndOfFrame));
+			Updating?.Invoke();
 			Each("LateUpdate");
 			Resume(y => y is WaitForEndOfFrame);
 			Input.EndFrame();
 			FlushDestroy();
 			if (pendingLoad != null && pendingLoad.allowSceneActivation) { var op = pendingLoad; pendingLoad = null; DoLoad(op); }
 		}
-		/// <summary>Hook for per-frame updaters of other stand-ins (tweens).</summary>
-		public static Action DG_Update;
+		/// <summary>Hook for per-frame updaters of other stand-ins (tweens, ad and store answers).</summary>
+		public static Action Updating;
 		/// <summary>Hook for other stand-ins to drop the state of the old world on Reset.</summary>
 		public static Action Resetting;
 
@@ -182,10 +182,7 @@ namespace UnityEngine
 		{
 			switch (y)
 			{
-				case null: return true;
 				case WaitForSeconds w: return Time.time >= w.until - 1e-5f;
-				case WaitForSecondsRealtime r: return Time.realtimeSinceStartup >= r.until - 1e-5f;
-				case CustomYieldInstruction cy: return !cy.keepWaiting;
 				case Coroutine co: return co.done;
 				case AsyncOperation op: return op.isDone;
 				default: return true;
