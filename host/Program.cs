@@ -1,6 +1,6 @@
 // The start: does Unity's part. Loads a scene (default Cover), runs frames at 30 a second of game time and
 // reads typed lines on standard input, the stand-in for the touch screen:
-//   tap NAME | key NAME | wait SECONDS | screen | quit
+//   tap NAME | key NAME | wait SECONDS | screen | menu NAME ITEM | quit
 using System;
 using System.Globalization;
 using System.IO;
@@ -46,10 +46,14 @@ public static class Program
 			case "screen":
 				output.Write(Scenes.Screen());
 				return true;
+			case "menu":
+				int cut = arg.IndexOf(' ');
+				if (cut < 0 || !ContextMenuItem.Run(GameObject.Find(arg.Substring(0, cut)), arg.Substring(cut + 1).Trim())) output.WriteLine("no menu item " + arg);
+				return true;
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, quit");
+				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, quit");
 				return true;
 		}
 	}
