@@ -10,6 +10,8 @@ public static class Scenes
 	{
 		EngineLoop.RegisterScene("Cover", Cover);
 		EngineLoop.RegisterScene("Loading", Loading);
+		EngineLoop.RegisterScene("Help", Help);
+		EngineLoop.RegisterScene("TwoCityScene", TwoCityScene);
 		foreach (string map in new[] { "scene1", "scene2" }) EngineLoop.RegisterScene(map, () => Map(map));
 	}
 
@@ -52,6 +54,7 @@ public static class Scenes
 		cover.destStar3 = Label("DestStar3", levelPanel);
 		Btn("CloseLevelPanelButton", levelPanel, cover, "HideLevelPanel", "Close");
 		foreach (var p in new[] { setting, freePanel, levelPanel }) p.SetActive(false);
+		CoverFlow(root, cover);
 	}
 
 	/// <summary>The loading screen: its progress text and bar while it loads the scene named in Loading.loadName.</summary>
@@ -60,6 +63,7 @@ public static class Scenes
 		var loading = new GameObject("Loading").AddComponent<Loading>();
 		loading.LoadingText = Label("LoadingText", loading.gameObject);
 		loading.LoadingImage = Child("LoadingBar", loading.gameObject).AddComponent<Image>();
+		LoadingFlow(loading);
 	}
 
 	/// <summary>A city map, loaded additively under the menu and the game: its root SceneItem, traffic (off until the map starts it) and light.</summary>
@@ -71,6 +75,63 @@ public static class Scenes
 		item.traffic = Child("Traffic", root).AddComponent<EasyTrafficSystem>();
 		item.traffic.enabled = false;
 		item.directLight = Child("Directional Light", root).AddComponent<Light>().transform;
+		root.AddComponent<CityScene>().sceneName = name;
+	}
+
+	/// <summary>Cover's scene flow: menu music, the exit dialog on Escape, the back button that closes the menu's
+	/// panels (hidden while none is open), the free-mode tip and the lock labels.</summary>
+	static void CoverFlow(GameObject root, Cover cover)
+	{
+		root.AddComponent<BGMStayCtrl>();
+		ExitCheck(root);
+		cover.freeTipsPrefabs = Resources.Load<GameObject>("freetips");
+		Label("FreeModeLockText", cover.LockFreemodeImage, "Locked");
+		Label("LevelModeLockText", cover.LockLevelmodeImage, "Locked");
+		var back = Child("BackButton", root).AddComponent<Button>();
+		var mainBack = back.gameObject.AddComponent<MainBackButton>();
+		mainBack.backButton = back;
+		mainBack.backSceneName = "";
+		mainBack.checkifNeedItem = true;
+	}
+
+	/// <summary>The loading screen counts its progress over two seconds, then fades into the scene (FadeEffect).</summary>
+	static void LoadingFlow(Loading loading)
+	{
+		loading.isAsync = false;
+		loading.keepTime = 2f;
+		var animate = loading.gameObject.AddComponent<LoadingAnimate>();
+		animate.loading = loading;
+		animate.car = Child("LoadingCar", loading.gameObject).AddComponent<RectTransform>();
+		ExitCheck(loading.gameObject);
+	}
+
+	/// <summary>The help page: its tween plays in as it opens; Back to the menu, Play on to level selection.</summary>
+	static void Help()
+	{
+		var root = new GameObject("Help");
+		root.AddComponent<BGMStayCtrl>();
+		ExitCheck(root);
+		var page = Child("HelpPage", root);
+		Tween(page, "Help");
+		page.transform.localScale = Vector3.zero;
+		Label("HelpText", page, "How to play");
+		var help = root.AddComponent<HelpCtrl>();
+		Btn("BackButton", page, help, "OnBack", "Back");
+		Btn("PlayButton", page, help, "OnPlay", "Play");
+	}
+
+	/// <summary>The second city map, added once a run beside the player's map by CityScene; it stays across loads.</summary>
+	static void TwoCityScene()
+	{
+		var city = new GameObject("TwoCityScene").AddComponent<CityScene>();
+		city.sceneName = "TwoCityScene";
+		city.dontDestoy = true;
+	}
+
+	/// <summary>Escape shows the exit dialog (Resources/ExitGame) in this scene.</summary>
+	static void ExitCheck(GameObject go)
+	{
+		go.AddComponent<CheckExitGame>().exitGamePrefab = Resources.Load<GameObject>("ExitGame");
 	}
 
 	static GameObject Child(string name, GameObject parent)
@@ -112,7 +173,7 @@ public static class Scenes
 		return t;
 	}
 
-	/// <summary>The loaded scene's name and every active Text as "name: text".</summary>
+	/// <summary>The loaded scene's name, every active Text as "name: text" and every active Toggle as "name: on" or "off".</summary>
 	public static string Screen()
 	{
 		var sb = new StringBuilder();
@@ -120,6 +181,8 @@ public static class Scenes
 		sb.AppendLine("scene: " + name + (EngineLoop.HasScene(name) ? "" : " (empty: no builder for this scene)"));
 		foreach (var t in Object.FindObjectsOfType<UnityEngine.UI.Text>())
 			sb.AppendLine(t.name + ": " + t.text);
+		foreach (var t in Object.FindObjectsOfType<Toggle>())
+			sb.AppendLine(t.name + ": " + (t.isOn ? "on" : "off"));
 		return sb.ToString();
 	}
 }

@@ -150,6 +150,7 @@ public class Cover : SDKComponent
 
     public void OnCloseSetting()
     {
+        isSettingOpen = false;
         UITween.HideTween("Setting", true);
     }
 

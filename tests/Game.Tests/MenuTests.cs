@@ -28,7 +28,7 @@ public class MenuTests
 		EngineLoop.Run(1f);
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.Equal("ingame", Loading.loadName);
-		EngineLoop.Run(1.5f);
+		EngineLoop.Run(2.5f);
 		Assert.Equal("ingame", Application.loadedLevelName);
 	}
 
