@@ -1,6 +1,6 @@
 // The start: does Unity's part. Loads a scene (default Cover), runs frames at 30 a second of game time and
 // reads typed lines on standard input, the stand-in for the touch screen:
-//   tap NAME | key NAME | wait SECONDS | screen | menu NAME ITEM | quit
+//   tap NAME | key NAME | wait SECONDS | screen | menu NAME ITEM | hold NAME SECONDS | quit
 using System;
 using System.Globalization;
 using System.IO;
@@ -50,10 +50,16 @@ public static class Program
 				int cut = arg.IndexOf(' ');
 				if (cut < 0 || !ContextMenuItem.Run(GameObject.Find(arg.Substring(0, cut)), arg.Substring(cut + 1).Trim())) output.WriteLine("no menu item " + arg);
 				return true;
+			case "hold":
+				int last = arg.LastIndexOf(' ');
+				var held = last < 0 ? null : UnityEngine.EventSystems.EventSystem.Press(GameObject.Find(arg.Substring(0, last)));
+				if (held == null) output.WriteLine("no active object " + arg);
+				else { EngineLoop.Run(float.Parse(arg.Substring(last + 1), CultureInfo.InvariantCulture)); UnityEngine.EventSystems.EventSystem.Release(held); EngineLoop.Frame(); }
+				return true;
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, quit");
+				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, hold NAME SECONDS, quit");
 				return true;
 		}
 	}

@@ -10,6 +10,7 @@ public static class Scenes
 	{
 		EngineLoop.RegisterScene("Cover", Cover);
 		EngineLoop.RegisterScene("Loading", Loading);
+		EngineLoop.RegisterScene("ingame", Ingame);
 		foreach (string map in new[] { "scene1", "scene2" }) EngineLoop.RegisterScene(map, () => Map(map));
 	}
 
@@ -71,6 +72,124 @@ public static class Scenes
 		item.traffic = Child("Traffic", root).AddComponent<EasyTrafficSystem>();
 		item.traffic.enabled = false;
 		item.directLight = Child("Directional Light", root).AddComponent<Light>().transform;
+	}
+
+	/// <summary>The driving session (CarParkGameRule) on top of the city map it loads: follow camera, mission arrow,
+	/// minimaps, route guidance, the screen (CarParkUICtrl with its time, lines, panels and buttons) and the on-screen
+	/// pedals and wheel under controlRoot. The level and the bus come from Resources when the session starts.</summary>
+	static void Ingame()
+	{
+		var ruleObject = new GameObject("GameRule");
+		ruleObject.SetActive(false);
+		var rule = ruleObject.AddComponent<CarParkGameRule>();
+		rule.cameraList = new[] { "CarBack", "FristCamera", "CarTop" };
+		rule.MusicList = rule.MusicList_FreeMode = rule.MusicList_LevelMode = new[] { "Track1", "Track2" };
+		rule.ingameMission = new GameObject("InGameMission").AddComponent<InGameMission>();
+		new GameObject("BusStations").AddComponent<SetBus>();
+		var navigation = new GameObject("TrafficNavigation").AddComponent<TrafficNavigation>();
+		navigation.worldNavigationPathConfigure = new TrafficWorldNavigationItems();
+		navigation.mapNavigationPathConfigure = new TrafficMapNavigationItems();
+
+		var cam = new GameObject("FollowCamera");
+		cam.AddComponent<Camera>();
+		rule.followCamera = cam.AddComponent<SmoothFollow>();
+		var views = new System.Collections.Generic.List<SmoothFollowData>();
+		foreach (string view in new[] { "CarBack", "FristCamera", "CarTop", "CarBack2", "GetOnBus", "WorkView", "CameraSui" })
+			views.Add(new SmoothFollowData { name = view });
+		rule.followCamera.followDatas = views.ToArray();
+		rule.followCamera.nowFollowData = views[0];
+		rule.arrow = new GameObject("MissionArrow").AddComponent<MissionArrow>();
+		rule.arrow.arrowMat = new Material((Shader)null);
+		rule.arrow.target = Child("ArrowAnchor", cam).transform;
+
+		var ui = new GameObject("UI");
+		ui.AddComponent<Canvas>();
+		var ctrl = rule.uiCtrl = ui.AddComponent<CarParkUICtrl>();
+		ctrl.missionUiControl = Child("MissionPanel", ui).AddComponent<MissionUiControl>();
+		rule.minimap = MiniMapOf("MiniMap", ui, false);
+		MiniMapOf("DrivingViewMap", ui, true);
+		ctrl.timeRoot = Child("TimeRoot", ui);
+		ctrl.gameTime = Label("GameTime", ctrl.timeRoot);
+		ctrl.bestTime = Label("BestTime", ctrl.timeRoot);
+		for (int i = 1; i <= 3; i++) Tween(Child("BestStar" + i, ctrl.timeRoot), "BestStar" + i);
+		ctrl.infoText = Label("InfoText", ui);
+		ctrl.missionInfoText = Label("MissionInfoText", ui);
+		ctrl.rewardText = Label("RewardText", ui);
+		Tween(Child("UIBusInfo", ui), "UIBusInfo");
+
+		var hud = Child("HUD", ui);
+		ctrl.engineStarHideItem.Add(hud);
+		Btn("PauseButton", hud, rule, "ShowPause", "Pause");
+		Btn("CameraButton", hud, rule, "CameraNextChange", "Camera");
+		Btn("ResetPositionButton", hud, rule, "OnResetPosition", "Reset Position");
+		ctrl.enginStarButton = Btn("EngineStartButton", ui, rule, "EngineClicked", "Start Engine").gameObject;
+		rule.engineTween = Child("EnginStart", ui).AddComponent<UITween>();
+		rule.engineTween.tweenName = "EnginStart";
+		rule.engineTween.showTime = 1f;
+		ctrl.openDoorButton = Btn("OpenDoorButton", ui, rule, "OpenDoor", "Open Door").gameObject;
+		ctrl.closeDoorButton = Btn("CloseDoorButton", ui, rule, "CloseDoor", "Close Door").gameObject;
+		ctrl.skipWalkingAnimationButton = Btn("SkipWalkButton", ui, rule, "SkipWalk", "Skip");
+
+		rule.controlRoot = Child("Controls", ui);
+		rule.controlRoot.AddComponent<CnControls.DpadInputHelper>();
+		foreach (var (name, axis, value) in new[] { ("Gas", "Vertical", 1f), ("Brake", "Vertical", -1f), ("Left", "Horizontal", -1f), ("Right", "Horizontal", 1f) })
+		{
+			var pedal = Child(name, rule.controlRoot).AddComponent<CnControls.DpadAxis>();
+			pedal.AxisName = axis;
+			pedal.AxisMultiplier = value;
+		}
+
+		ctrl.pausePanel = Child("PausePanel", ui);
+		Btn("ResumeButton", ctrl.pausePanel, rule, "HidePause", "Resume");
+		SessionExits(ctrl.pausePanel, rule, "Pause");
+		ctrl.failPanel = Child("FailPanel", ui);
+		Label("FailTitle", ctrl.failPanel, "Level Failed");
+		SessionExits(ctrl.failPanel, rule, "Fail");
+		ctrl.winPanel = Child("WinPanel", ui);
+		Label("WinTitle", ctrl.winPanel, "Level Complete");
+		for (int i = 1; i <= 3; i++) Tween(Child("Star" + i, ctrl.winPanel), "Star" + i);
+		var winInfo = Child("WinInfo", ctrl.winPanel);
+		Tween(winInfo, "winOver");
+		ctrl.starMoney = Label("StarMoney", winInfo);
+		ctrl.starInfo = Label("StarInfo", winInfo);
+		ctrl.timeMoney = Label("TimeMoney", winInfo);
+		ctrl.timeInfo = Label("TimeInfo", winInfo);
+		ctrl.peopleMoney = Label("PeopleMoney", winInfo);
+		ctrl.goodMoney = Label("GoodMoney", winInfo);
+		ctrl.goodInfo = Label("GoodInfo", winInfo);
+		ctrl.totalMoney = Label("TotalMoney", winInfo);
+		rule.RewordText = Label("RewardTextAnimation", winInfo);
+		Tween(rule.RewordText.gameObject, "RewardTextAnimation");
+		rule.RewordText.gameObject.SetActive(false);
+		var winButtons = Child("WinButtons", ctrl.winPanel);
+		Tween(winButtons, "winOverButton");
+		Btn("NextLevelButton", winButtons, rule, "OnNextLevel", "Next");
+		SessionExits(winButtons, rule, "Win");
+		ctrl.resultPanel = Child("ResultPanel", ui);
+		ctrl.rewardmoney = Label("ResultMoney", ctrl.resultPanel);
+		SessionExits(ctrl.resultPanel, rule, "Result");
+
+		rule.blackPanel = Child("BlackPanel", ui).AddComponent<Image>();
+		ruleObject.SetActive(true);
+	}
+
+	/// <summary>A panel's way out of the session: again, the menu and level select.</summary>
+	static void SessionExits(GameObject panel, CarParkGameRule rule, string prefix)
+	{
+		Btn(prefix + "ResetButton", panel, rule, "OnReset", "Restart");
+		Btn(prefix + "MenuButton", panel, rule, "OnMenu", "Menu");
+		Btn(prefix + "LevelSelectButton", panel, rule, "OnLevelSelect", "Levels");
+	}
+
+	static MiniMap MiniMapOf(string name, GameObject parent, bool drivingView)
+	{
+		var go = Child(name, parent);
+		go.SetActive(false);
+		var map = go.AddComponent<MiniMap>();
+		map.isDrivingViewMap = drivingView;
+		map.mapContent = Child("MapContent", go).AddComponent<RectTransform>();
+		go.SetActive(true);
+		return map;
 	}
 
 	static GameObject Child(string name, GameObject parent)

@@ -1,6 +1,6 @@
 // Stand-in for Unity's event system: a tap on a GameObject delivered as a touch would be: pointer down
 // up the hierarchy, pointer up to the object pressed, click when that object is the click handler of the
-// tapped one, then pointer exit as the touch ends.
+// tapped one, then pointer exit as the touch ends. Press and Release split the tap for a held press.
 using System;
 
 namespace UnityEngine.EventSystems
@@ -16,6 +16,7 @@ namespace UnityEngine.EventSystems
 	public class PointerEventData : BaseEventData
 	{
 		public Vector2 position;
+		public int pointerId;
 		public GameObject pointerEnter, pointerPress;
 	}
 
@@ -23,16 +24,26 @@ namespace UnityEngine.EventSystems
 
 	public class EventSystem : UIBehaviour
 	{
-		public static void Tap(GameObject go)
+		public static void Tap(GameObject go) { Release(Press(go)); }
+
+		/// <summary>Pointer down on the object (null when it cannot be pressed); Release ends that press.</summary>
+		public static PointerEventData Press(GameObject go)
 		{
-			if (!go || !go.activeInHierarchy || !CanvasGroup.Allows(go.transform, g => g.blocksRaycasts)) return;
+			if (!go || !go.activeInHierarchy || !CanvasGroup.Allows(go.transform, g => g.blocksRaycasts)) return null;
 			var e = new PointerEventData { position = go.transform.position, pointerEnter = go };
 			GameObject down = HandlerOf<IPointerDownHandler>(go);
 			Execute<IPointerDownHandler>(down, h => h.OnPointerDown(e));
 			e.pointerPress = down ?? HandlerOf<IPointerClickHandler>(go);
+			return e;
+		}
+
+		public static void Release(PointerEventData e)
+		{
+			if (e == null) return;
+			GameObject go = e.pointerEnter;
 			Execute<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));
-			if (e.pointerPress != null && e.pointerPress == HandlerOf<IPointerClickHandler>(go)) Execute<IPointerClickHandler>(e.pointerPress, h => h.OnPointerClick(e));
-			for (Transform t = go.transform; t != null; t = t.parent) Execute<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(e));
+			if (go && e.pointerPress != null && e.pointerPress == HandlerOf<IPointerClickHandler>(go)) Execute<IPointerClickHandler>(e.pointerPress, h => h.OnPointerClick(e));
+			for (Transform t = go ? go.transform : null; t != null; t = t.parent) Execute<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(e));
 		}
 
 		static T[] Handlers<T>(GameObject go)
