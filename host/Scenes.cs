@@ -123,6 +123,7 @@ public static class Scenes
 		Btn("CameraButton", hud, rule, "CameraNextChange", "Camera");
 		Btn("ResetPositionButton", hud, rule, "OnResetPosition", "Reset Position");
 		ctrl.enginStarButton = Btn("EngineStartButton", ui, rule, "EngineClicked", "Start Engine").gameObject;
+		ctrl.enginStarButton.SetActive(false);
 		rule.engineTween = Child("EnginStart", ui).AddComponent<UITween>();
 		rule.engineTween.tweenName = "EnginStart";
 		rule.engineTween.showTime = 1f;
@@ -164,6 +165,11 @@ public static class Scenes
 		var winButtons = Child("WinButtons", ctrl.winPanel);
 		Tween(winButtons, "winOverButton");
 		Btn("NextLevelButton", winButtons, rule, "OnNextLevel", "Next");
+		var video = Child("VideoRewardButton", winButtons);
+		rule.additionRewardButton = video.AddComponent<RewardWatchAdButton>();
+		video.AddComponent<Button>().onClick.AddPersistentListener(rule.additionRewardButton, "OnClickWatchVideo");
+		rule.additionRewardButton.adStateAvailableText = Label("VideoRewardText", video, "Watch a video: more coins");
+		rule.additionRewardButton.adStateNoAvailableText = Label("NoVideoRewardText", video, "No video now");
 		SessionExits(winButtons, rule, "Win");
 		ctrl.resultPanel = Child("ResultPanel", ui);
 		ctrl.rewardmoney = Label("ResultMoney", ctrl.resultPanel);

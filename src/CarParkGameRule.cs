@@ -338,6 +338,12 @@ public class CarParkGameRule : MonoBehaviour
             uiCtrl.SetLevelTimeInfo(time, nowLevelData.g1st, nowLevelData.g2st, nowLevelData.g3st);
         }
         uiCtrl.Init();
+        // The win panel's video button plays the reward ad and pays the extra when it completes.
+        if (additionRewardButton != null)
+        {
+            additionRewardButton.availableActionButton = button => SDKManager.Instance().WatchRewardAd(button);
+            additionRewardButton.finishWatchAdActionButton = button => SuccessGetAdditionRewoard(button.gameObject);
+        }
         // This is posted a little later so listeners created during this frame's Start calls can
         // receive it.
         DOVirtual.DelayedCall(0.1f, () => { NotificationCenter.DefaultCenter.PostNotification(this, "AddToAnotherMap"); });
@@ -973,6 +979,8 @@ public class CarParkGameRule : MonoBehaviour
         UITween.ShowTween("winOverButton");
     }
 
+    public RewardWatchAdButton additionRewardButton;
+
     public void SuccessGetAdditionRewoard(GameObject rewardButton)
     {
         if (rewardButton != null)
@@ -1411,9 +1419,8 @@ public class CarParkGameRule : MonoBehaviour
 
         for (int i = 0; i < trafficNavitation.targetNavigationList.Count; i++)
         {
-            // ClearNavigationPath is called on element 0 Count times; the whole list is then
-            // emptied.
-            trafficNavitation.targetNavigationList[0].ClearNavigationPath();
+            // Every path's drawing is cleared; the whole list is then emptied.
+            trafficNavitation.targetNavigationList[i].ClearNavigationPath();
         }
         trafficNavitation.targetNavigationList.Clear();
     }
