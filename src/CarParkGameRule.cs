@@ -107,11 +107,10 @@ public class CarParkGameRule : MonoBehaviour
 
     void Awake()
     {
-        // The scene is loaded before single is set and before the fade starts; Start relies on
-        // MultiSceneManage.nowScene.
-        MultiSceneManage.GetSingle().LoadScene(Main.Sington().GetUserData().nowScene);
-
+        // single is set before the scene is loaded, so a map already loaded hands its traffic
+        // system to this session; Start relies on MultiSceneManage.nowScene.
         single = this;
+        MultiSceneManage.GetSingle().LoadScene(Main.Sington().GetUserData().nowScene);
 
         // show advertising in free mode and level mode
         if (ModeInfo.GetSington().gameMode == NowGameMode.FreeMode
