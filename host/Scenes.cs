@@ -10,6 +10,7 @@ public static class Scenes
 	{
 		EngineLoop.RegisterScene("Cover", Cover);
 		EngineLoop.RegisterScene("Loading", Loading);
+		EngineLoop.RegisterScene("LevelSelect", LevelSelect);
 		foreach (string map in new[] { "scene1", "scene2" }) EngineLoop.RegisterScene(map, () => Map(map));
 	}
 
@@ -52,6 +53,7 @@ public static class Scenes
 		cover.destStar3 = Label("DestStar3", levelPanel);
 		Btn("CloseLevelPanelButton", levelPanel, cover, "HideLevelPanel", "Close");
 		foreach (var p in new[] { setting, freePanel, levelPanel }) p.SetActive(false);
+		MapPicker(root, cover);
 	}
 
 	/// <summary>The loading screen: its progress text and bar while it loads the scene named in Loading.loadName.</summary>
@@ -71,6 +73,116 @@ public static class Scenes
 		item.traffic = Child("Traffic", root).AddComponent<EasyTrafficSystem>();
 		item.traffic.enabled = false;
 		item.directLight = Child("Directional Light", root).AddComponent<Light>().transform;
+	}
+
+	/// <summary>The menu's map picker, opened by its Maps button: SceneSelect with one SceneButton tile a map made by
+	/// LevelListMaker, the tiles' buy buttons placed at BuyPosition1/2, MapViewInfo, LockMapButton; and the star bars
+	/// (SetStarFill) of the mode unlock panels.</summary>
+	static void MapPicker(GameObject root, Cover cover)
+	{
+		foreach (var (now, dest) in new[] { (cover.nowStar, cover.destStar), (cover.nowStar2, cover.destStar2) })
+		{
+			var fill = Img("StarFill", now.transform.parent.gameObject).gameObject.AddComponent<SetStarFill>();
+			fill.CurValueText = now;
+			fill.maxValueText = dest;
+		}
+		var panel = Child("MapSelectPanel", root);
+		panel.SetActive(false);
+		var open = Child("MapButton", root).AddComponent<Button>();
+		open.onClick.AddPersistentListener(panel, "SetActive", true);
+		Label("MapButtonText", open.gameObject, "Maps");
+		var select = panel.AddComponent<SceneSelect>();
+		select.info = Label("MapInfo", panel);
+		Child("BuyPosition1", panel).transform.localPosition = new Vector3(-200, -250, 0);
+		Child("BuyPosition2", panel).transform.localPosition = new Vector3(200, -250, 0);
+		var view = Child("MapView", panel).AddComponent<MapViewInfo>();
+		view.name = Label("MapViewName", view.gameObject);
+		view.view = Img("MapViewImage", view.gameObject);
+		view.lockImage = Img("MapViewLock", view.gameObject);
+		Tween(Btn("LockMapButton", panel, select, "Sake", "Locked").gameObject, "LockMapButton");
+		Btn("MapNextButton", panel, select, "OnNext", "Next");
+		Btn("MapBackButton", panel, select, "OnBack", "Back");
+
+		var tiles = Child("MapTiles", panel);
+		var tile = Child("MapTile", tiles);
+		tile.AddComponent<RectTransform>();
+		tile.AddComponent<UnlockAnimate>();
+		var sb = tile.AddComponent<SceneButton>();
+		tile.AddComponent<Button>().onClick.AddPersistentListener(sb, "OnClick");
+		sb.sceneName = Label("TileName", tile);
+		sb.view = Img("TileView", tile);
+		sb.lockImage = Img("TileLock", tile);
+		sb.outLine = Img("TileOutline", tile);
+		sb.taptoenter = Label("TapToEnter", tile, "Tap to enter").gameObject.AddComponent<UnlockAnimate>();
+		sb.buyButton = Btn("MapBuyButton", tile, sb, "OnBuy").gameObject;
+		sb.buyButton2 = Child("MapBuyButtons", tile);
+		sb.needCoin = Label("MapCoinPrice", Btn("MapCoinBuyButton", sb.buyButton2, sb, "OnBuy").gameObject);
+		sb.needMoney = Label("MapMoneyPrice", Btn("MapMoneyBuyButton", sb.buyButton2, sb, "OnBuyByRealMoney").gameObject);
+		sb.watchButton = Btn("MapWatchAdButton", tile, sb, "WhyNoAd", "Watch ad").gameObject;
+		select.sceneCreator = tiles.AddComponent<LevelListMaker>();
+		select.sceneCreator.copyobj = tile;
+		select.sceneCreator.offectDistance = new Vector2(300, -300);
+	}
+
+	/// <summary>The level selection: LevelSelect's paged grid of LevelIcons (a LevelListMaker in the pages' content),
+	/// the arrows, its page dots and a PagePoint1 row of the same pages.</summary>
+	static void LevelSelect()
+	{
+		var root = new GameObject("LevelSelect");
+		var select = root.AddComponent<LevelSelect>();
+		select.window = GameWindow.LevelSelect;
+		select.WindowAnim = root.AddComponent<UITween>();
+		select.WindowAnim.tweenName = "LevelSelect";
+		var pages = Child("Pages", root).AddComponent<SelectType1>();
+		pages.content = Child("Content", pages.gameObject).AddComponent<RectTransform>();
+		select.pageSelect = select.Page = pages;
+		select.maker = pages.content.gameObject.AddComponent<LevelListMaker>();
+		select.maker.columnCount = 3;
+		select.maker.rowCount = 1;
+
+		var icon = Child("Level", pages.content.gameObject);
+		icon.AddComponent<RectTransform>();
+		var li = icon.AddComponent<LevelIcon>();
+		icon.AddComponent<Button>().onClick.AddPersistentListener(li, "OnClick");
+		li.levelText = Label("LevelNumber", icon);
+		li.lockimage = Img("LevelLock", icon);
+		li.star = Img("Stars", icon);
+		li.stars = new[] { Img("Star1", li.star.gameObject), Img("Star2", li.star.gameObject), Img("Star3", li.star.gameObject) };
+		li.levelText1 = Img("Tens", icon);
+		li.levelText2 = Img("Ones", icon);
+		li.levelIcon = new Sprite[10];
+		for (int i = 0; i < 10; i++) li.levelIcon[i] = Resources.Load<Sprite>("Number/" + i);
+		select.maker.copyobj = icon;
+
+		select.leftButton = Img("LeftButton", root).gameObject.AddComponent<Button>();
+		select.rightButton = Img("RightButton", root).gameObject.AddComponent<Button>();
+		select.pageHintImage = Img("PageDot", root);
+		select.pageActivateSprite = Resources.Load<Sprite>("UI/PageOn");
+		select.pageNoActivateSprite = Resources.Load<Sprite>("UI/PageOff");
+		var points = Child("PagePoints", root).AddComponent<PagePoint1>();
+		points.selector = pages;
+		points.choosePoint = select.pageActivateSprite;
+		points.noChoosePoint = select.pageNoActivateSprite;
+	}
+
+	/// <summary>The skip-level pieces of the session's end panel: the group NextLevelIsUnlock shows while the next
+	/// level is locked, holding SkipLevelButton, and the watch-ad button WatchADsToSkipLevel drives.</summary>
+	public static void SkipLevel(GameObject parent)
+	{
+		var group = Child("NextLevelLocked", parent);
+		group.AddComponent<NextLevelIsUnlock>();
+		var skip = Child("SkipLevelButton", group).AddComponent<SkipLevelButton>();
+		skip.gameObject.AddComponent<Button>().onClick.AddPersistentListener(skip, "OnClick");
+		var watch = Child("WatchAdSkipButton", parent).AddComponent<RewardWatchAdButton>();
+		watch.gameObject.AddComponent<Button>().onClick.AddPersistentListener(watch, "OnClickWatchVideo");
+		parent.AddComponent<WatchADsToSkipLevel>().watchADToSkipLevel = watch;
+	}
+
+	static Image Img(string name, GameObject parent)
+	{
+		var go = Child(name, parent);
+		go.AddComponent<RectTransform>();
+		return go.AddComponent<Image>();
 	}
 
 	static GameObject Child(string name, GameObject parent)

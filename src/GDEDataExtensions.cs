@@ -23,6 +23,7 @@ public static class GDEDataExtensions
 	public static List<string> GetKeysList<T>() where T : IGDEData
 	{
 		List<string> keys;
+		InitGDEDataManager();
 		GDEDataManager.GetAllDataKeysBySchema(SchemaOf<T>(), out keys);
 		return keys;
 	}
