@@ -173,4 +173,29 @@ public class MapAndLevelSelectTests
 		Assert.Equal("Cover", Application.loadedLevelName);
 		Assert.Equal(4, Main.Sington().GetUserData().nowlevel);
 	}
+
+	[Fact]
+	public void GridOpensOnTheCurrentLevelsPageAndTheArrowsStopAtTheEnds()
+	{
+		World.Fresh();
+		Main.Sington().GetUserData().nowlevel = 4;
+		World.Load("LevelSelect");
+		var pages = Object.FindObjectOfType<SelectType1>();
+		var left = GameObject.Find("LeftButton").GetComponent<Image>();
+		var right = GameObject.Find("RightButton").GetComponent<Image>();
+		Assert.Equal(1, pages.nowPage);
+		Tap("RightButton");
+		Assert.Equal(1, pages.nowPage);
+		Assert.Equal(Color.black, right.color);
+		Tap("LeftButton");
+		Tap("LeftButton");
+		Assert.Equal(0, pages.nowPage);
+		Assert.Equal(Color.black, left.color);
+		Assert.Equal(Color.white, right.color);
+
+		var maker = Object.FindObjectOfType<LevelListMaker>();
+		Vector2 first = GameObject.Find("Level_[0]").GetComponent<RectTransform>().anchoredPosition;
+		Assert.Equal(first + new Vector2(maker.offectDistance.x, 0), GameObject.Find("Level_[1]").GetComponent<RectTransform>().anchoredPosition);
+		Assert.Equal(first + maker.pageOffset, GameObject.Find("Level_[3]").GetComponent<RectTransform>().anchoredPosition);
+	}
 }
