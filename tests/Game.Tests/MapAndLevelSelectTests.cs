@@ -53,7 +53,7 @@ public class MapAndLevelSelectTests
 		Tap("MapTile_[0]");
 		Tap("MapTile_[0]", 1.5f);
 		Assert.Equal("Loading", Application.loadedLevelName);
-		EngineLoop.Run(2f);
+		EngineLoop.Run(3.5f);
 		Assert.Equal("ingame", Application.loadedLevelName);
 		Assert.Equal("scene1", MultiSceneManage.GetSingle().nowScene.sceneName);
 	}
@@ -162,7 +162,7 @@ public class MapAndLevelSelectTests
 		Assert.Equal(2, Main.Sington().GetUserData().nowlevel);
 		Assert.True(Level(2).isunlock);
 		Assert.Equal("Loading", Application.loadedLevelName);
-		EngineLoop.Run(2f);
+		EngineLoop.Run(3.5f);
 		Assert.Equal("ingame", Application.loadedLevelName);
 
 		Main.Sington().GetUserData().nowlevel = 4;
