@@ -141,6 +141,7 @@ public class EasyPrefabNode : MonoBehaviour {
 	/// Captures the live children that carry EasyPrefabNode into the flat depth-ordered nodeList;
 	/// children without it are ignored and prefab stays unset.
 	/// </summary>
+	[ContextMenu("GetNowData")]
 	public void GetNowData(){
 		List<EasyPrefabNodeDataTree> nodeTreeDataList=new List<EasyPrefabNodeDataTree> ();
 		for (int i = 0; i < transform.childCount; i++) {
