@@ -31,7 +31,7 @@ public class TrashRandom : MonoBehaviour
         {
             return;
         }
-        // Wraps the index, e.g. 7 with 3 variants picks 2; a negative index leaves a negative
+        // Wraps the index, e.g. 7 with 3 variants picks 1; a negative index leaves a negative
         // remainder and matches none.
         randomIndex = targetIndex % trashTypes.Count;
         for (int i = trashTypes.Count - 1; i >= 0; --i)

@@ -143,6 +143,7 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
+		// Unity's built-in layers, then the project's own (Ground, the designer's tools' ground layer)
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Ground" };
 		public int value;
 		public static implicit operator int(LayerMask m) { return m.value; }

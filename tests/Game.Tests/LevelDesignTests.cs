@@ -23,7 +23,6 @@ public class LevelDesignTests
 	{
 		World.Fresh();
 		World.Load("scene1");
-		EngineLoop.Frame();
 		var level = Tool<EasyPrefabNode>("LevelNode");
 		Transform stop = level.transform.GetChild(0), inner = stop.GetChild(1);
 		Assert.True(Near(new Vector3(10, 0, 0), stop.localPosition) && Near(new Vector3(0, 0, 5), inner.localPosition));
@@ -157,7 +156,7 @@ public class LevelDesignTests
 		Menu("CrossTrash AddTrashTypes");
 		var trash = Tool<TrashRandom>("CrossTrash");
 		Assert.Equal(new[] { "Can", "Bag", "Box" }, trash.trashTypes.Select(t => t.name));
-		trash.SetTrashType(4);
+		trash.SetTrashType(7);
 		Assert.True(GameObject.Find("Bag(Clone)").transform.parent == null && !trash.trashTypes[1].activeSelf);
 		trash.transform.parent.name = "FactoryCross";
 		trash.SetTrashType(-1);
