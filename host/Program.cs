@@ -1,9 +1,10 @@
 // The start: does Unity's part. Loads a scene (default Cover), runs frames at 30 a second of game time and
 // reads typed lines on standard input, the stand-in for the touch screen:
-//   tap NAME | key NAME | wait SECONDS | screen | menu NAME ITEM | quit
+//   tap NAME | key NAME | wait SECONDS | screen | menu NAME ITEM | gui TEXT | inspect NAME | quit
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -50,10 +51,18 @@ public static class Program
 				int cut = arg.IndexOf(' ');
 				if (cut < 0 || !ContextMenuItem.Run(GameObject.Find(arg.Substring(0, cut)), arg.Substring(cut + 1).Trim())) output.WriteLine("no menu item " + arg);
 				return true;
+			case "gui":
+				GUILayout.Press(arg); EngineLoop.Frame();
+				if (!GUILayout.Pressed) output.WriteLine("no GUI button " + arg);
+				return true;
+			case "inspect":
+				var seen = EngineLoop.SceneObjects().FirstOrDefault(g => g.name == arg);
+				output.Write(seen == null ? "no object " + arg + "\n" : Inspector.Describe(seen));
+				return true;
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, quit");
+				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, gui TEXT, inspect NAME, quit");
 				return true;
 		}
 	}

@@ -1,4 +1,5 @@
 // The scenes the code loads, each built with only the objects its scripts need (Unity's scenes are not here).
+using System.Linq;
 using System.Text;
 using milaTor.Widget;
 using UnityEngine;
@@ -71,6 +72,85 @@ public static class Scenes
 		item.traffic = Child("Traffic", root).AddComponent<EasyTrafficSystem>();
 		item.traffic.enabled = false;
 		item.directLight = Child("Directional Light", root).AddComponent<Light>().transform;
+		MapLooks(root, item);
+	}
+
+	/// <summary>The map's weather, lights, animated materials, the fly-through camera with its screen effects, and small helpers.</summary>
+	static void MapLooks(GameObject root, SceneItem item)
+	{
+		// Weather: the sky and the two snow emitters, off until a preset shows one; the snow effects' debug buttons; a shelter that stops the snow.
+		var weather = Child("Weather", root).AddComponent<SceneChanger>();
+		weather.sky = new Material { name = "Skybox" };
+		weather.snow1 = Child("SmallSnow", weather.gameObject);
+		weather.snow2 = Child("BigSnow", weather.gameObject);
+		foreach (var s in new[] { weather.snow1, weather.snow2 }) { s.AddComponent<ParticleSystem>(); s.AddComponent<SnowCtrl>(); s.SetActive(false); }
+		var snow = Child("SnowEffects", weather.gameObject).AddComponent<Snow>();
+		snow.Blizzard = Child("Blizzard", snow.gameObject);
+		snow.FastSnow = Child("FastSnow", snow.gameObject);
+		snow.FluffySnow = Child("FluffySnow", snow.gameObject);
+		var shelter = Child("Shelter", root);
+		shelter.transform.position = new Vector3(0, 0, -60);
+		shelter.AddComponent<BoxCollider>().isTrigger = true;
+		shelter.GetComponent<BoxCollider>().size = new Vector3(10, 5, 10);
+		shelter.AddComponent<NoRainTrigger>().sceneChanger = weather;
+
+		// Lights and materials.
+		Child("SignLight", root).AddComponent<Light>().gameObject.AddComponent<LightChange>();
+		var shadow = Child("ShadowButtons", root).AddComponent<LightShadowState>();
+		shadow.targetLight = item.directLight.GetComponent<Light>();
+		shadow.shadowbuttons = new[] { "ShadowOff", "ShadowHard", "ShadowSoft" }.Select(n => Btn(n, shadow.gameObject, shadow, "NextState", n).gameObject).ToArray();
+		var lamp = Look("Lamp", root, new Vector3(0, 5, 30)).AddComponent<LampCull>();
+		lamp.light = Child("LampProjector", lamp.gameObject).AddComponent<Projector>();
+		Look("Beacon", root, new Vector3(20, 3, 0)).AddComponent<MaterialColorBlink>();
+		Look("Pai", root, new Vector3(-20, 3, 0)).AddComponent<Pai>();
+		Look("ParkMark", root, new Vector3(0, 0, -60)).AddComponent<ParkTextrues>().speed = 0.5f;
+
+		// The fly-through: the waypoints (the parent is the first) and the camera flying them, its picture through the screen effects.
+		var points = Child("Waypoints", root);
+		points.transform.position = new Vector3(0, 10, 0);
+		var at = new[] { new Vector3(0, 10, 40), new Vector3(40, 10, 40), new Vector3(40, 10, 0) };
+		for (int i = 0; i < at.Length; i++) Child("Waypoint" + (i + 1), points).transform.position = at[i];
+		points.AddComponent<WaypointCam>();
+		var cam = Child("FlyCamera", root);
+		cam.transform.position = new Vector3(0, 10, -20);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<FlyCam>();
+		cam.AddComponent<SepiaToneEffect>().shader = Shader.Find("Sepia Tone");
+		cam.AddComponent<TwirlEffect>().shader = Shader.Find("Twirl");
+		cam.AddComponent<VortexEffect>().shader = Shader.Find("Vortex");
+
+		// Helpers: a parked car's wheel and hub cap, a hanging sign, smoke that clears, the sea's sound, a sound button.
+		var car = Child("ParkedCar", root);
+		car.transform.position = new Vector3(-10, 0, 10);
+		var wheel = Child("WheelCollider", car).AddComponent<WheelCollider>();
+		wheel.transform.localPosition = new Vector3(1, 0.5f, 1.5f);
+		wheel.transform.localEulerAngles = new Vector3(30, 20, 0);
+		var mesh = Child("Wheel", car);
+		mesh.AddComponent<WheelFollow>().wheel = wheel;
+		Child("HubCap", car).AddComponent<RotateFollow>().target = mesh.transform;
+		var post = Child("SignPost", root).AddComponent<Rigidbody>();
+		post.isKinematic = true;
+		post.transform.eulerAngles = new Vector3(0, 10, 0);
+		var joint = Child("SwingSign", post.gameObject).AddComponent<CharacterJoint>();
+		joint.connectedBody = post;
+		joint.lowTwistLimit.limit = -30;
+		joint.highTwistLimit.limit = 50;
+		joint.transform.localEulerAngles = new Vector3(0, -10, 0);
+		joint.gameObject.AddComponent<TwistLimitAdjust>().targetJoint = joint;
+		Child("Smoke", root).AddComponent<DelayDistroy>();
+		Child("Sea", root).AddComponent<SceneSoundPlay>();
+		var sound = Child("SoundButton", root).AddComponent<MasterAudioPlaySound>();
+		sound.audioGroupName = "Horn";
+		sound.gameObject.AddComponent<Button>().onClick.AddPersistentListener(sound, "PlaySound");
+	}
+
+	/// <summary>An object shown by a renderer with its own blank material, at a world position.</summary>
+	static GameObject Look(string name, GameObject parent, Vector3 position)
+	{
+		var go = Child(name, parent);
+		go.transform.position = position;
+		go.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = name };
+		return go;
 	}
 
 	static GameObject Child(string name, GameObject parent)

@@ -91,12 +91,14 @@ namespace DG.Tweening
 		internal override bool Gone() { return items.Exists(i => i.Value.Gone()); }
 		internal override void Render(float p)
 		{
-			float t = p * duration;
+			float t = p * duration, from = last;
 			bool back = t < last;
 			last = t;
+			// Only the tweens whose span the time passed through move, so going back leaves the current one last.
 			for (int k = 0; k < items.Count; k++)
 			{
 				var it = items[back ? items.Count - 1 - k : k];
+				if (it.Key > Mathf.Max(t, from) || it.Key + it.Value.Full < Mathf.Min(t, from)) continue;
 				if (t >= it.Key || it.Value.started) it.Value.Goto(Mathf.Clamp(t - it.Key, 0f, it.Value.Full));
 			}
 		}

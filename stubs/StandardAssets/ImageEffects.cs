@@ -1,4 +1,5 @@
-// Stand-in for Unity Standard Assets (image effects): the effect base with its material, and a distortion that draws nothing.
+// Stand-in for Unity Standard Assets (image effects): the effect base with its material, and a distortion that sets its
+// material's centre, radius and angle and passes the picture through it.
 using UnityEngine;
 
 public class ImageEffectBase : MonoBehaviour
@@ -10,5 +11,10 @@ public class ImageEffectBase : MonoBehaviour
 
 public static class ImageEffects
 {
-	public static void RenderDistortion(Material material, RenderTexture source, RenderTexture destination, float angle, Vector2 center, Vector2 radius) { }
+	public static void RenderDistortion(Material material, RenderTexture source, RenderTexture destination, float angle, Vector2 center, Vector2 radius)
+	{
+		material.SetVector("_CenterRadius", new Vector4(center.x, center.y, radius.x, radius.y));
+		material.SetFloat("_Angle", angle * Mathf.Deg2Rad);
+		Graphics.Blit(source, destination, material);
+	}
 }

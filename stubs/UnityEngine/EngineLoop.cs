@@ -128,6 +128,8 @@ namespace UnityEngine
 			Resume(y => !(y is WaitForFixedUpdate || y is WaitForEndOfFrame));
 			Updating?.Invoke();
 			Each("LateUpdate");
+			Graphics.Render();
+			Each("OnGUI"); GUILayout.EndPass();
 			Resume(y => y is WaitForEndOfFrame);
 			Input.EndFrame();
 			FlushDestroy();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: immediate-mode GUI drawing nothing (buttons are never pressed), the clipboard.
+// Stand-in for the Unity engine: immediate-mode GUI drawing nothing (a button is pressed only by the host's press), the clipboard.
 namespace UnityEngine
 {
 	public class GUIContent
@@ -17,7 +17,13 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		public static bool Button(string text) { return false; }
+		static string pressed;
+		static bool found;
+		/// <summary>Presses the GUI button of that text in the next OnGUI pass; Pressed tells whether a script drew it.</summary>
+		public static void Press(string text) { pressed = text; found = false; }
+		public static bool Pressed { get { return found; } }
+		internal static void EndPass() { pressed = null; }
+		public static bool Button(string text) { bool hit = text == pressed; found |= hit; return hit; }
 	}
 
 	public static class GUIUtility { public static string systemCopyBuffer = ""; }

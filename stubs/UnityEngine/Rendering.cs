@@ -11,6 +11,8 @@ namespace UnityEngine
 		public float fieldOfView = 60f, depth, aspect = 16f / 9f;
 		public int cullingMask = -1;
 		public RenderTexture targetTexture;
+		/// <summary>What the camera showed last frame: the picture after its image effects.</summary>
+		public RenderTexture image;
 		public static Camera main { get { return EngineLoop.SceneObjects().Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
 		float Focal { get { return 1f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 		public Vector3 WorldToScreenPoint(Vector3 p)
@@ -39,6 +41,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
+		public bool isVisible { get; internal set; }
 		Material[] shared = new Material[0];
 		bool owned;
 		public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { sharedMaterials = new[] { value }; } }
@@ -126,6 +129,9 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) { props[name] = value; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 		public void SetTextureOffset(string name, Vector2 value) { props[name + "_ST"] = value; }
+		public void SetVector(string name, Vector4 value) { props[name] = value; }
+		public Vector4 GetVector(string name) { return Get(name, new Vector4(0, 0, 0, 0)); }
+		public override string ToString() { return (name == "" && shader != null ? shader.name : name) + " {" + string.Join(", ", props.Select(p => p.Key + "=" + p.Value)) + "}"; }
 	}
 
 	public class Texture : Object { public int width, height; }
@@ -137,6 +143,9 @@ namespace UnityEngine
 	public class RenderTexture : Texture
 	{
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+		/// <summary>Set by Graphics.Blit: the picture drawn into this one and the material it passed through.</summary>
+		public Texture source;
+		public Material material;
 	}
 
 	public class Sprite : Object
@@ -154,8 +163,38 @@ namespace UnityEngine
 
 	public static class Graphics
 	{
-		public static void Blit(Texture source, RenderTexture dest) { }
-		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
+		public static void Blit(Texture source, RenderTexture dest) { Blit(source, dest, null); }
+		public static void Blit(Texture source, RenderTexture dest, Material mat) { if (dest != null) { dest.source = source; dest.material = mat; } }
+
+		/// <summary>The render pass of a frame: renderers seen by an enabled camera become visible (OnBecameVisible/
+		/// OnBecameInvisible), and each camera's picture passes through the OnRenderImage of its enabled scripts in order.</summary>
+		internal static void Render()
+		{
+			var objects = EngineLoop.SceneObjects().Where(g => g.activeInHierarchy).ToArray();
+			var cams = objects.SelectMany(g => g.components.OfType<Camera>()).Where(c => c.enabled).ToArray();
+			foreach (var r in objects.SelectMany(g => g.components.OfType<Renderer>()).ToArray())
+			{
+				Vector3 c = r.bounds.center;
+				bool seen = r.enabled && cams.Any(cam => { Vector3 s = cam.WorldToScreenPoint(c); return s.z > 0f && s.x >= 0f && s.x <= Screen.width && s.y >= 0f && s.y <= Screen.height; });
+				if (seen == r.isVisible) continue;
+				r.isVisible = seen;
+				foreach (var b in r.gameObject.components.OfType<MonoBehaviour>().ToArray()) if (b.isActiveAndEnabled) Messages.Call(b, seen ? "OnBecameVisible" : "OnBecameInvisible", null);
+			}
+			var args = new[] { typeof(RenderTexture), typeof(RenderTexture) };
+			foreach (var cam in cams)
+			{
+				var src = new RenderTexture(Screen.width, Screen.height, 24) { name = cam.name };
+				foreach (var b in cam.gameObject.components.OfType<MonoBehaviour>().ToArray())
+				{
+					var m = b.GetType().GetMethod("OnRenderImage", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, args, null);
+					if (m == null || !b.isActiveAndEnabled) continue;
+					var dst = new RenderTexture(src.width, src.height, 24) { name = cam.name + " " + b.GetType().Name };
+					try { m.Invoke(b, new object[] { src, dst }); } catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
+					src = dst;
+				}
+				cam.image = src;
+			}
+		}
 	}
 
 	public static class Gizmos
