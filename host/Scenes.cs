@@ -99,7 +99,7 @@ public static class Scenes
 		var shadow = Child("ShadowButtons", root).AddComponent<LightShadowState>();
 		shadow.targetLight = item.directLight.GetComponent<Light>();
 		shadow.shadowbuttons = new[] { "ShadowOff", "ShadowHard", "ShadowSoft" }.Select(n => Btn(n, shadow.gameObject, shadow, "NextState", n).gameObject).ToArray();
-		var lamp = Look("Lamp", root, new Vector3(0, 5, 30)).AddComponent<LampCull>();
+		var lamp = Look("StreetLamp", root, new Vector3(0, 5, 30)).AddComponent<LampCull>();
 		lamp.light = Child("LampProjector", lamp.gameObject).AddComponent<Projector>();
 		Look("Beacon", root, new Vector3(20, 3, 0)).AddComponent<MaterialColorBlink>();
 		Look("Pai", root, new Vector3(-20, 3, 0)).AddComponent<Pai>();
