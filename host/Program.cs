@@ -1,9 +1,10 @@
 // The start: does Unity's part. Loads a scene (default Cover), runs frames at 30 a second of game time and
 // reads typed lines on standard input, the stand-in for the touch screen:
-//   tap NAME | key NAME | wait SECONDS | screen | menu NAME ITEM | hold NAME SECONDS | quit
+//   tap NAME | key NAME | wait SECONDS | screen | menu NAME ITEM | hold NAME SECONDS | gui TEXT | inspect NAME | quit
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -56,10 +57,18 @@ public static class Program
 				if (held == null) output.WriteLine("no active object " + arg);
 				else { EngineLoop.Run(float.Parse(arg.Substring(last + 1), CultureInfo.InvariantCulture)); UnityEngine.EventSystems.EventSystem.Release(held); EngineLoop.Frame(); }
 				return true;
+			case "gui":
+				GUILayout.Press(arg); EngineLoop.Frame();
+				if (!GUILayout.Pressed) output.WriteLine("no GUI button " + arg);
+				return true;
+			case "inspect":
+				var seen = EngineLoop.SceneObjects().FirstOrDefault(g => g.name == arg);
+				output.Write(seen == null ? "no object " + arg + "\n" : Inspector.Describe(seen));
+				return true;
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, hold NAME SECONDS, quit");
+				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, hold NAME SECONDS, gui TEXT, inspect NAME, quit");
 				return true;
 		}
 	}
