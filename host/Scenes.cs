@@ -1,4 +1,5 @@
 // The scenes the code loads, each built with only the objects its scripts need (Unity's scenes are not here).
+using System.Collections.Generic;
 using System.Text;
 using milaTor.Widget;
 using UnityEngine;
@@ -10,6 +11,7 @@ public static class Scenes
 	{
 		EngineLoop.RegisterScene("Cover", Cover);
 		EngineLoop.RegisterScene("Loading", Loading);
+		EngineLoop.RegisterScene("Garage", Garage);
 		foreach (string map in new[] { "scene1", "scene2" }) EngineLoop.RegisterScene(map, () => Map(map));
 	}
 
@@ -71,6 +73,139 @@ public static class Scenes
 		item.traffic = Child("Traffic", root).AddComponent<EasyTrafficSystem>();
 		item.traffic.enabled = false;
 		item.directLight = Child("Directional Light", root).AddComponent<Light>().transform;
+	}
+
+	/// <summary>The garage: the car list and the paint, wheel and skin lists under their tabs, the shown bus, the stats
+	/// bars, the car's unlock and upgrade panels, Play and Back, and its top bar with the coins. Built inactive, so
+	/// each script wakes with its fields set; the banners the first tab does not show start hidden.</summary>
+	static void Garage()
+	{
+		var ui = new GameObject("GarageUI");
+		ui.SetActive(false);
+		var holder = new GameObject("Garage");
+		holder.SetActive(false);
+		var g = holder.AddComponent<Garage>();
+		g.busSpace = Child("BusSpace", holder).transform;
+		g.ccamera = Child("GarageCamera", holder).AddComponent<Camera>().transform;
+		new GameObject("FirstPurchaseSingleton").AddComponent<FirstPurchaseSingleton>();
+
+		var bar = Child("TopBar", ui);
+		var top = bar.AddComponent<TopBarW>();
+		top.cashButton = Btn("CashButton", bar, null, null);
+		bar.AddComponent<Coins>().text = Label("CoinsText", top.cashButton.gameObject);
+		top.dailyButton = Tab("DailyButton", bar);
+		top.dailySpinButton = Tab("DailySpinButton", bar);
+		top.firstPuechaseButton = Tab("FirstPurchaseButton", bar);
+		var back = Btn("BackButton", ui, null, null, "Back");
+		back.gameObject.AddComponent<MainBackButton>().backButton = back;
+		Btn("PlayButton", ui, g, "Play", "Play");
+
+		g.buyCarButton = Tab("BuyCarTab", ui);
+		g.paintButton = Tab("PaintTab", ui);
+		g.wheelButton = Tab("WheelTab", ui);
+		g.skinButton = Tab("SkinTab", ui);
+		g.upgredeButton = Tab("UpgradeTab", ui);
+
+		var stats = Child("Stats", ui);
+		g.upgradeLevelPropertys = Bars("LevelBar", stats);
+		g.speedPropertys = Bars("SpeedBar", stats);
+		g.handlePropertys = Bars("HandleBar", stats);
+
+		var buyCar = Panel("BuyCarBanner", ui);
+		var carList = Child("CarList", buyCar);
+		g.CarControl = carList.AddComponent<BuyCarControl>();
+		g.CarControl.scroller = g.buyCarScroller = carList.AddComponent<EnhancedUI.EnhancedScroller.EnhancedScroller>();
+		g.CarControl.cellViewPrefab = Cell("CarCell", carList, null, null);
+		var carLock = Panel("CarLock", buyCar);
+		Label("CarLockText", carLock, "LOCKED");
+		g.cashBuyCarButton = Btn("CashBuyCarButton", carLock, g, "BuyCar", "Buy with coins");
+		g.realMoneyBuyCarButton = Btn("RealMoneyBuyCarButton", carLock, g, "OnRealMoneyBuy", "Buy");
+		g.claimCarButton = Btn("ClaimCarButton", carLock, g, "OnGiftCarClaim", "Claim");
+		Label("OnlyMoneyText", Panel("OnlyMoney", carLock), "Only with money");
+		var unlock = g.unlockTypePanel = Child("UnlockTypePanel", carLock).AddComponent<UnlockTypePanel>();
+		unlock.coinUnlockRoot = Btn("CoinUnlock", unlock.gameObject, unlock, "UnLockByCashBuy").gameObject;
+		unlock.coinPriceText = Label("CoinUnlockPrice", unlock.coinUnlockRoot);
+		g.watchadButton = Btn("WatchAdCarButton", carLock, unlock, "UnLockByWatchAd", "Watch ad").gameObject;
+
+		var offer = Child("UnlockItemOffer", ui).AddComponent<NewUnlockItem>();
+		offer.moneyText = Label("UnlockItemPrice", Btn("BuyItemButton", offer.gameObject, offer, "OnMoneyClick").gameObject);
+		offer.watchAdButton = WatchAd("WatchAdItemButton", offer.gameObject);
+		(g.paintItemControl, g.paintScroller) = Items<PaintItemControl>("Paint", ui, offer, ItemBuyButton.ItemType.paint);
+		(g.wheelControl, g.wheelScroller) = Items<WheelItemControl>("Wheel", ui, offer, ItemBuyButton.ItemType.wheel);
+		(g.skinControl, g.skinScroller) = Items<SkinItemControl>("Skin", ui, offer, ItemBuyButton.ItemType.wheel);
+
+		var upgrade = Panel("UpgardeBanner", ui);
+		Tween(Btn("UpgradeButton", upgrade, g, "OnClickUpdate", "Upgrade").gameObject, "UpgradeButton");
+		g.upgradeTypePanel = Child("UpgradeTypePanel", upgrade).AddComponent<UnlockTypePanel>();
+		Main.Sington().GetGameDate().TryGetCustom("unlock_upgrade", out g.upgradeTypePanel.unLockItem);
+		g.upgradeTypePanel.watchUnlockRoot = Btn("WatchAdUpgradeButton", upgrade, g.upgradeTypePanel, "UnLockByWatchAd", "Upgrade by ad").gameObject;
+
+		ui.SetActive(true);
+		foreach (var name in new[] { "CarLock", "PaintBanner", "WheelBanner", "SkinBanner", "UpgardeBanner", "UnlockItemOffer" }) GameObject.Find(name).SetActive(false);
+		holder.SetActive(true);
+	}
+
+	static ThreeStateButton Tab(string name, GameObject parent)
+	{
+		var b = Btn(name, parent, null, null, name.Replace("Button", "").Replace("Tab", ""));
+		return b.gameObject.AddComponent<ThreeStateButton>();
+	}
+
+	static List<PropertyDisplayer> Bars(string name, GameObject parent)
+	{
+		var bars = new List<PropertyDisplayer>();
+		for (int i = 0; i < 5; i++)
+		{
+			var p = Child(name + i, parent).AddComponent<PropertyDisplayer>();
+			p.nowImage = Child("Now", p.gameObject).AddComponent<Image>();
+			p.maxImage = Child("Max", p.gameObject).AddComponent<Image>();
+			bars.Add(p);
+		}
+		return bars;
+	}
+
+	/// <summary>An inactive cell template (a scroller's cellViewPrefab): icon, lock and price; with a list it also sells
+	/// its item (ItemBuyButton, a tap offering the coin price).</summary>
+	static CarItemsView Cell(string name, GameObject parent, ItemListCtrl list, NewUnlockItem offer, ItemBuyButton.ItemType type = ItemBuyButton.ItemType.car)
+	{
+		var go = Child(name, parent);
+		go.SetActive(false);
+		var cell = go.AddComponent<CarItemsView>();
+		cell.cellIdentifier = name;
+		cell.icon = Child("Icon", go).AddComponent<Image>();
+		cell.lockIcon = Child("Lock", go);
+		cell.price = Label("Price", go);
+		if (list == null) return cell;
+		list.copyobj = go;
+		var buy = go.AddComponent<ItemBuyButton>();
+		buy.datalist = list;
+		buy.buyUnlcokButton = offer;
+		buy.type = type;
+		buy.paintColor = cell.icon;
+		buy.button = go.AddComponent<Image>();
+		buy.carlock = cell.lockIcon.AddComponent<Image>();
+		buy.needmoney = cell.price;
+		go.AddComponent<Button>().onClick.AddPersistentListener(buy, "OnClick", true);
+		return cell;
+	}
+
+	static (T, EnhancedUI.EnhancedScroller.EnhancedScroller) Items<T>(string kind, GameObject parent, NewUnlockItem offer, ItemBuyButton.ItemType type) where T : PaintItemControl
+	{
+		var banner = Panel(kind + "Banner", parent);
+		var go = Child(kind + "List", banner);
+		var control = go.AddComponent<T>();
+		control.scroller = go.AddComponent<EnhancedUI.EnhancedScroller.EnhancedScroller>();
+		control.cellViewPrefab = Cell(kind + "Cell", go, go.AddComponent<ItemListCtrl>(), offer, type);
+		return (control, control.scroller);
+	}
+
+	static WatchAdToUnlockItem WatchAd(string name, GameObject parent)
+	{
+		var w = Child(name, parent).AddComponent<WatchAdToUnlockItem>();
+		w.info = Label(name + "Info", w.gameObject, "Watch an ad to unlock it").gameObject;
+		w.gameObject.AddComponent<Button>().onClick.AddPersistentListener(w, "OnClick");
+		Label(name + "Text", w.gameObject, "Watch ad");
+		return w;
 	}
 
 	static GameObject Child(string name, GameObject parent)

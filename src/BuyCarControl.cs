@@ -41,6 +41,7 @@ public class BuyCarControl : MonoBehaviour, IEnhancedScrollerDelegate {
 	{
 		CarItemsView cell = (CarItemsView)s.GetCellView (cellViewPrefab);
 		GDECarData car = Garage.garage.cars [dataIndex];
+		cell.name = car.Key;
 		cell.SetData (null, CarItemsView.ItemType.car);
 		// A car's key is also its icon name.
 		cell.Show (Resources.Load<Sprite> ("Icon/" + car.Key), Color.white, car.isunlock, car.unLockItem.coin);

@@ -53,7 +53,12 @@ public class PaintItemControl : MonoBehaviour, IEnhancedScrollerDelegate {
 	public EnhancedScrollerCellView GetCellView(EnhancedScroller s, int dataIndex, int cellIndex)
 	{
 		CarItemsView cell = (CarItemsView)s.GetCellView (cellViewPrefab);
+		cell.name = Items [dataIndex].Key;
 		cell.SetData (Items [dataIndex], Type);
+		// A cell with an ItemBuyButton beside it also offers its item for coins while locked.
+		ItemBuyButton buy = cell.GetComponent<ItemBuyButton> ();
+		if (buy != null)
+			buy.LoadData (Items [dataIndex]);
 		return cell;
 	}
 }
