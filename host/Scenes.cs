@@ -77,7 +77,7 @@ public static class Scenes
 
 	/// <summary>The garage: the car list and the paint, wheel and skin lists under their tabs, the shown bus, the stats
 	/// bars, the car's unlock and upgrade panels, Play and Back, and its top bar with the coins. Built inactive, so
-	/// each script wakes with its fields set; the banners the first tab does not show start hidden.</summary>
+	/// each script wakes with its fields set; Garage hides the banners of the tabs not chosen.</summary>
 	static void Garage()
 	{
 		var ui = new GameObject("GarageUI");
@@ -127,12 +127,9 @@ public static class Scenes
 		unlock.coinPriceText = Label("CoinUnlockPrice", unlock.coinUnlockRoot);
 		g.watchadButton = Btn("WatchAdCarButton", carLock, unlock, "UnLockByWatchAd", "Watch ad").gameObject;
 
-		var offer = Child("UnlockItemOffer", ui).AddComponent<NewUnlockItem>();
-		offer.moneyText = Label("UnlockItemPrice", Btn("BuyItemButton", offer.gameObject, offer, "OnMoneyClick").gameObject);
-		offer.watchAdButton = WatchAd("WatchAdItemButton", offer.gameObject);
-		(g.paintItemControl, g.paintScroller) = Items<PaintItemControl>("Paint", ui, offer, ItemBuyButton.ItemType.paint);
-		(g.wheelControl, g.wheelScroller) = Items<WheelItemControl>("Wheel", ui, offer, ItemBuyButton.ItemType.wheel);
-		(g.skinControl, g.skinScroller) = Items<SkinItemControl>("Skin", ui, offer, ItemBuyButton.ItemType.wheel);
+		(g.paintItemControl, g.paintScroller) = Items<PaintItemControl>("Paint", ui, ItemBuyButton.ItemType.paint);
+		(g.wheelControl, g.wheelScroller) = Items<WheelItemControl>("Wheel", ui, ItemBuyButton.ItemType.wheel);
+		(g.skinControl, g.skinScroller) = Items<SkinItemControl>("Skin", ui, ItemBuyButton.ItemType.wheel);
 
 		var upgrade = Panel("UpgardeBanner", ui);
 		Tween(Btn("UpgradeButton", upgrade, g, "OnClickUpdate", "Upgrade").gameObject, "UpgradeButton");
@@ -141,7 +138,7 @@ public static class Scenes
 		g.upgradeTypePanel.watchUnlockRoot = Btn("WatchAdUpgradeButton", upgrade, g.upgradeTypePanel, "UnLockByWatchAd", "Upgrade by ad").gameObject;
 
 		ui.SetActive(true);
-		foreach (var name in new[] { "CarLock", "PaintBanner", "WheelBanner", "SkinBanner", "UpgardeBanner", "UnlockItemOffer" }) GameObject.Find(name).SetActive(false);
+		carLock.SetActive(false);
 		holder.SetActive(true);
 	}
 
@@ -174,7 +171,7 @@ public static class Scenes
 		cell.cellIdentifier = name;
 		cell.icon = Child("Icon", go).AddComponent<Image>();
 		cell.lockIcon = Child("Lock", go);
-		cell.price = Label("Price", go);
+		cell.price = Label("Price", cell.lockIcon);
 		if (list == null) return cell;
 		list.copyobj = go;
 		var buy = go.AddComponent<ItemBuyButton>();
@@ -189,9 +186,14 @@ public static class Scenes
 		return cell;
 	}
 
-	static (T, EnhancedUI.EnhancedScroller.EnhancedScroller) Items<T>(string kind, GameObject parent, NewUnlockItem offer, ItemBuyButton.ItemType type) where T : PaintItemControl
+	/// <summary>A tab's banner: the item list and the coin offer (hidden until a locked item is tapped).</summary>
+	static (T, EnhancedUI.EnhancedScroller.EnhancedScroller) Items<T>(string kind, GameObject parent, ItemBuyButton.ItemType type) where T : PaintItemControl
 	{
 		var banner = Panel(kind + "Banner", parent);
+		var offer = Child("UnlockItemOffer", banner).AddComponent<NewUnlockItem>();
+		offer.moneyText = Label("UnlockItemPrice", Btn("BuyItemButton", offer.gameObject, offer, "OnMoneyClick").gameObject);
+		offer.watchAdButton = WatchAd("WatchAdItemButton", offer.gameObject);
+		offer.gameObject.SetActive(false);
 		var go = Child(kind + "List", banner);
 		var control = go.AddComponent<T>();
 		control.scroller = go.AddComponent<EnhancedUI.EnhancedScroller.EnhancedScroller>();
@@ -203,6 +205,7 @@ public static class Scenes
 	{
 		var w = Child(name, parent).AddComponent<WatchAdToUnlockItem>();
 		w.info = Label(name + "Info", w.gameObject, "Watch an ad to unlock it").gameObject;
+		w.info.SetActive(false);
 		w.gameObject.AddComponent<Button>().onClick.AddPersistentListener(w, "OnClick");
 		Label(name + "Text", w.gameObject, "Watch ad");
 		return w;

@@ -651,13 +651,10 @@ public class Garage : SDKComponent
 
 	}
 
-	/// <summary>
-	/// Unlike the other tabs, this one does not touch "SkinBanner", so a decal banner left open
-	/// stays visible.
-	/// </summary>
 	public void BuyCarClick(){
 		UITween.HideTween ("PaintBanner", true);
 		UITween.HideTween ("WheelBanner", true);
+		UITween.HideTween ("SkinBanner", true);
 		UITween.ShowTween ("BuyCarBanner", true);
 		UITween.HideTween ("UpgardeBanner", true);
 
