@@ -25,7 +25,7 @@ public class GameDataTests
 		Assert.Equal(new[] { "car1", "car2" }, main.GetKeysBySchema("Car"));
 		GDECarData car;
 		main.GetGameDate().TryGetCustom("car1", out car);
-		Assert.Equal(("paint_1", 2, "Null"), (car.nowpaint.Key, car.paint_list.Count, car.unLockItem.unlockType.Key));
+		Assert.Equal(("paint_1", 4, "Null"), (car.nowpaint.Key, car.paint_list.Count, car.unLockItem.unlockType.Key));
 		Assert.Null(main.GetNowLevelData(99));
 	}
 
