@@ -95,7 +95,7 @@ public class GarageTests
 	[Fact]
 	public void CustomisePreviewsBuysWithCoinsAndRevertsLockedPartsOnLeaving()
 	{
-		var g = Open();
+		Open();
 		var bus = GameObject.Find("PartyBus1(Clone)").GetComponent<PartyBus>();
 		Tap("PaintTab");
 		Tap("paint_2");
@@ -122,7 +122,7 @@ public class GarageTests
 	[Fact]
 	public void PlayRevertsLockedPartsSavesTheCarAndGoesOnFromTheModeSelectPanel()
 	{
-		var g = Open();
+		Open();
 		Tap("SkinTab");
 		Tap("skin_2");
 		Tap("PlayButton");
