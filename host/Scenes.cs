@@ -52,6 +52,77 @@ public static class Scenes
 		cover.destStar3 = Label("DestStar3", levelPanel);
 		Btn("CloseLevelPanelButton", levelPanel, cover, "HideLevelPanel", "Close");
 		foreach (var p in new[] { setting, freePanel, levelPanel }) p.SetActive(false);
+		TopBar(root);
+	}
+
+	/// <summary>The menu's top bar (dialog, shop, news and remove-ads buttons), the special offer with its unlock panel, the
+	/// level mode's unlock for money and the first-purchase keeper.</summary>
+	static void TopBar(GameObject root)
+	{
+		new GameObject("FirstPurchaseSingleton").AddComponent<FirstPurchaseSingleton>();
+		var bar = Child("TopBar", root);
+		bar.SetActive(false); // TopBarW wires its buttons in Awake, so they are set first
+		var top = bar.AddComponent<TopBarW>();
+		Button Plain(string name, GameObject parent, string label)
+		{
+			var b = Child(name, parent).AddComponent<Button>();
+			Label(name + "Text", b.gameObject, label);
+			return b;
+		}
+		ThreeStateButton State(string name, string label) { return Plain(name, bar, label).gameObject.AddComponent<ThreeStateButton>(); }
+		top.dailyButton = State("DailyButton", "Daily");
+		top.photosButton = State("PhotoButton", "Photos");
+		top.firstPuechaseButton = State("FirstPurchaseButton", "First Purchase");
+		top.newsButton = State("NewsButton", "News");
+		top.cashButton = Plain("CashButton", bar, "Coins");
+		Tween(Child("CoinAdder", top.cashButton.gameObject), "CoinAdder");
+		top.golaButton = Plain("GoldButton", bar, "Gold");
+		Tween(Child("GoldAdder", top.golaButton.gameObject), "GoldAdder");
+		Btn("TopBackButton", bar, top, "OnBack", "Back");
+		bar.AddComponent<FirstPurchaseCheckButton>().target = top.firstPuechaseButton.gameObject;
+		var removeAd = Child("RemoveAdButton", bar);
+		removeAd.AddComponent<Image>();
+		removeAd.AddComponent<RemoveAdButton>();
+		Label("RemoveAdButtonText", removeAd, "Remove Ads");
+		bar.SetActive(true);
+
+		var offer = Child("SpecialOffer", root);
+		var scroll = offer.AddComponent<SpecialOffserScroll>();
+		var entry = Child("SpecialOfferEntry", offer);
+		var detect = offer.AddComponent<WidgetConflictDetect>();
+		detect.setActiveItems.Add(entry);
+		detect.conflictWidgets.AddRange(new[] { WidgetName.ShopPanle, WidgetName.GoldShopPanel, WidgetName.DailyPanel, WidgetName.PhotoPanel, WidgetName.FirstPurchasePanel });
+		scroll.specialTimerRoot = Btn("SpecialOfferButton", entry, scroll, "showSpecialOfferItems").gameObject;
+		scroll.showingTimeRemains.Add(Label("SpecialOfferShowTime", scroll.specialTimerRoot));
+		scroll.waitingTimeRemain = Label("SpecialOfferWaitTime", offer);
+		var items = Panel("SpecialOfferItems", offer);
+		scroll.specialItemsPanelRoot = items;
+		for (int n = 1; n <= 2; n++)
+		{
+			var layout = new SpecialOffserScroll.ItemsLayout { layoutRoot = Child("OfferLayout" + n, items) };
+			layout.oldPriceText = Label("OfferOldPrice" + n, layout.layoutRoot);
+			for (int i = 1; i <= n; i++)
+			{
+				var icon = Child("OfferIcon" + n + i, layout.layoutRoot);
+				icon.AddComponent<Image>();
+				layout.iconImages.Add(icon.AddComponent<ImageSpriteSizeSetter>());
+				layout.itemInfoTexts.Add(Label("OfferText" + n + i, layout.layoutRoot));
+			}
+			if (n == 2) layout.itemConnectors.Add(Child("OfferPlus", layout.layoutRoot));
+			scroll.layouts.Add(layout);
+		}
+		scroll.unlockPanel = Object.Instantiate(Resources.Load<GameObject>("UIPrefab/UnlockTypePanel"), items.transform).GetComponent<UnlockTypePanel>();
+		scroll.unlockPanel.name = "UnlockTypePanel";
+		Btn("CloseSpecialOfferButton", items, scroll, "hideSpecialOfferItems", "Close");
+
+		var mode = Child("LevelModeUnlock", root.transform.Find("LevelModePanel").gameObject).AddComponent<UnlockModePanel>();
+		mode.key = "LevelModeKey";
+		mode.moenyNum = "1.99";
+		mode.analyticsKey = "Level Mode";
+		mode.useAnalytics = true;
+		mode.moneyText = Label("LevelModePrice", Btn("LevelModeBuyButton", mode.gameObject, mode, "OnrealMoneyBuy").gameObject);
+		mode.rewardEvent = new UnityEngine.Events.UnityEvent();
+		mode.rewardEvent.AddPersistentListener(root.GetComponent<Cover>(), "UnlockLevelMode");
 	}
 
 	/// <summary>The loading screen: its progress text and bar while it loads the scene named in Loading.loadName.</summary>

@@ -46,6 +46,8 @@ public class FirstPurchaseItem : SDKComponent
 	void Start ()
 	{
 		gameObject.GetComponent<Button> ().onClick.AddListener (OnPurchaseClick);
+		// The item set in the inspector names its key; the labels are filled from its data.
+		FillInfo (GDEDataExtensions.TryGetCustom<GameDataEditor.GDEUnLockItemData>(item.Key));
 	}
 	/// <summary>
 	/// Refills every label from the data and renames the game object after the item actually being

@@ -79,13 +79,12 @@ public class SpecialOffserScroll : AnalyticsEvent {
     }
 
     /// <summary>
-    /// Searches forward from preIndex + 2, wrapping, over Count - 1 slots. With 4 offers and
-    /// preIndex 1 it checks 3, 0, 1; with -1 it checks 1, 2, 3. Returns null when nothing passes or
+    /// Searches forward from preIndex + 1, wrapping, over Count - 1 slots. With 4 offers and
+    /// preIndex 1 it checks 2, 3, 0; with -1 it checks 0, 1, 2. Returns null when nothing passes or
     /// there are fewer than two offers.
     /// </summary>
     public GDESpecialOfferData GetNextAvailableData(int preIndex)
     {
-        preIndex++;
         GDESpecialOfferData ret = null;
         int checkIndex = 0;
 
@@ -252,16 +251,17 @@ public class SpecialOffserScroll : AnalyticsEvent {
         string info = offer.unLockItem.info;
         List<string> ret = new List<string>();
 
+        // The offer's own text when it has one, else one text per item.
         if (info != null)
+        {
+            ret.Add(info);
+        }
+        else
         {
             for (int i = 0; i < offer.items.Count; i++)
             {
                 ret.Add(offer.items[i].info);
             }
-        }
-        else
-        {
-            ret.Add(info);
         }
 
 
