@@ -82,6 +82,7 @@ public static class Scenes
 		bar.AddComponent<FirstPurchaseCheckButton>().target = top.firstPuechaseButton.gameObject;
 		var removeAd = Child("RemoveAdButton", bar);
 		removeAd.AddComponent<Image>();
+		removeAd.AddComponent<ButtonScaleTween_FlyReward>(); // the press, so the release reaches RemoveAdButton
 		removeAd.AddComponent<RemoveAdButton>();
 		Label("RemoveAdButtonText", removeAd, "Remove Ads");
 		bar.SetActive(true);
