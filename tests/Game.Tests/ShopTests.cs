@@ -183,4 +183,41 @@ public class ShopTests
 		Tap("RemoveAdButton");
 		Assert.Equal(0, Widgets.nowStackSize);
 	}
+
+	[Fact]
+	public void SoldOutItemsSkipTheirOfferAndCannotBeBoughtAgain()
+	{
+		World.Fresh();
+		Main.Sington();
+		GDEDataExtensions.TryGetCustom<GDEUnLockItemData>("unlock_car2").goodCount = 0;
+		GDEDataExtensions.TryGetCustom<GDEUnLockItemData>("unlock_starter_pack").goodCount = 0;
+		PlayerPrefs.SetString(RatemeLevelHandler.nowLevelPrefsKey, "1,2,3");
+		Menu();
+		Assert.Equal("Map and coins", Text("OfferText21"));
+		Tap("FirstPurchaseButton");
+		Assert.True(Go("SoldOut"));
+		Assert.Null(Go("Discount"));
+		var log = new StringWriter();
+		var stdout = System.Console.Out;
+		System.Console.SetOut(log);
+		Tap("unlock_starter_sale");
+		System.Console.SetOut(stdout);
+		Assert.DoesNotContain("Unibill", log.ToString());
+	}
+
+	[Fact]
+	public void FreeCoinsWaitIsKeptAcrossARestartUntilItRunsOut()
+	{
+		World.Fresh();
+		double now = System.DateTime.Now.DayOfYear * 86400.0 + System.DateTime.Now.TimeOfDay.TotalSeconds;
+		PlayerPrefs.SetInt("CanWatch", 0);
+		PlayerPrefs.SetString("LastReTime", (now + 90).ToString());
+		Menu();
+		Tap("CashButton");
+		Assert.Equal((Vector3.one, "2"), (Go("Wait").transform.localScale, Text("WaitMinutes")));
+		PlayerPrefs.SetString("LastReTime", (now - 1).ToString());
+		Menu();
+		Tap("CashButton");
+		Assert.Equal((1, Vector3.one), (PlayerPrefs.GetInt("CanWatch"), Go("NoAdToWatch").transform.localScale));
+	}
 }
