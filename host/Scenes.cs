@@ -474,12 +474,6 @@ public static class Scenes
 		road.mapsAnlge = new List<Vector3> { Vector3.zero, Vector3.zero };
 		road.endMapPosition = new Vector3(130, 0, 260);
 		road.endMapAngle = new Vector3(0, 270, 0);
-		var weather = Child("RoadWeather", tools).AddComponent<SceneChanger>();
-		weather.sky = Resources.Load<Material>("Sky");
-		weather.snow1 = Child("SmallSnow", weather.gameObject);
-		weather.snow2 = Child("BigSnow", weather.gameObject);
-		weather.snow1.SetActive(false);
-		weather.snow2.SetActive(false);
 
 		var props = Child("DesignProps", tools);
 		Material wood = Resources.Load<Material>("Materials/Wood"), glass = Resources.Load<Material>("Materials/Glass");
@@ -519,7 +513,7 @@ public static class Scenes
 		Child("DetachedChild", Child("ParentHolder", tools)).AddComponent<SetParent>();
 		var model = Child("CountedModel", tools);
 		model.AddComponent<MeshFilter>().sharedMesh = new Mesh { triangles = new int[36] };
-		Child("Wheel", model).AddComponent<MeshFilter>().sharedMesh = new Mesh { triangles = new int[24] };
+		Child("ModelWheel", model).AddComponent<MeshFilter>().sharedMesh = new Mesh { triangles = new int[24] };
 		model.AddComponent<TriangleCounter>().includeChildrend = true;
 		var trash = Child("CrossTrash", Child("TrashCross", tools)).AddComponent<TrashRandom>();
 		trash.transform.parent.gameObject.AddComponent<TrafficCross>();

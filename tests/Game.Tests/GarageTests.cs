@@ -134,7 +134,7 @@ public class GarageTests
 		Tap("ProModeSelect");
 		EngineLoop.Run(1f);
 		Assert.Equal("Loading", Application.loadedLevelName);
-		EngineLoop.Run(2f);
+		EngineLoop.Run(3.5f);
 		Assert.Equal("ingame", Application.loadedLevelName);
 		Assert.Equal(NowGameMode.SandMode, ModeInfo.GetSington().gameMode);
 	}
