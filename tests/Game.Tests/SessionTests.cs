@@ -200,4 +200,18 @@ public class SessionTests
 		Assert.Null(GameObject.Find("BlackEffect"));
 		Assert.True(GameObject.Find("CloseDoorButton"));
 	}
+
+	[Fact]
+	public void ClearingTheRoutesRemovesEveryDrawnPath()
+	{
+		var rule = Session();
+		rule.trafficNavitation.AddNavigation(rule.userCar.transform, GameObject.Find("FinalPoint").transform);
+		var paths = rule.trafficNavitation.targetNavigationList.ToArray();
+		Assert.Equal(2, paths.Length);
+		foreach (var path in paths) path.mapNavigation.items.Add(new GameObject("RouteItem").AddComponent<UnityEngine.UI.Image>());
+		rule.ClearExtraPoint();
+		Do("wait 0.1");
+		Assert.Null(GameObject.Find("RouteItem"));
+		Assert.Empty(rule.trafficNavitation.targetNavigationList);
+	}
 }
