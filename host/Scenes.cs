@@ -175,6 +175,9 @@ public static class Scenes
 		ctrl.rewardmoney = Label("ResultMoney", ctrl.resultPanel);
 		SessionExits(ctrl.resultPanel, rule, "Result");
 
+		var modeUI = ui.AddComponent<FreeModeUI>();
+		modeUI.freeModeUI = new[] { Btn("FreeExitButton", hud, rule, "OnExit", "Finish").gameObject };
+		modeUI.nomalModeUI = new GameObject[0];
 		rule.blackPanel = Child("BlackPanel", ui).AddComponent<Image>();
 		ruleObject.SetActive(true);
 	}
