@@ -166,10 +166,12 @@ public static class Scenes
 		Tween(winButtons, "winOverButton");
 		Btn("NextLevelButton", winButtons, rule, "OnNextLevel", "Next");
 		var video = Child("VideoRewardButton", winButtons);
+		video.SetActive(false);
 		rule.additionRewardButton = video.AddComponent<RewardWatchAdButton>();
 		video.AddComponent<Button>().onClick.AddPersistentListener(rule.additionRewardButton, "OnClickWatchVideo");
 		rule.additionRewardButton.adStateAvailableText = Label("VideoRewardText", video, "Watch a video: more coins");
 		rule.additionRewardButton.adStateNoAvailableText = Label("NoVideoRewardText", video, "No video now");
+		video.SetActive(true);
 		SessionExits(winButtons, rule, "Win");
 		ctrl.resultPanel = Child("ResultPanel", ui);
 		ctrl.rewardmoney = Label("ResultMoney", ctrl.resultPanel);
