@@ -307,15 +307,20 @@ public static class Scenes
 		Tween(winButtons, "winOverButton");
 		Btn("NextLevelButton", winButtons, rule, "OnNextLevel", "Next");
 		var video = Child("VideoRewardButton", winButtons);
+		video.SetActive(false);
 		rule.additionRewardButton = video.AddComponent<RewardWatchAdButton>();
 		video.AddComponent<Button>().onClick.AddPersistentListener(rule.additionRewardButton, "OnClickWatchVideo");
 		rule.additionRewardButton.adStateAvailableText = Label("VideoRewardText", video, "Watch a video: more coins");
 		rule.additionRewardButton.adStateNoAvailableText = Label("NoVideoRewardText", video, "No video now");
+		video.SetActive(true);
 		SessionExits(winButtons, rule, "Win");
 		ctrl.resultPanel = Child("ResultPanel", ui);
 		ctrl.rewardmoney = Label("ResultMoney", ctrl.resultPanel);
 		SessionExits(ctrl.resultPanel, rule, "Result");
 
+		var modeUI = ui.AddComponent<FreeModeUI>();
+		modeUI.freeModeUI = new[] { Btn("FreeExitButton", hud, rule, "OnExit", "Finish").gameObject };
+		modeUI.nomalModeUI = new GameObject[0];
 		rule.blackPanel = Child("BlackPanel", ui).AddComponent<Image>();
 		ruleObject.SetActive(true);
 	}
