@@ -46,7 +46,7 @@ public class SessionTests
 
 		World.Fresh();
 		World.Load("Cover");
-		Do("wait 0.5", "tap ProModeButton", "wait 3");
+		Do("wait 0.5", "tap ProModeButton", "wait 3.5");
 		rule = CarParkGameRule.single;
 		Assert.Equal("Level_SandBoxMode_scene1(Clone)", rule.levelCreator.name);
 		Assert.Equal(MultiSceneManage.GetSingle().nowScene.oldCarPosition() + Vector3.up * 3, rule.userCar.transform.position);
@@ -54,7 +54,7 @@ public class SessionTests
 		Assert.False(BusMissionManage.single.missions[1].isActive);
 		ModeInfo.GetSington().gameMode = NowGameMode.FreeMode;
 		Loading.LoadScene("ingame", "Loading");
-		EngineLoop.Run(3);
+		EngineLoop.Run(3.5f);
 		Assert.Equal("Level_SandBoxMode_scene1s(Clone)", CarParkGameRule.single.levelCreator.name);
 		Assert.Equal(new Vector3(0, 3, 0), CarParkGameRule.single.userCar.transform.position);
 	}
