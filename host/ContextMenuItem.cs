@@ -14,8 +14,12 @@ public static class ContextMenuItem
 					foreach (ContextMenu a in m.GetCustomAttributes(typeof(ContextMenu), false))
 						if (a.menuItem == item && m.GetParameters().Length == 0)
 						{
+							Vector3 before = go.transform.position;
 							try { m.Invoke(m.IsStatic ? null : c, null); } catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
 							EngineLoop.Frame();
+							var mesh = go.GetComponent<MeshFilter>() ? go.GetComponent<MeshFilter>().sharedMesh : null;
+							Debug.Log(go.name + " " + item + ": position " + before + " -> " + go.transform.position
+								+ (mesh ? ", mesh " + mesh.vertexCount + " vertices, " + mesh.triangles.Length / 3 + " triangles" : ""));
 							return true;
 						}
 		return false;

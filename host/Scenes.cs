@@ -1,5 +1,6 @@
 // The scenes the code loads, each built with only the objects its scripts need (Unity's scenes are not here).
 using System.Text;
+using FluffyUnderware.Curvy;
 using milaTor.Widget;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,6 +53,7 @@ public static class Scenes
 		cover.destStar3 = Label("DestStar3", levelPanel);
 		Btn("CloseLevelPanelButton", levelPanel, cover, "HideLevelPanel", "Close");
 		foreach (var p in new[] { setting, freePanel, levelPanel }) p.SetActive(false);
+		FlyReward(root);
 	}
 
 	/// <summary>The loading screen: its progress text and bar while it loads the scene named in Loading.loadName.</summary>
@@ -71,6 +73,92 @@ public static class Scenes
 		item.traffic = Child("Traffic", root).AddComponent<EasyTrafficSystem>();
 		item.traffic.enabled = false;
 		item.directLight = Child("Directional Light", root).AddComponent<Light>().transform;
+		SplineTools(root);
+	}
+
+	/// <summary>The menu's flying gift: every interval it flies along one of its paths with the gift music; a tap opens its
+	/// dialog, whose Watch button plays a video for the reward (a life) and whose OK, No and close buttons close it.</summary>
+	static void FlyReward(GameObject root)
+	{
+		var control = Child("FlyRewardControl", root).AddComponent<FlyRewardControl>();
+		foreach (var y in new[] { 500f, 200f })
+		{
+			var path = Child("GiftPath" + y, control.gameObject).AddComponent<CurvySpline>();
+			foreach (var x in new[] { -100f, 640f, 1380f }) Child("CP" + x, path.gameObject).AddComponent<CurvySplineSegment>().transform.localPosition = new Vector3(x, y + (x == 640f ? 100f : 0f), 0);
+			control.pathList.Add(path);
+		}
+		control.flyingGift = Child("FlyingGift", control.gameObject);
+		control.flyingGift.AddComponent<FlyRewards>();
+		control.flyingGift.AddComponent<ButtonScaleTween_FlyReward>();
+		control.flyingGift.AddComponent<Button>().onClick.AddPersistentListener(control, "OnClickGift");
+		var fly = control.flyingGift.AddComponent<FlyFollowSpline>();
+		fly.Speed = 300;
+		fly.overEvents.AddPersistentListener(control, "ShowOver");
+		control.watchAdSucceedEvents.AddPersistentListener(PPAdder.GetSington(), "AddPlayerLife", 1);
+
+		var panel = Child("DialogPanel_FlyReward", root);
+		Tween(panel, "DialogPanel");
+		var dialog = control.dialogPanel_FlyReward = panel.AddComponent<DialogPanel_FlyReward>();
+		dialog.title = Label("GiftTitle", panel);
+		dialog.info = Label("GiftInfo", panel);
+		dialog.ok = Btn("GiftOKButton", panel, dialog, "OnOK", "OK").gameObject;
+		dialog.yes = Child("GiftWatchButton", panel);
+		var watch = dialog.yes.AddComponent<RewardWatchAdButton>();
+		dialog.yes.AddComponent<Button>().onClick.AddPersistentListener(watch, "OnClickWatchVideo");
+		Label("GiftWatchButtonText", dialog.yes, "Watch");
+		watch.showNoVailableAdDialog = false;
+		watch.availableActionButton = b => SDKManager.Instance().WatchRewardAd(b);
+		watch.finishWatchAdAction = dialog.OnWatchAdSucceed;
+		watch.noAvailableAction = dialog.OnNoAD;
+		dialog.no = Btn("GiftNoButton", panel, dialog, "OnNo", "No").gameObject;
+		dialog.closeButton = Btn("GiftCloseButton", panel, dialog, "OnNo").gameObject;
+		panel.SetActive(false);
+	}
+
+	/// <summary>The designer's spline tools, in a corner of the city map: mesh makers on their splines ("menu NAME UpdateMesh"),
+	/// an item and a plane that follow splines, and a road spline the raycast tool drops onto the ground below.</summary>
+	static void SplineTools(GameObject root)
+	{
+		var tools = Child("SplineTools", root);
+		tools.transform.localPosition = new Vector3(1000, 0, 1000);
+		var ground = Child("ToolGround", tools).AddComponent<BoxCollider>();
+		ground.center = new Vector3(0, -0.5f, 0);
+		ground.size = new Vector3(300, 1, 300);
+		CurvySpline Spline(string name, bool closed, params float[] xyz)
+		{
+			var s = Child(name, tools).AddComponent<CurvySpline>();
+			s.Closed = closed;
+			for (int i = 0; i < xyz.Length; i += 3)
+				Child("CP" + i / 3, s.gameObject).AddComponent<CurvySplineSegment>().transform.localPosition = new Vector3(xyz[i], xyz[i + 1], xyz[i + 2]);
+			return s;
+		}
+		T Maker<T>(string name, CurvySpline spline) where T : CurvySplineMeshMaker
+		{
+			var m = Child(name, tools).AddComponent<T>();
+			m.targetMeshFilter = m.gameObject.AddComponent<MeshFilter>();
+			m.targetCurvySpline = spline;
+			return m;
+		}
+		var road = Spline("ToolRoadSpline", false, 0, 0, 0, 30, 0, 0, 60, 0, 30, 60, 0, 60);
+		road.transform.localPosition = new Vector3(0, 5, 0);
+		var drop = road.gameObject.AddComponent<SetCuryPosition>();
+		drop.laymask = 1;
+		drop.add = 0.1f;
+		Maker<CurvySplineRectangleMaker>("TunnelMaker", road).rectangeSize = new Vector2(8, 5);
+		Maker<CurvySplineRoadMaker>("RoadMaker", road);
+		Maker<CurvySplinePlaneMaker>("PlaneMaker", Spline("ToolParkOutline", true, -20, 0, -20, -40, 0, -20, -40, 0, -40, -20, 0, -40));
+		Maker<CurvySplineSectionAssetMaker>("SectionMaker", Spline("ToolCurbSection", false, 0, 0, 0, 0.5f, 0.2f, 0, 1, 0.2f, 0));
+		var itemObject = Child("SplineItem", tools);
+		itemObject.SetActive(false); // its OnEnable starts it, so the scene's values come first
+		var item = itemObject.AddComponent<ItemFollowSpline>();
+		item.Spline = Spline("ToolLoopSpline", true, 0, 1, -60, 20, 1, -80, 0, 1, -100, -20, 1, -80);
+		item.Clamping = CurvyClamping.Loop;
+		item.Speed = 10;
+		itemObject.SetActive(true);
+		var plane = Child("FlyItem", tools).AddComponent<FlyFollowSpline>();
+		plane.Spline = Spline("ToolFlightSpline", false, -100, 30, 0, 0, 40, 50, 100, 30, 0);
+		plane.Speed = 20;
+		plane.UpdateIn = CurvyUpdateMethod.FixedUpdate;
 	}
 
 	static GameObject Child(string name, GameObject parent)

@@ -162,7 +162,7 @@ public class CurvySplineRectangleMaker : CurvySplineMeshMaker
                 else if(mirrorDirection == MirrorDirection.Vertical)
                 {
                     int[] mirrorTriangles = new int[] {
-                        4,5,4+sectionVertiesOffset, 5+sectionVertiesOffset,4+sectionVertiesOffset,5, sectionVertiesOffset,4+sectionVertiesOffset,5,
+                        4,5,4+sectionVertiesOffset, 5+sectionVertiesOffset,4+sectionVertiesOffset,5, sectionVertiesOffset,5+sectionVertiesOffset,5,
 					    5,0,sectionVertiesOffset, 0,1+sectionVertiesOffset,sectionVertiesOffset, 0,1,1+sectionVertiesOffset,
 
                     1,2,1+sectionVertiesOffset, 2,2+sectionVertiesOffset,1+sectionVertiesOffset, 2,3+sectionVertiesOffset,2+sectionVertiesOffset,

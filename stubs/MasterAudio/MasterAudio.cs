@@ -18,7 +18,7 @@ namespace DarkTonic.MasterAudio
 		{
 			Debug.Log("MasterAudio: playlist " + playlist);
 			var c = PlaylistController.InstanceByName(controller);
-			c.PlaylistName = playlist;
+			c.PlaylistName = c.startPlaylistName = playlist;
 			c.PlaylistState = PlaylistController.PlaylistStates.Playing;
 		}
 		public static void TriggerPlaylistClip(string controller, string clip)
