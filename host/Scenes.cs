@@ -144,7 +144,11 @@ public static class Scenes
 		var drop = road.gameObject.AddComponent<SetCuryPosition>();
 		drop.laymask = 1;
 		drop.add = 0.1f;
-		Maker<CurvySplineRectangleMaker>("TunnelMaker", road).rectangeSize = new Vector2(8, 5);
+		var tunnel = Maker<CurvySplineRectangleMaker>("TunnelMaker", road);
+		tunnel.rectangeSize = new Vector2(8, 5);
+		tunnel.hollowShapePercent = new Vector2(0.8f, 0.8f);
+		tunnel.hollowShapeCapFlag = true;
+		tunnel.mirrorDirection = CurvySplineRectangleMaker.MirrorDirection.Vertical;
 		Maker<CurvySplineRoadMaker>("RoadMaker", road);
 		Maker<CurvySplinePlaneMaker>("PlaneMaker", Spline("ToolParkOutline", true, -20, 0, -20, -40, 0, -20, -40, 0, -40, -20, 0, -40));
 		Maker<CurvySplineSectionAssetMaker>("SectionMaker", Spline("ToolCurbSection", false, 0, 0, 0, 0.5f, 0.2f, 0, 1, 0.2f, 0));

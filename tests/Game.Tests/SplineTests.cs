@@ -37,8 +37,6 @@ public class SplineTests
 		maker.Extrusion = MeshSegmentExtrusion.FixedF;
 		maker.ExtrusionParameter = 0.25f;
 		maker.hollowShapePercent = new Vector2(0.5f, 0.5f);
-		maker.hollowShapeCapFlag = true;
-		maker.mirrorDirection = CurvySplineRectangleMaker.MirrorDirection.Vertical;
 		maker.textureUnitSize = new Vector2(2, 2);
 		var mesh = Build(maker);
 		// 5 sections of 6 points, outer and inner; 4 gaps of 12 triangles each, then a 12-triangle cap at each end.
