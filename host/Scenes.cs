@@ -11,6 +11,10 @@ public static class Scenes
 	{
 		EngineLoop.RegisterScene("Cover", Cover);
 		EngineLoop.RegisterScene("Loading", Loading);
+		EngineLoop.RegisterScene("Help", Help);
+		EngineLoop.RegisterScene("TwoCityScene", TwoCityScene);
+		EngineLoop.RegisterScene("ingame", Ingame);
+		EngineLoop.RegisterScene("LevelSelect", LevelSelect);
 		foreach (string map in new[] { "scene1", "scene2" }) EngineLoop.RegisterScene(map, () => Map(map));
 	}
 
@@ -53,6 +57,8 @@ public static class Scenes
 		cover.destStar3 = Label("DestStar3", levelPanel);
 		Btn("CloseLevelPanelButton", levelPanel, cover, "HideLevelPanel", "Close");
 		foreach (var p in new[] { setting, freePanel, levelPanel }) p.SetActive(false);
+		CoverFlow(root, cover);
+		MapPicker(root, cover);
 		FlyReward(root);
 	}
 
@@ -62,6 +68,7 @@ public static class Scenes
 		var loading = new GameObject("Loading").AddComponent<Loading>();
 		loading.LoadingText = Label("LoadingText", loading.gameObject);
 		loading.LoadingImage = Child("LoadingBar", loading.gameObject).AddComponent<Image>();
+		LoadingFlow(loading);
 	}
 
 	/// <summary>A city map, loaded additively under the menu and the game: its root SceneItem, traffic (off until the map starts it) and light.</summary>
@@ -73,6 +80,7 @@ public static class Scenes
 		item.traffic = Child("Traffic", root).AddComponent<EasyTrafficSystem>();
 		item.traffic.enabled = false;
 		item.directLight = Child("Directional Light", root).AddComponent<Light>().transform;
+		root.AddComponent<CityScene>().sceneName = name;
 		SplineTools(root);
 	}
 
@@ -165,6 +173,297 @@ public static class Scenes
 		plane.UpdateIn = CurvyUpdateMethod.FixedUpdate;
 	}
 
+	/// <summary>Cover's scene flow: menu music, the exit dialog on Escape, the back button that closes the menu's
+	/// panels (hidden while none is open), the free-mode tip and the lock labels.</summary>
+	static void CoverFlow(GameObject root, Cover cover)
+	{
+		root.AddComponent<BGMStayCtrl>();
+		ExitCheck(root);
+		cover.freeTipsPrefabs = Resources.Load<GameObject>("freetips");
+		Label("FreeModeLockText", cover.LockFreemodeImage, "Locked");
+		Label("LevelModeLockText", cover.LockLevelmodeImage, "Locked");
+		var back = Child("BackButton", root).AddComponent<Button>();
+		var mainBack = back.gameObject.AddComponent<MainBackButton>();
+		mainBack.backButton = back;
+		mainBack.backSceneName = "";
+		mainBack.checkifNeedItem = true;
+	}
+
+	/// <summary>The loading screen counts its progress over two seconds, then fades into the scene (FadeEffect).</summary>
+	static void LoadingFlow(Loading loading)
+	{
+		loading.isAsync = false;
+		loading.keepTime = 2f;
+		var animate = loading.gameObject.AddComponent<LoadingAnimate>();
+		animate.loading = loading;
+		animate.car = Child("LoadingCar", loading.gameObject).AddComponent<RectTransform>();
+		ExitCheck(loading.gameObject);
+	}
+
+	/// <summary>The help page: its tween plays in as it opens; Back to the menu, Play on to level selection.</summary>
+	static void Help()
+	{
+		var root = new GameObject("Help");
+		root.AddComponent<BGMStayCtrl>();
+		ExitCheck(root);
+		var page = Child("HelpPage", root);
+		Tween(page, "Help");
+		page.transform.localScale = Vector3.zero;
+		Label("HelpText", page, "How to play");
+		var help = root.AddComponent<HelpCtrl>();
+		Btn("BackButton", page, help, "OnBack", "Back");
+		Btn("PlayButton", page, help, "OnPlay", "Play");
+	}
+
+	/// <summary>The second city map, added once a run beside the player's map by CityScene; it stays across loads.</summary>
+	static void TwoCityScene()
+	{
+		var city = new GameObject("TwoCityScene").AddComponent<CityScene>();
+		city.sceneName = "TwoCityScene";
+		city.dontDestoy = true;
+	}
+
+	/// <summary>Escape shows the exit dialog (Resources/ExitGame) in this scene.</summary>
+	static void ExitCheck(GameObject go)
+	{
+		go.AddComponent<CheckExitGame>().exitGamePrefab = Resources.Load<GameObject>("ExitGame");
+	}
+
+	/// <summary>The driving session (CarParkGameRule) on top of the city map it loads: follow camera, mission arrow,
+	/// minimaps, route guidance, the screen (CarParkUICtrl with its time, lines, panels and buttons) and the on-screen
+	/// pedals and wheel under controlRoot. The level and the bus come from Resources when the session starts.</summary>
+	static void Ingame()
+	{
+		var ruleObject = new GameObject("GameRule");
+		ruleObject.SetActive(false);
+		var rule = ruleObject.AddComponent<CarParkGameRule>();
+		rule.cameraList = new[] { "CarBack", "FristCamera", "CarTop" };
+		rule.MusicList = rule.MusicList_FreeMode = rule.MusicList_LevelMode = new[] { "Track1", "Track2" };
+		rule.ingameMission = new GameObject("InGameMission").AddComponent<InGameMission>();
+		new GameObject("BusStations").AddComponent<SetBus>();
+		var navigation = new GameObject("TrafficNavigation").AddComponent<TrafficNavigation>();
+		navigation.worldNavigationPathConfigure = new TrafficWorldNavigationItems();
+		navigation.mapNavigationPathConfigure = new TrafficMapNavigationItems();
+
+		var cam = new GameObject("FollowCamera");
+		cam.AddComponent<Camera>();
+		rule.followCamera = cam.AddComponent<SmoothFollow>();
+		var views = new System.Collections.Generic.List<SmoothFollowData>();
+		foreach (string view in new[] { "CarBack", "FristCamera", "CarTop", "CarBack2", "GetOnBus", "WorkView", "CameraSui" })
+			views.Add(new SmoothFollowData { name = view });
+		rule.followCamera.followDatas = views.ToArray();
+		rule.followCamera.nowFollowData = views[0];
+		rule.arrow = new GameObject("MissionArrow").AddComponent<MissionArrow>();
+		rule.arrow.arrowMat = new Material((Shader)null);
+		rule.arrow.target = Child("ArrowAnchor", cam).transform;
+
+		var ui = new GameObject("UI");
+		ui.AddComponent<Canvas>();
+		var ctrl = rule.uiCtrl = ui.AddComponent<CarParkUICtrl>();
+		ctrl.missionUiControl = Child("MissionPanel", ui).AddComponent<MissionUiControl>();
+		rule.minimap = MiniMapOf("MiniMap", ui, false);
+		MiniMapOf("DrivingViewMap", ui, true);
+		ctrl.timeRoot = Child("TimeRoot", ui);
+		ctrl.gameTime = Label("GameTime", ctrl.timeRoot);
+		ctrl.bestTime = Label("BestTime", ctrl.timeRoot);
+		for (int i = 1; i <= 3; i++) Tween(Child("BestStar" + i, ctrl.timeRoot), "BestStar" + i);
+		ctrl.infoText = Label("InfoText", ui);
+		ctrl.missionInfoText = Label("MissionInfoText", ui);
+		ctrl.rewardText = Label("RewardText", ui);
+		Tween(Child("UIBusInfo", ui), "UIBusInfo");
+
+		var hud = Child("HUD", ui);
+		ctrl.engineStarHideItem.Add(hud);
+		Btn("PauseButton", hud, rule, "ShowPause", "Pause");
+		Btn("CameraButton", hud, rule, "CameraNextChange", "Camera");
+		Btn("ResetPositionButton", hud, rule, "OnResetPosition", "Reset Position");
+		ctrl.enginStarButton = Btn("EngineStartButton", ui, rule, "EngineClicked", "Start Engine").gameObject;
+		ctrl.enginStarButton.SetActive(false);
+		rule.engineTween = Child("EnginStart", ui).AddComponent<UITween>();
+		rule.engineTween.tweenName = "EnginStart";
+		rule.engineTween.showTime = 1f;
+		ctrl.openDoorButton = Btn("OpenDoorButton", ui, rule, "OpenDoor", "Open Door").gameObject;
+		ctrl.closeDoorButton = Btn("CloseDoorButton", ui, rule, "CloseDoor", "Close Door").gameObject;
+		ctrl.skipWalkingAnimationButton = Btn("SkipWalkButton", ui, rule, "SkipWalk", "Skip");
+
+		rule.controlRoot = Child("Controls", ui);
+		rule.controlRoot.AddComponent<CnControls.DpadInputHelper>();
+		foreach (var (name, axis, value) in new[] { ("Gas", "Vertical", 1f), ("Brake", "Vertical", -1f), ("Left", "Horizontal", -1f), ("Right", "Horizontal", 1f) })
+		{
+			var pedal = Child(name, rule.controlRoot).AddComponent<CnControls.DpadAxis>();
+			pedal.AxisName = axis;
+			pedal.AxisMultiplier = value;
+		}
+
+		ctrl.pausePanel = Child("PausePanel", ui);
+		Btn("ResumeButton", ctrl.pausePanel, rule, "HidePause", "Resume");
+		SessionExits(ctrl.pausePanel, rule, "Pause");
+		ctrl.failPanel = Child("FailPanel", ui);
+		Label("FailTitle", ctrl.failPanel, "Level Failed");
+		SessionExits(ctrl.failPanel, rule, "Fail");
+		SkipLevel(ctrl.failPanel);
+		ctrl.winPanel = Child("WinPanel", ui);
+		Label("WinTitle", ctrl.winPanel, "Level Complete");
+		for (int i = 1; i <= 3; i++) Tween(Child("Star" + i, ctrl.winPanel), "Star" + i);
+		var winInfo = Child("WinInfo", ctrl.winPanel);
+		Tween(winInfo, "winOver");
+		ctrl.starMoney = Label("StarMoney", winInfo);
+		ctrl.starInfo = Label("StarInfo", winInfo);
+		ctrl.timeMoney = Label("TimeMoney", winInfo);
+		ctrl.timeInfo = Label("TimeInfo", winInfo);
+		ctrl.peopleMoney = Label("PeopleMoney", winInfo);
+		ctrl.goodMoney = Label("GoodMoney", winInfo);
+		ctrl.goodInfo = Label("GoodInfo", winInfo);
+		ctrl.totalMoney = Label("TotalMoney", winInfo);
+		rule.RewordText = Label("RewardTextAnimation", winInfo);
+		Tween(rule.RewordText.gameObject, "RewardTextAnimation");
+		rule.RewordText.gameObject.SetActive(false);
+		var winButtons = Child("WinButtons", ctrl.winPanel);
+		Tween(winButtons, "winOverButton");
+		Btn("NextLevelButton", winButtons, rule, "OnNextLevel", "Next");
+		var video = Child("VideoRewardButton", winButtons);
+		rule.additionRewardButton = video.AddComponent<RewardWatchAdButton>();
+		video.AddComponent<Button>().onClick.AddPersistentListener(rule.additionRewardButton, "OnClickWatchVideo");
+		rule.additionRewardButton.adStateAvailableText = Label("VideoRewardText", video, "Watch a video: more coins");
+		rule.additionRewardButton.adStateNoAvailableText = Label("NoVideoRewardText", video, "No video now");
+		SessionExits(winButtons, rule, "Win");
+		ctrl.resultPanel = Child("ResultPanel", ui);
+		ctrl.rewardmoney = Label("ResultMoney", ctrl.resultPanel);
+		SessionExits(ctrl.resultPanel, rule, "Result");
+
+		rule.blackPanel = Child("BlackPanel", ui).AddComponent<Image>();
+		ruleObject.SetActive(true);
+	}
+
+	/// <summary>A panel's way out of the session: again, the menu and level select.</summary>
+	static void SessionExits(GameObject panel, CarParkGameRule rule, string prefix)
+	{
+		Btn(prefix + "ResetButton", panel, rule, "OnReset", "Restart");
+		Btn(prefix + "MenuButton", panel, rule, "OnMenu", "Menu");
+		Btn(prefix + "LevelSelectButton", panel, rule, "OnLevelSelect", "Levels");
+	}
+
+	static MiniMap MiniMapOf(string name, GameObject parent, bool drivingView)
+	{
+		var go = Child(name, parent);
+		go.SetActive(false);
+		var map = go.AddComponent<MiniMap>();
+		map.isDrivingViewMap = drivingView;
+		map.mapContent = Child("MapContent", go).AddComponent<RectTransform>();
+		go.SetActive(true);
+		return map;
+	}
+
+	/// <summary>The menu's map picker, opened by its Maps button: SceneSelect with one SceneButton tile a map made by
+	/// LevelListMaker, the tiles' buy buttons placed at BuyPosition1/2, MapViewInfo, LockMapButton; and the star bars
+	/// (SetStarFill) of the mode unlock panels.</summary>
+	static void MapPicker(GameObject root, Cover cover)
+	{
+		foreach (var (now, dest) in new[] { (cover.nowStar, cover.destStar), (cover.nowStar2, cover.destStar2) })
+		{
+			var fill = Img("StarFill", now.transform.parent.gameObject).gameObject.AddComponent<SetStarFill>();
+			fill.CurValueText = now;
+			fill.maxValueText = dest;
+		}
+		var panel = Child("MapSelectPanel", root);
+		panel.SetActive(false);
+		var open = Child("MapButton", root).AddComponent<Button>();
+		open.onClick.AddPersistentListener(panel, "SetActive", true);
+		Label("MapButtonText", open.gameObject, "Maps");
+		var select = panel.AddComponent<SceneSelect>();
+		select.info = Label("MapInfo", panel);
+		Child("BuyPosition1", panel).transform.localPosition = new Vector3(-200, -250, 0);
+		Child("BuyPosition2", panel).transform.localPosition = new Vector3(200, -250, 0);
+		var view = Child("MapView", panel).AddComponent<MapViewInfo>();
+		view.name = Label("MapViewName", view.gameObject);
+		view.view = Img("MapViewImage", view.gameObject);
+		view.lockImage = Img("MapViewLock", view.gameObject);
+		Tween(Btn("LockMapButton", panel, select, "Sake", "Locked").gameObject, "LockMapButton");
+		Btn("MapNextButton", panel, select, "OnNext", "Next");
+		Btn("MapBackButton", panel, select, "OnBack", "Back");
+
+		var tiles = Child("MapTiles", panel);
+		var tile = Child("MapTile", tiles);
+		tile.AddComponent<RectTransform>();
+		tile.AddComponent<UnlockAnimate>();
+		var sb = tile.AddComponent<SceneButton>();
+		tile.AddComponent<Button>().onClick.AddPersistentListener(sb, "OnClick");
+		sb.sceneName = Label("TileName", tile);
+		sb.view = Img("TileView", tile);
+		sb.lockImage = Img("TileLock", tile);
+		sb.outLine = Img("TileOutline", tile);
+		sb.taptoenter = Label("TapToEnter", tile, "Tap to enter").gameObject.AddComponent<UnlockAnimate>();
+		sb.buyButton = Btn("MapBuyButton", tile, sb, "OnBuy").gameObject;
+		sb.buyButton2 = Child("MapBuyButtons", tile);
+		sb.needCoin = Label("MapCoinPrice", Btn("MapCoinBuyButton", sb.buyButton2, sb, "OnBuy").gameObject);
+		sb.needMoney = Label("MapMoneyPrice", Btn("MapMoneyBuyButton", sb.buyButton2, sb, "OnBuyByRealMoney").gameObject);
+		sb.watchButton = Btn("MapWatchAdButton", tile, sb, "WhyNoAd", "Watch ad").gameObject;
+		select.sceneCreator = tiles.AddComponent<LevelListMaker>();
+		select.sceneCreator.copyobj = tile;
+		select.sceneCreator.offectDistance = new Vector2(300, -300);
+	}
+
+	/// <summary>The level selection: LevelSelect's paged grid of LevelIcons (a LevelListMaker in the pages' content),
+	/// the arrows, its page dots and a PagePoint1 row of the same pages.</summary>
+	static void LevelSelect()
+	{
+		var root = new GameObject("LevelSelect");
+		var select = root.AddComponent<LevelSelect>();
+		select.window = GameWindow.LevelSelect;
+		select.WindowAnim = root.AddComponent<UITween>();
+		select.WindowAnim.tweenName = "LevelSelect";
+		var pages = Child("Pages", root).AddComponent<SelectType1>();
+		pages.content = Child("Content", pages.gameObject).AddComponent<RectTransform>();
+		select.pageSelect = select.Page = pages;
+		select.maker = pages.content.gameObject.AddComponent<LevelListMaker>();
+		select.maker.columnCount = 3;
+		select.maker.rowCount = 1;
+
+		var icon = Child("Level", pages.content.gameObject);
+		icon.AddComponent<RectTransform>();
+		var li = icon.AddComponent<LevelIcon>();
+		icon.AddComponent<Button>().onClick.AddPersistentListener(li, "OnClick");
+		li.levelText = Label("LevelNumber", icon);
+		li.lockimage = Img("LevelLock", icon);
+		li.star = Img("Stars", icon);
+		li.stars = new[] { Img("Star1", li.star.gameObject), Img("Star2", li.star.gameObject), Img("Star3", li.star.gameObject) };
+		li.levelText1 = Img("Tens", icon);
+		li.levelText2 = Img("Ones", icon);
+		li.levelIcon = new Sprite[10];
+		for (int i = 0; i < 10; i++) li.levelIcon[i] = Resources.Load<Sprite>("Number/" + i);
+		select.maker.copyobj = icon;
+
+		select.leftButton = Img("LeftButton", root).gameObject.AddComponent<Button>();
+		select.rightButton = Img("RightButton", root).gameObject.AddComponent<Button>();
+		select.pageHintImage = Img("PageDot", root);
+		select.pageActivateSprite = Resources.Load<Sprite>("UI/PageOn");
+		select.pageNoActivateSprite = Resources.Load<Sprite>("UI/PageOff");
+		var points = Child("PagePoints", root).AddComponent<PagePoint1>();
+		points.selector = pages;
+		points.choosePoint = select.pageActivateSprite;
+		points.noChoosePoint = select.pageNoActivateSprite;
+	}
+
+	/// <summary>The skip-level pieces of the session's end panel: the group NextLevelIsUnlock shows while the next
+	/// level is locked, holding SkipLevelButton, and the watch-ad button WatchADsToSkipLevel drives.</summary>
+	public static void SkipLevel(GameObject parent)
+	{
+		var group = Child("NextLevelLocked", parent);
+		group.AddComponent<NextLevelIsUnlock>();
+		var skip = Child("SkipLevelButton", group).AddComponent<SkipLevelButton>();
+		skip.gameObject.AddComponent<Button>().onClick.AddPersistentListener(skip, "OnClick");
+		var watch = Child("WatchAdSkipButton", parent).AddComponent<RewardWatchAdButton>();
+		watch.gameObject.AddComponent<Button>().onClick.AddPersistentListener(watch, "OnClickWatchVideo");
+		parent.AddComponent<WatchADsToSkipLevel>().watchADToSkipLevel = watch;
+	}
+
+	static Image Img(string name, GameObject parent)
+	{
+		var go = Child(name, parent);
+		go.AddComponent<RectTransform>();
+		return go.AddComponent<Image>();
+	}
+
 	static GameObject Child(string name, GameObject parent)
 	{
 		var go = new GameObject(name);
@@ -204,7 +503,7 @@ public static class Scenes
 		return t;
 	}
 
-	/// <summary>The loaded scene's name and every active Text as "name: text".</summary>
+	/// <summary>The loaded scene's name, every active Text as "name: text" and every active Toggle as "name: on" or "off".</summary>
 	public static string Screen()
 	{
 		var sb = new StringBuilder();
@@ -212,6 +511,8 @@ public static class Scenes
 		sb.AppendLine("scene: " + name + (EngineLoop.HasScene(name) ? "" : " (empty: no builder for this scene)"));
 		foreach (var t in Object.FindObjectsOfType<UnityEngine.UI.Text>())
 			sb.AppendLine(t.name + ": " + t.text);
+		foreach (var t in Object.FindObjectsOfType<Toggle>())
+			sb.AppendLine(t.name + ": " + (t.isOn ? "on" : "off"));
 		return sb.ToString();
 	}
 }
