@@ -16,7 +16,7 @@ public static class Inspector
 	public static string Describe(GameObject go)
 	{
 		var sb = new StringBuilder();
-		sb.AppendLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position + ", rotation " + go.transform.eulerAngles);
+		sb.AppendLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position + ", rotation " + go.transform.eulerAngles + (go.transform.localScale == Vector3.one ? "" : ", scale " + go.transform.localScale));
 		foreach (var c in go.GetComponents<Component>())
 		{
 			if (c is Transform) continue;
@@ -41,6 +41,8 @@ public static class Inspector
 			case IEnumerable e: return "[" + string.Join(", ", e.Cast<object>().Select(Format)) + "]";
 		}
 		var t = v.GetType();
+		if (t.IsClass && t.GetField("name") is FieldInfo named && named.FieldType == typeof(string))
+			return (string)named.GetValue(v); // a named entry (a camera view) is listed by its name, as the inspector labels it
 		if (t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.GetMethod("ToString", Type.EmptyTypes).DeclaringType == typeof(ValueType))
 			return "{" + string.Join(", ", t.GetFields().Select(f => f.Name + "=" + Format(f.GetValue(v)))) + "}";
 		return Convert.ToString(v, CultureInfo.InvariantCulture);

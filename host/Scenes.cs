@@ -159,6 +159,18 @@ public static class Scenes
 		DesignerTools(root);
 		MapLooks(root, item);
 		SplineTools(root);
+		Tunnel(root);
+	}
+
+	/// <summary>A tunnel over the road ahead of the start (z 12 to 20): the bus inside sees the session's tunnel view and no snow.</summary>
+	static void Tunnel(GameObject root)
+	{
+		var tunnel = Child("Tunnel", root);
+		tunnel.transform.position = new Vector3(0, 0, 16);
+		var box = tunnel.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(8, 6, 8);
+		tunnel.AddComponent<BusEnter>().changecamera = true;
 	}
 
 	/// <summary>The menu's flying gift: every interval it flies along one of its paths with the gift music; a tap opens its
@@ -414,6 +426,7 @@ public static class Scenes
 		modeUI.freeModeUI = new[] { Btn("FreeExitButton", hud, rule, "OnExit", "Finish").gameObject };
 		modeUI.nomalModeUI = new GameObject[0];
 		rule.blackPanel = Child("BlackPanel", ui).AddComponent<Image>();
+		SessionAround(rule, hud, cam);
 		ruleObject.SetActive(true);
 	}
 
@@ -423,6 +436,50 @@ public static class Scenes
 		Btn(prefix + "ResetButton", panel, rule, "OnReset", "Restart");
 		Btn(prefix + "MenuButton", panel, rule, "OnMenu", "Menu");
 		Btn(prefix + "LevelSelectButton", panel, rule, "OnLevelSelect", "Levels");
+	}
+
+	/// <summary>Around the session: the rear view while reversing (SmoothFollowCarBack) and the back views' angle, the view
+	/// buttons, the snow round the camera, the music buttons, the fuel bar with its buy button and the lives bar.</summary>
+	static void SessionAround(CarParkGameRule rule, GameObject hud, GameObject cam)
+	{
+		cam.tag = "MainCamera";
+		var follow = rule.followCamera;
+		follow.followDatas = follow.followDatas.Concat(new[] { new SmoothFollowData { name = "CarReverse", angle = 180 } }).ToArray();
+		cam.AddComponent<CarBackCameraDeal>();
+		var back = cam.AddComponent<SmoothFollowCarBack>();
+		back.cameraName = "CarReverse";
+		back.useCameraList = rule.cameraList;
+		var views = Child("CameraButtons", hud);
+		rule.uiCtrl.cameraButtons = new[] { "FristCamera", "CarTop", "WorkView", "CarBack" }.Select(view =>
+		{
+			var b = Btn(view + "Button", views, rule, "ChangeCameraByName");
+			b.onClick.persistentCalls[0].argument = b.gameObject;
+			var state = b.gameObject.AddComponent<TwoStateButton>();
+			state.buttonName = view;
+			return state;
+		}).ToArray();
+		foreach (string handler in new[] { "ChangeBackCameraFar", "ChangeBackCameraNear", "ChangeBackCameraAngle45", "ChangeBackCameraAngle0" })
+			Btn("Back" + handler.Substring(16) + "Button", views, rule, handler);
+		new GameObject("Snow").AddComponent<ParticleSystem>().gameObject.AddComponent<SnowCtrl>();
+
+		foreach (var (name, step) in new[] { ("MusicNextButton", 1), ("MusicBackButton", -1) })
+			Child(name, hud).AddComponent<Button>().onClick.AddPersistentListener(rule, "PlayNextMuisc", step);
+
+		var oil = Child("OilPanel", hud).AddComponent<OiShowlPanel>();
+		oil.gameObject.AddComponent<AudioSource>();
+		oil.pesentText = Label("OilPercent", oil.gameObject);
+		oil.remainText = Label("OilRefillTime", oil.gameObject);
+		oil.pesentImage = Child("OilBar", oil.gameObject).AddComponent<Image>();
+		oil.oilImageUiTween = oil.pesentImage.gameObject.AddComponent<UITween>();
+		oil.oilImageUiTween.tweenName = "OilBar";
+		oil.button = Btn("OilBuyButton", oil.gameObject, oil, "OnBuyOil", "Fuel").gameObject;
+
+		PPAdder.GetSington(); // the lives' keeper, made once as the game starts; it writes the saved lives the bar reads
+		var life = Child("LifeBar", hud).AddComponent<LifeSlider>();
+		life.cells = Enumerable.Range(1, 5).Select(i => Child("Life" + i, life.gameObject).AddComponent<Image>()).ToArray();
+		foreach (var cell in life.cells) cell.enabled = false;
+		life.timeText = Label("LifeRefillTime", life.gameObject);
+		Btn("LifeBuyButton", life.gameObject, life, "OnBuy", "Lives");
 	}
 
 	static MiniMap MiniMapOf(string name, GameObject parent, bool drivingView)

@@ -170,7 +170,7 @@ public class CarParkGameRule : MonoBehaviour
     {
         ClearExtraPoint();
  
-        followCamera.OnChangeCamera = CameraViewChangeEvent;
+        followCamera.OnChangeCamera += CameraViewChangeEvent;
         ToggleSkipButton(false);
 
         NotificationCenter.DefaultCenter.AddObserver(this, "MissionComplete");
@@ -515,11 +515,12 @@ public class CarParkGameRule : MonoBehaviour
         {
             nowMuiscIndex = nowMuiscIndex + step;
 
-            if (!enableCloseByRadioButton)
+            if (!enableCloseByRadioButton || nowMuiscIndex < 0)
             {
                 // With closing off, the index wraps both ways: a step of -1 from 0 gives Length-1,
                 // and Length gives 0. With closing on, stepping past the end stops the playlist
-                // and sets the index to -1, so the next step of 1 starts again at 0.
+                // and sets the index to -1, so the next step of 1 starts again at 0; a step back
+                // below 0 wraps to the end.
                 nowMuiscIndex = (nowMuiscIndex + MusicList_FreeMode.Length) % MusicList_FreeMode.Length;
             }
 
@@ -547,7 +548,7 @@ public class CarParkGameRule : MonoBehaviour
         {
             nowMuiscIndex = nowMuiscIndex + step;
 
-            if (!enableCloseByRadioButton)
+            if (!enableCloseByRadioButton || nowMuiscIndex < 0)
             {
                 nowMuiscIndex = (nowMuiscIndex + MusicList_LevelMode.Length) % MusicList_LevelMode.Length;
             }
@@ -574,7 +575,7 @@ public class CarParkGameRule : MonoBehaviour
         {
             nowMuiscIndex = nowMuiscIndex + step;
 
-            if (!enableCloseByRadioButton)
+            if (!enableCloseByRadioButton || nowMuiscIndex < 0)
             {
                 nowMuiscIndex = (nowMuiscIndex + MusicList.Length) % MusicList.Length;
             }

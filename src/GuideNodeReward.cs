@@ -21,6 +21,7 @@ public class GuideNodeReward : MonoBehaviour
 	
 		public void OnTriggerEnter (Collider other)
 		{
+				BusEnter (other);
 		}
 		public void reset ()
 		{
