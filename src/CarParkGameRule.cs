@@ -835,7 +835,9 @@ public class CarParkGameRule : MonoBehaviour
     public void ExitSuiChangeCamera()
     {
         isInSuidao = false;
-        if (cameraList[nowCameraIndex] == firstCameraViewName)
+        // Only a tunnel view is left: the first-person view never switched to it (the index,
+        // stepped back on entry, may name the first-person view then too).
+        if (followCamera.nowFollowData.name != cameraSuiName)
         {
             Debug.Log("enter");
             return;

@@ -1,0 +1,117 @@
+using System.IO;
+using System.Linq;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class InSessionTests
+{
+	static string Do(params string[] lines)
+	{
+		var output = new StringWriter();
+		foreach (string line in lines) Program.Command(line, output);
+		return output.ToString();
+	}
+
+	/// <summary>Level 1's session (saved data set first by the caller's fresh world) with the engine started.</summary>
+	static CarParkGameRule Session(bool fresh = true)
+	{
+		if (fresh) World.Fresh();
+		World.Load("ingame");
+		Do("wait 1", "tap EngineStartButton", "wait 1.5");
+		return CarParkGameRule.single;
+	}
+
+	static bool On(string name) { return GameObject.Find(name).GetComponent<Image>().enabled; }
+
+	[Fact]
+	public void TheCameraStepsAndSavesItsViewButtonsPickByNameReversingShowsTheRearAndATunnelItsOwnView()
+	{
+		var follow = Session().followCamera;
+		var busInfo = GameObject.Find("UIBusInfo").transform;
+		var snow = GameObject.Find("Snow").GetComponent<ParticleSystem>();
+		Do("tap CameraButton");
+		Assert.Equal("FristCamera", follow.nowFollowData.name);
+		Assert.Equal(1, PlayerPrefs.GetInt("NowCamera"));
+		Assert.Equal(Vector3.zero, busInfo.localScale);
+		Do("tap CameraButton", "hold Brake 1");
+		Assert.Equal("CarReverse", follow.nowFollowData.name);
+		Do("hold Gas 2");
+		Assert.Equal("CarTop", follow.nowFollowData.name);
+		Assert.Equal(Vector3.one, busInfo.localScale);
+
+		Do("hold Gas 1.2");
+		Assert.Equal("CameraSui", follow.nowFollowData.name);
+		Assert.False(snow.isPlaying);
+		Do("tap CameraButton", "wait 2");
+		Assert.Equal("CarTop", follow.nowFollowData.name);
+		Assert.True(snow.isPlaying);
+
+		Do("tap CarBackButton", "tap BackFarButton", "tap BackAngle45Button");
+		Assert.Equal("CarBack2", follow.nowFollowData.name);
+		Assert.Equal(45f, follow.extraAngle);
+		Assert.Equal(2, PlayerPrefs.GetInt("NowCamera"));
+	}
+
+	[Fact]
+	public void FuelShowsWhatIsLeftWarnsWhenAlmostOutRefillsOnTheClockUpToTheTopAndBuyingOpensItsPanel()
+	{
+		World.Fresh();
+		PlayerPrefs.SetInt("nowOil", 0);
+		PlayerPrefs.SetFloat("OilRemainTime", 4);
+		Session(false);
+		string screen = Do("screen");
+		Assert.Contains("OilPercent: 0%", screen);
+		Assert.Contains("OilRefillTime: 00:03", screen);
+		Assert.Contains("OilTip(Clone): Low fuel!", screen);
+		Assert.True(GameObject.Find("OilPanel").GetComponent<AudioSource>().isPlaying);
+		screen = Do("wait 4", "screen");
+		Assert.Contains("OilPercent: 20%", screen);
+		Assert.DoesNotContain("OilTip", screen);
+
+		World.Fresh();
+		PlayerPrefs.SetInt("nowOil", 4);
+		PlayerPrefs.SetFloat("OilRemainTime", 1);
+		Session(false);
+		screen = Do("wait 2", "screen");
+		Assert.True(screen.Contains("OilPercent: 100%"), screen);
+		Assert.Contains("OilRefillTime: 10:00", Do("screen"));
+		Do("tap OilBuyButton", "tap OilWatchAdButton", "wait 0.5");
+		Assert.True(GameObject.Find("OilAddCanvas(Clone)"));
+		Assert.Contains(InfoWindowsCtrl.noAdInfo, Do("screen"));
+	}
+
+	[Fact]
+	public void TheLivesBarShowsTheSavedLivesCountsDownToTheNextAndBuyingOpensItsPanel()
+	{
+		World.Fresh();
+		Main.Sington().GetUserData().gamePP = 2;
+		PlayerPrefs.SetFloat("PPRemainTime", 4);
+		Session(false);
+		Assert.True(On("Life2"));
+		Assert.False(On("Life3"));
+		Assert.Contains("LifeRefillTime: 00:01", Do("screen"));
+		Do("wait 2");
+		Assert.Equal(3, Main.Sington().GetUserData().gamePP);
+		Assert.True(On("Life3"));
+		Assert.Contains("PPAddTitle: Lives", Do("tap LifeBuyButton", "screen"));
+	}
+
+	[Fact]
+	public void TheSessionPlaysItsModesPlaylistAndTheMusicButtonsStepBothWaysWithinIt()
+	{
+		Session();
+		var playlist = MasterAudio.OnlyPlaylistController;
+		Assert.Equal("LevelMode", playlist.PlaylistName);
+		Do("tap MusicBackButton");
+		Assert.Equal("Track2", playlist.clipName);
+		Do("tap MusicBackButton");
+		Assert.Equal("Track1", playlist.clipName);
+		Do("tap MusicNextButton", "tap MusicNextButton");
+		Assert.Equal(PlaylistController.PlaylistStates.Stopped, playlist.PlaylistState);
+		Do("tap MusicNextButton");
+		Assert.Equal("Track1", playlist.clipName);
+		Assert.Equal(PlaylistController.PlaylistStates.Playing, playlist.PlaylistState);
+	}
+}
