@@ -1,6 +1,7 @@
 // The scenes the code loads, each built with only the objects its scripts need (Unity's scenes are not here).
 using System.Text;
 using milaTor.Widget;
+using FluffyUnderware.Curvy;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -71,6 +72,72 @@ public static class Scenes
 		item.traffic = Child("Traffic", root).AddComponent<EasyTrafficSystem>();
 		item.traffic.enabled = false;
 		item.directLight = Child("Directional Light", root).AddComponent<Light>().transform;
+		Roads(root);
+	}
+
+	/// <summary>
+	/// The map's road network as the scene kept it: four junctions on a square, each side a two-way road (one Curvy
+	/// spline a way, its end points naming their junction) but the last, one way into the first junction, the route items the navigation draws with, and the
+	/// designer's network steps run in order.
+	/// </summary>
+	static void Roads(GameObject map)
+	{
+		var navigation = Child("TrafficNavigation", map).AddComponent<TrafficNavigation>();
+		navigation.roadParent = Child("Roads", navigation.gameObject).transform;
+		navigation.crossParent = Child("Crosses", navigation.gameObject).transform;
+		var item = Child("RouteItem", navigation.gameObject);
+		item.SetActive(false);
+		navigation.worldNavigationPathConfigure = new TrafficWorldNavigationItems { itemPrefab = item, itemParent = Child("Route", navigation.gameObject).transform, lengthUnit = 5 };
+		var mapItem = Child("MapRouteItem", navigation.gameObject);
+		mapItem.AddComponent<Image>();
+		mapItem.SetActive(false);
+		navigation.mapNavigationPathConfigure = new TrafficMapNavigationItems { itemPrefab = mapItem, lengthUnit = 5 };
+		var corners = new[] { new Vector3(0, 0, 0), new Vector3(200, 0, 0), new Vector3(200, 0, 200), new Vector3(0, 0, 200) };
+		var crosses = new TrafficCross[corners.Length];
+		for (int i = 0; i < corners.Length; i++)
+		{
+			crosses[i] = Child("Cross" + i, navigation.crossParent.gameObject).AddComponent<TrafficCross>();
+			crosses[i].transform.position = corners[i];
+		}
+		for (int i = 0; i < corners.Length; i++)
+		{
+			int j = (i + 1) % corners.Length;
+			var there = Road(navigation, crosses[i], crosses[j]);
+			var atFrom = new TrafficCross.RoadDirection { allPoints = { there[0] } };
+			var atTo = new TrafficCross.RoadDirection { allPoints = { there[1] } };
+			if (j != 0)
+			{
+				var back = Road(navigation, crosses[j], crosses[i]);
+				atFrom.allPoints.Add(back[1]);
+				atTo.allPoints.Add(back[0]);
+			}
+			crosses[i].directions.Add(atFrom);
+			crosses[j].directions.Add(atTo);
+		}
+		navigation.GetRoadsAndCross();
+		navigation.InitTraffic();
+		navigation.CaculateCrossPathList();
+	}
+
+	/// <summary>A one-way road from one junction to the next on the right-hand lane, bowed out of the square in the middle; returns its start and end point.</summary>
+	static TrafficCrossPointInfo[] Road(TrafficNavigation navigation, TrafficCross from, TrafficCross to)
+	{
+		var road = Child("Road", navigation.roadParent.gameObject).AddComponent<CurvySpline>();
+		Vector3 a = from.transform.position, b = to.transform.position, forward = (b - a).normalized;
+		Vector3 lane = Vector3.Cross(Vector3.up, forward) * navigation.singleLaneWidth / 2;
+		var points = new TrafficCrossPointInfo[2];
+		for (int k = 0; k < 3; k++)
+		{
+			var point = Child("CP" + k, road.gameObject);
+			point.transform.position = Vector3.Lerp(a + forward * 15, b - forward * 15, k / 2f) + lane;
+			if (k == 1) point.transform.position += ((a + b) / 2 - new Vector3(100, 0, 100)).normalized * 30;
+			point.transform.rotation = Quaternion.LookRotation(forward);
+			point.AddComponent<CurvySplineSegment>();
+			if (k % 2 == 1) continue;
+			points[k / 2] = point.AddComponent<TrafficCrossPointInfo>();
+			points[k / 2].targetTrafficCross = k == 0 ? from : to;
+		}
+		return points;
 	}
 
 	static GameObject Child(string name, GameObject parent)

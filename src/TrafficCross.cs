@@ -111,7 +111,8 @@ public class TrafficCross : MonoBehaviour
         }
         public bool IsPreCross(TrafficCross nextCross)
         {
-            return nextCrossList.Contains(nextCross);
+            // A junction before this one is reached through an exit point: its road ends here.
+            return allPoints.Exists(point => point.IsRoadOutPoint() && point.inversePoint.targetTrafficCross == nextCross);
         }
         /// <summary>
         /// 取得這個方向的所有道路

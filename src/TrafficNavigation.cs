@@ -290,8 +290,8 @@ public partial class TrafficNavigation : MonoBehaviour {
     private void GetNearstPoint(ref Vector3 worldPosition, ref Vector3 targetPosition, ref Vector3 targetRotation) {
         float curverTF = 0;
         var controlPoint = GetNearstPoint(worldPosition, out targetPosition, out curverTF);
-        // Only the yaw of the road tangent is used, which keeps the object upright on slopes.
-        targetRotation = Vector3.up * Quaternion.LookRotation(controlPoint.GetTangent(curverTF)).eulerAngles.y;
+        // Only the yaw of the road tangent at the spline position is used, which keeps the object upright on slopes.
+        targetRotation = Vector3.up * Quaternion.LookRotation(TfToForward(controlPoint.Spline, curverTF)).eulerAngles.y;
     }
     private CurvySplineSegment GetNearstPoint(Vector3 sourceposition, out Vector3 worldnearstPosition, out float tf) {
         worldnearstPosition = Vector3.zero;
