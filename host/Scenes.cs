@@ -142,7 +142,7 @@ public static class Scenes
 	}
 
 	/// <summary>The driving session (CarParkGameRule) on top of the city map it loads: follow camera, mission arrow,
-	/// minimaps, route guidance, the screen (CarParkUICtrl with its time, lines, panels and buttons) and the on-screen
+	/// minimaps, the screen (CarParkUICtrl with its time, lines, panels and buttons) and the on-screen
 	/// pedals and wheel under controlRoot. The level and the bus come from Resources when the session starts.</summary>
 	static void Ingame()
 	{
@@ -153,9 +153,6 @@ public static class Scenes
 		rule.MusicList = rule.MusicList_FreeMode = rule.MusicList_LevelMode = new[] { "Track1", "Track2" };
 		rule.ingameMission = new GameObject("InGameMission").AddComponent<InGameMission>();
 		new GameObject("BusStations").AddComponent<SetBus>();
-		var navigation = new GameObject("TrafficNavigation").AddComponent<TrafficNavigation>();
-		navigation.worldNavigationPathConfigure = new TrafficWorldNavigationItems();
-		navigation.mapNavigationPathConfigure = new TrafficMapNavigationItems();
 
 		var cam = new GameObject("FollowCamera");
 		cam.AddComponent<Camera>();
