@@ -325,7 +325,7 @@ public static class Scenes
 		mapItem.AddComponent<Image>();
 		mapItem.SetActive(false);
 		navigation.mapNavigationPathConfigure = new TrafficMapNavigationItems { itemPrefab = mapItem, lengthUnit = 5 };
-		var corners = new[] { new Vector3(0, 0, 0), new Vector3(200, 0, 0), new Vector3(200, 0, 200), new Vector3(0, 0, 200) };
+		var corners = new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 200), new Vector3(200, 0, 200), new Vector3(200, 0, 0) };
 		var crosses = new TrafficCross[corners.Length];
 		for (int i = 0; i < corners.Length; i++)
 		{
@@ -378,6 +378,9 @@ public static class Scenes
 	/// pedals and wheel under controlRoot. The level and the bus come from Resources when the session starts.</summary>
 	static void Ingame()
 	{
+		// Started on its own rather than from the menu (which leaves the player's map loaded and kept), the session finds
+		// the map, with its road network, already there as the menu would have left it.
+		if (MultiSceneManage.GetSingle().nowScene == null) Map(Main.Sington().GetUserData().nowScene);
 		var ruleObject = new GameObject("GameRule");
 		ruleObject.SetActive(false);
 		var rule = ruleObject.AddComponent<CarParkGameRule>();
@@ -403,6 +406,7 @@ public static class Scenes
 		var ctrl = rule.uiCtrl = ui.AddComponent<CarParkUICtrl>();
 		ctrl.missionUiControl = Child("MissionPanel", ui).AddComponent<MissionUiControl>();
 		rule.minimap = MiniMapOf("MiniMap", ui, false);
+		MapChanger(ctrl.missionUiControl, rule.minimap);
 		MiniMapOf("DrivingViewMap", ui, true);
 		ctrl.timeRoot = Child("TimeRoot", ui);
 		ctrl.gameTime = Label("GameTime", ctrl.timeRoot);
@@ -487,6 +491,27 @@ public static class Scenes
 		Btn(prefix + "ResetButton", panel, rule, "OnReset", "Restart");
 		Btn(prefix + "MenuButton", panel, rule, "OnMenu", "Menu");
 		Btn(prefix + "LevelSelectButton", panel, rule, "OnLevelSelect", "Levels");
+	}
+
+	/// <summary>The minimap's picture of the city being driven (ChangeMiniMap): a thumbnail a city map, the one of UserData.nowScene
+	/// shown, its offset handed to the minimap.</summary>
+	static void MapChanger(MissionUiControl mission, MiniMap minimap)
+	{
+		var go = Child("MapChanger", minimap.gameObject);
+		go.SetActive(false);
+		var changer = mission.mapChanger = go.AddComponent<ChangeMiniMap>();
+		changer.miniMap = minimap;
+		changer.mapParent = minimap.mapContent;
+		changer.map = Img("MapPicture", minimap.mapContent.gameObject);
+		changer.maps = new Image[2];
+		for (int i = 0; i < changer.maps.Length; i++)
+		{
+			changer.maps[i] = Img("MapThumb" + (i + 1), go);
+			changer.maps[i].sprite = Resources.Load<Sprite>("Map/scene" + (i + 1));
+			changer.maps[i].rectTransform.sizeDelta = new Vector2(400, 400);
+			changer.maps[i].rectTransform.anchoredPosition = new Vector2(i * 500, i * -300);
+		}
+		go.SetActive(true);
 	}
 
 	static MiniMap MiniMapOf(string name, GameObject parent, bool drivingView)

@@ -72,19 +72,90 @@ public class RouteTests
 		Assert.Contains("TrafficCross_0 --> Error At diretion 0", log.ToString());
 	}
 
+	static void Do(params string[] lines)
+	{
+		foreach (string line in lines) Program.Command(line, TextWriter.Null);
+	}
+
+	/// <summary>Level 1's session with the engine started and a route set, as a mission sets it, to a target near the far junction.</summary>
+	static TrafficNavigationPath RouteToTheFarCorner()
+	{
+		World.Load("ingame");
+		Do("wait 1", "tap EngineStartButton", "wait 2");
+		var target = new GameObject("FarTarget");
+		target.transform.position = new Vector3(190, 0, 210);
+		CarParkGameRule.single.GoTarget(target);
+		EngineLoop.Frame();
+		return TrafficNavigation.GetInstance().targetNavigationList.Single();
+	}
+
 	[Fact]
-	public void ABodyPutOnTheRoadStandsAboveItStillAndTurnedAlongIt()
+	public void TheShortestRouteIsKeptAndFollowsTheBus()
 	{
 		World.Fresh();
-		World.Load("scene1");
-		var bus = new GameObject("Bus");
-		bus.AddComponent<Rigidbody>().velocity = Vector3.one;
+		var route = RouteToTheFarCorner();
+		Assert.Equal("TrafficCross_0", route.sourcePoint.nearstCross.name);
+		Assert.Equal("TrafficCross_2", route.targetPoint.nearstCross.name);
+		Assert.Equal(4, route.matchPaths.Count);
+		Assert.Same(route.matchPaths[0], route.currentPath);
+		Assert.All(route.matchPaths, path => Assert.True(path.GetWorldPathLength(false) >= route.currentPath.GetWorldPathLength(false)));
+		Assert.Contains(route.currentPath.points, point => Vector3.Distance(point, new Vector3(15, 0, 198)) < 3);
+		Vector3 start = route.currentPath.points[0];
+		Do("hold Gas 2", "wait 1");
+		float driven = CarParkGameRule.single.userCar.transform.position.z;
+		Assert.InRange(route.currentPath.points[0].z, start.z + 1, driven + 1);
+	}
+
+	[Fact]
+	public void TheRouteIsDrawnOnTheCitysMinimapAndOnTheRoadsAndCleared()
+	{
+		World.Fresh();
+		Main.Sington().GetUserData().nowScene = "scene2";
+		var route = RouteToTheFarCorner();
+		var map = CarParkGameRule.single.minimap;
+		Assert.Equal(new Vector2(-500, 300), map.centeroffset);
+		Assert.Equal("Map/scene2", GameObject.Find("MapPicture").GetComponent<UnityEngine.UI.Image>().sprite.name);
+		var items = route.mapNavigation.items;
+		Assert.Equal(route.currentPath.points.Count - 1, items.Count(item => item.transform.parent == map.mapContent && item.gameObject.activeSelf));
+		Vector3 scale = items[0].transform.localScale;
+		map.scale = 2;
+		EngineLoop.Frame();
+		Assert.Equal(scale * 2, items[0].transform.localScale);
+		CarParkGameRule.single.ClearExtraPoint();
+		Assert.Empty(items);
+		Assert.Empty(TrafficNavigation.GetInstance().targetNavigationList);
+
 		var navigation = TrafficNavigation.GetInstance();
-		var road = navigation.trafficRoads[0];
-		Vector3 onRoad = CurvySplineAdapter.WorldPosition(road, 0.6f);
-		navigation.SetToNavigationPosition(onRoad + Vector3.up * 3, bus.transform, true);
+		Transform source = CarParkGameRule.single.userCar.transform, target = GameObject.Find("FarTarget").transform;
+		var drawn = navigation.AddNavigation(source, target);
+		var onRoads = drawn.worldNavigation.items;
+		Assert.Equal(drawn.currentPath.points.Count - 1, onRoads.Count);
+		Assert.Equal(drawn.currentPath.points[1], onRoads[1].transform.position);
+		navigation.DeleteNavigation(source, target);
+		Assert.Empty(onRoads);
+		Assert.Empty(navigation.targetNavigationList);
+	}
+
+	[Fact]
+	public void ABusPutOnTheRoadStandsJustAboveItStillAndTurnedAlongIt()
+	{
+		World.Fresh();
+		World.Load("ingame");
+		var bus = CarParkGameRule.single.userCar;
+		bus.transform.position = new Vector3(-20, 5, 100);
+		bus.GetComponent<Rigidbody>().velocity = Vector3.one;
+		Program.Command("menu GameRule getnearstpoint", TextWriter.Null);
+		var navigation = TrafficNavigation.GetInstance();
+		Vector3 onRoad = Vector3.zero;
+		float tf = 0;
+		var road = TrafficNavigation.GetNearstRoad(navigation.crossList, new Vector3(-20, 5, 100), ref onRoad, ref tf);
 		Assert.True(Vector3.Distance(onRoad + Vector3.up * 0.5f, bus.transform.position) < 0.1f);
 		Assert.Equal(Vector3.zero, bus.GetComponent<Rigidbody>().velocity);
+
+		road = navigation.trafficRoads[0];
+		onRoad = CurvySplineAdapter.WorldPosition(road, 0.6f);
+		navigation.SetToNavigationPosition(onRoad + Vector3.up * 3, bus.transform, true);
+		Assert.True(Vector3.Distance(onRoad + Vector3.up * 0.5f, bus.transform.position) < 0.1f);
 		Assert.True(Vector3.Angle(bus.transform.forward, TrafficNavigation.TfToForward(road, 0.6f)) < 2);
 	}
 }
