@@ -114,4 +114,47 @@ public class InSessionTests
 		Assert.Equal("Track1", playlist.clipName);
 		Assert.Equal(PlaylistController.PlaylistStates.Playing, playlist.PlaylistState);
 	}
+
+	[Fact]
+	public void FreeModesCheckpointsPayOnceItsStopRunsTheDoorsAndFinishingShowsTheResult()
+	{
+		World.Fresh();
+		ModeInfo.GetSington().gameMode = NowGameMode.FreeMode;
+		var rule = Session(false);
+		Assert.Equal("Freemode", MasterAudio.OnlyPlaylistController.PlaylistName);
+		Assert.Contains(GameObject.Find("FreeStop").transform, rule.ingameMission.mainTarget);
+		Assert.Contains("RewardText: +1000", Do("hold Gas 2", "screen"));
+		Do("wait 5");
+		Assert.Equal(2, rule.getNum);
+		Do("tap OpenDoorButton", "wait 1", "tap CloseDoorButton", "hold Brake 3", "wait 2");
+		Assert.InRange(rule.userCar.transform.position.z, -5f, 5f);
+		Assert.Equal(2, rule.getNum);
+		Assert.Contains("ResultMoney: 400", Do("tap FreeExitButton", "wait 5", "screen"));
+	}
+
+	[Fact]
+	public void TheArrowPointsAtTheTargetTheShelterStopsTheSnowAndTheBayGlidesTheBusIn()
+	{
+		var rule = Session();
+		var snow = GameObject.Find("Snow").GetComponent<ParticleSystem>();
+		Do("hold Brake 6");
+		Assert.False(snow.isPlaying);
+		Do("hold Brake 2");
+		Assert.True(snow.isPlaying);
+
+		World.Fresh();
+		Main.Sington().GetUserData().nowlevel = 2;
+		rule = Session(false);
+		Do("wait 1");
+		Assert.Equal("Stop1", rule.arrow.lookTarget.name);
+		Assert.Equal(Vector3.one, rule.arrow.transform.localScale);
+		Do("hold Gas 2", "wait 1");
+		Assert.Equal(Vector3.zero, rule.arrow.transform.localScale);
+		Do("wait 4", "tap OpenDoorButton", "wait 1", "tap CloseDoorButton", "hold Gas 2", "wait 1");
+		Assert.False(rule.userCar.canControl);
+		Assert.True(rule.userCarRigidbody.isKinematic);
+		Do("wait 3");
+		Assert.True(Vector3.Distance(rule.userCar.transform.position, new Vector3(0, 3, 64)) < 0.01f);
+		Assert.True(rule.userCar.canControl);
+	}
 }
