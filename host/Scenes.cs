@@ -318,6 +318,7 @@ public static class Scenes
 		rule.MusicList = rule.MusicList_FreeMode = rule.MusicList_LevelMode = new[] { "Track1", "Track2" };
 		rule.ingameMission = new GameObject("InGameMission").AddComponent<InGameMission>();
 		new GameObject("BusStations").AddComponent<SetBus>();
+		Passengers();
 		var navigation = new GameObject("TrafficNavigation").AddComponent<TrafficNavigation>();
 		navigation.worldNavigationPathConfigure = new TrafficWorldNavigationItems();
 		navigation.mapNavigationPathConfigure = new TrafficMapNavigationItems();
@@ -415,6 +416,13 @@ public static class Scenes
 		modeUI.nomalModeUI = new GameObject[0];
 		rule.blackPanel = Child("BlackPanel", ui).AddComponent<Image>();
 		ruleObject.SetActive(true);
+	}
+
+	/// <summary>The session's passengers: BusContainer hands the stops the people prefab loader (peoplePrefabLoader from
+	/// Resources), whose passenger prefabs the stops spawn at their waiting spots.</summary>
+	static void Passengers()
+	{
+		new GameObject("BusContainer").AddComponent<BusContainer>().peoplePrefabLoader = PeoplePrefabLoader.GetSington();
 	}
 
 	/// <summary>A panel's way out of the session: again, the menu and level select.</summary>

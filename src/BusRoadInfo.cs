@@ -34,6 +34,8 @@ public class BusRoadInfo : MonoBehaviour
 	public BusSeatManager seatManager;
 	// The inside of the bus in this object's space.
 	public Bounds busSpace = new Bounds(Vector3.zero, new Vector3(2.5f, 3f, 10f));
+	// The share of seats open at the start; the last seats past it are kept free until seats run short.
+	public float openSeatPercent = 1f;
 	public float peopleWalkInterval = 0.5f;
 	public float skipButtonDelay = 1f;
 	public List<DancePeople> peopleInBus = new List<DancePeople>();
@@ -55,6 +57,7 @@ public class BusRoadInfo : MonoBehaviour
 				seatManager.emptySeatPositions[i].GetSeatedStatePosition();
 			}
 			seatManager.CaculateSeatInfo();
+			seatManager.ForbiddenLastSeats(openSeatPercent);
 		}
 	}
 

@@ -420,9 +420,8 @@ public class BusSeatManager : MonoBehaviour
 				tagetList.Add(seat);
 			}
 		}
-		// Missing seats are taken from the next door index. The recursion stops once doorIndex + 1
-		// matches no seats, because the pool then has to exceed the count.
-		if (outList.Count < count && doorIndex != -1 && sourceList.Count > count)
+		// Missing seats are taken from the next door index, up to the last door.
+		if (outList.Count < count && doorIndex != -1 && doorIndex + 1 < (getOnFlag ? getOnDoorPath : getOffDoorPath).Count && sourceList.Count > count)
 		{
 			outList.AddRange(GetSeatPositionList(getOnFlag, count - outList.Count, doorIndex + 1));
 		}

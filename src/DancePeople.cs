@@ -264,11 +264,12 @@ public class DancePeople : MonoBehaviour
         PlayWalk ();
 
         // A positive local x relative to the last point starts the walk at the second-to-last
-        // point; otherwise the character is placed at the first point and dropped onto whatever
-        // the downward ray hits.
+        // point; otherwise the character is placed at the first point, dropped onto whatever
+        // the downward ray hits and walks from that point.
         if (walkPoints [walkPoints.Length - 1].InverseTransformPoint (transform.position).x > 0) {
             nowPoint = walkPoints.Length - 2;
         } else {
+            nowPoint = 0;
             transform.position = new Vector3 (walkPoints [0].position.x, transform.position.y, walkPoints [0].position.z);
             RaycastHit hit;
             if (Physics.Raycast (transform.position, -transform.up, out hit)) {

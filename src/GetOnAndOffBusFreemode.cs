@@ -69,6 +69,7 @@ public class GetOnAndOffBusFreemode : MonoBehaviour
 						Transform p = peoplePositions.RandomGetInPosition ();
 						dp.transform.position = dp.GetGroundPosition (p.position);
 						dp.transform.rotation = p.rotation;
+						dp.SetIdleState (p);
 						
 						getInList.Add (dp);
 				}
