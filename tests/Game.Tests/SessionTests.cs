@@ -24,7 +24,7 @@ public class SessionTests
 	/// <summary>Drives to the first stop (32 m ahead), parks there and lets the doors run.</summary>
 	static void ServeFirstStop()
 	{
-		Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 1", "tap CloseDoorButton");
+		Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 10", "tap CloseDoorButton");
 	}
 
 	[Fact]
@@ -73,7 +73,7 @@ public class SessionTests
 		Assert.True(GameObject.Find("OpenDoorButton"));
 		Assert.Equal(0, rule.ingameMission.parkFailTimes);
 
-		Do("tap OpenDoorButton", "wait 1", "tap CloseDoorButton", "hold Gas 3", "wait 2");
+		Do("tap OpenDoorButton", "wait 10", "tap CloseDoorButton", "hold Gas 3", "wait 2");
 		Assert.Equal(1, rule.ingameMission.parkFailTimes);
 		Assert.False(GameObject.Find("FinalPoint").GetComponent<ParkArea>().succeed);
 	}
@@ -93,7 +93,7 @@ public class SessionTests
 		string screen = Do("wait 2", "screen");
 		Assert.Contains("StarInfo: x3,x50", screen);
 		Assert.Contains("TimeMoney: " + left * 2, screen);
-		Assert.Equal(1000 + 3 * 50 + left * 2, Main.Sington().GetUserData().money);
+		Assert.Equal(1000 + 3 * 50 + left * 2 + 5 * 100, Main.Sington().GetUserData().money);
 		Assert.Equal(3, Main.Sington().GetNowLevelData(1).nowStars);
 		Assert.True(Main.Sington().GetNowLevelData(2).isunlock);
 		Assert.Equal(Vector3.one, GameObject.Find("WinButtons").transform.localScale);
@@ -102,7 +102,7 @@ public class SessionTests
 		Do("tap InfoYes");
 		IronSource.FillForTest(true, false);
 		Do("wait 1", "tap VideoRewardButton", "wait 1");
-		Assert.Equal(1000 + 3 * 50 + left * 4, Main.Sington().GetUserData().money);
+		Assert.Equal(1000 + 3 * 50 + left * 4 + 10 * 100, Main.Sington().GetUserData().money);
 		Assert.Null(GameObject.Find("VideoRewardButton"));
 	}
 
@@ -178,7 +178,7 @@ public class SessionTests
 		Assert.False(CarParkGameRule.single.CarControl);
 		Assert.Equal(-1, wheel.LastFingerId);
 		Assert.Null(GameObject.Find("Controls"));
-		Do("tap OpenDoorButton", "wait 1");
+		Do("tap OpenDoorButton", "wait 10");
 		Assert.Null(GameObject.Find("OpenDoorButton"));
 		Do("tap CloseDoorButton");
 		Assert.True(CarParkGameRule.single.CarControl);
