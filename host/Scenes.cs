@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using FluffyUnderware.Curvy;
 using milaTor.Widget;
+using FluffyUnderware.Curvy;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -159,6 +160,7 @@ public static class Scenes
 		DesignerTools(root);
 		MapLooks(root, item);
 		SplineTools(root);
+		Roads(root);
 	}
 
 	/// <summary>The menu's flying gift: every interval it flies along one of its paths with the gift music; a tap opens its
@@ -306,11 +308,79 @@ public static class Scenes
 		go.AddComponent<CheckExitGame>().exitGamePrefab = Resources.Load<GameObject>("ExitGame");
 	}
 
+	/// <summary>
+	/// The map's road network as the scene kept it: four junctions on a square, each side a two-way road (one Curvy
+	/// spline a way, its end points naming their junction) but the last, one way into the first junction, the route items the navigation draws with, and the
+	/// designer's network steps run in order.
+	/// </summary>
+	static void Roads(GameObject map)
+	{
+		var navigation = Child("TrafficNavigation", map).AddComponent<TrafficNavigation>();
+		navigation.roadParent = Child("Roads", navigation.gameObject).transform;
+		navigation.crossParent = Child("Crosses", navigation.gameObject).transform;
+		var item = Child("RouteItem", navigation.gameObject);
+		item.SetActive(false);
+		navigation.worldNavigationPathConfigure = new TrafficWorldNavigationItems { itemPrefab = item, itemParent = Child("Route", navigation.gameObject).transform, lengthUnit = 5 };
+		var mapItem = Child("MapRouteItem", navigation.gameObject);
+		mapItem.AddComponent<Image>();
+		mapItem.SetActive(false);
+		navigation.mapNavigationPathConfigure = new TrafficMapNavigationItems { itemPrefab = mapItem, lengthUnit = 5 };
+		var corners = new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 200), new Vector3(200, 0, 200), new Vector3(200, 0, 0) };
+		var crosses = new TrafficCross[corners.Length];
+		for (int i = 0; i < corners.Length; i++)
+		{
+			crosses[i] = Child("Cross" + i, navigation.crossParent.gameObject).AddComponent<TrafficCross>();
+			crosses[i].transform.position = corners[i];
+		}
+		for (int i = 0; i < corners.Length; i++)
+		{
+			int j = (i + 1) % corners.Length;
+			var there = Road(navigation, crosses[i], crosses[j]);
+			var atFrom = new TrafficCross.RoadDirection { allPoints = { there[0] } };
+			var atTo = new TrafficCross.RoadDirection { allPoints = { there[1] } };
+			if (j != 0)
+			{
+				var back = Road(navigation, crosses[j], crosses[i]);
+				atFrom.allPoints.Add(back[1]);
+				atTo.allPoints.Add(back[0]);
+			}
+			crosses[i].directions.Add(atFrom);
+			crosses[j].directions.Add(atTo);
+		}
+		navigation.GetRoadsAndCross();
+		navigation.InitTraffic();
+		navigation.CaculateCrossPathList();
+	}
+
+	/// <summary>A one-way road from one junction to the next on the right-hand lane, bowed out of the square in the middle; returns its start and end point.</summary>
+	static TrafficCrossPointInfo[] Road(TrafficNavigation navigation, TrafficCross from, TrafficCross to)
+	{
+		var road = Child("Road", navigation.roadParent.gameObject).AddComponent<CurvySpline>();
+		Vector3 a = from.transform.position, b = to.transform.position, forward = (b - a).normalized;
+		Vector3 lane = Vector3.Cross(Vector3.up, forward) * navigation.singleLaneWidth / 2;
+		var points = new TrafficCrossPointInfo[2];
+		for (int k = 0; k < 3; k++)
+		{
+			var point = Child("CP" + k, road.gameObject);
+			point.transform.position = Vector3.Lerp(a + forward * 15, b - forward * 15, k / 2f) + lane;
+			if (k == 1) point.transform.position += ((a + b) / 2 - new Vector3(100, 0, 100)).normalized * 30;
+			point.transform.rotation = Quaternion.LookRotation(forward);
+			point.AddComponent<CurvySplineSegment>();
+			if (k % 2 == 1) continue;
+			points[k / 2] = point.AddComponent<TrafficCrossPointInfo>();
+			points[k / 2].targetTrafficCross = k == 0 ? from : to;
+		}
+		return points;
+	}
+
 	/// <summary>The driving session (CarParkGameRule) on top of the city map it loads: follow camera, mission arrow,
-	/// minimaps, route guidance, the screen (CarParkUICtrl with its time, lines, panels and buttons) and the on-screen
+	/// minimaps, the screen (CarParkUICtrl with its time, lines, panels and buttons) and the on-screen
 	/// pedals and wheel under controlRoot. The level and the bus come from Resources when the session starts.</summary>
 	static void Ingame()
 	{
+		// Started on its own rather than from the menu (which leaves the player's map loaded and kept), the session finds
+		// the map, with its road network, already there as the menu would have left it.
+		if (MultiSceneManage.GetSingle().nowScene == null) Map(Main.Sington().GetUserData().nowScene);
 		var ruleObject = new GameObject("GameRule");
 		ruleObject.SetActive(false);
 		var rule = ruleObject.AddComponent<CarParkGameRule>();
@@ -319,9 +389,6 @@ public static class Scenes
 		rule.ingameMission = new GameObject("InGameMission").AddComponent<InGameMission>();
 		new GameObject("BusStations").AddComponent<SetBus>();
 		Passengers();
-		var navigation = new GameObject("TrafficNavigation").AddComponent<TrafficNavigation>();
-		navigation.worldNavigationPathConfigure = new TrafficWorldNavigationItems();
-		navigation.mapNavigationPathConfigure = new TrafficMapNavigationItems();
 
 		var cam = new GameObject("FollowCamera");
 		cam.AddComponent<Camera>();
@@ -340,6 +407,7 @@ public static class Scenes
 		var ctrl = rule.uiCtrl = ui.AddComponent<CarParkUICtrl>();
 		ctrl.missionUiControl = Child("MissionPanel", ui).AddComponent<MissionUiControl>();
 		rule.minimap = MiniMapOf("MiniMap", ui, false);
+		MapChanger(ctrl.missionUiControl, rule.minimap);
 		MiniMapOf("DrivingViewMap", ui, true);
 		ctrl.timeRoot = Child("TimeRoot", ui);
 		ctrl.gameTime = Label("GameTime", ctrl.timeRoot);
@@ -431,6 +499,27 @@ public static class Scenes
 		Btn(prefix + "ResetButton", panel, rule, "OnReset", "Restart");
 		Btn(prefix + "MenuButton", panel, rule, "OnMenu", "Menu");
 		Btn(prefix + "LevelSelectButton", panel, rule, "OnLevelSelect", "Levels");
+	}
+
+	/// <summary>The minimap's picture of the city being driven (ChangeMiniMap): a thumbnail a city map, the one of UserData.nowScene
+	/// shown, its offset handed to the minimap.</summary>
+	static void MapChanger(MissionUiControl mission, MiniMap minimap)
+	{
+		var go = Child("MapChanger", minimap.gameObject);
+		go.SetActive(false);
+		var changer = mission.mapChanger = go.AddComponent<ChangeMiniMap>();
+		changer.miniMap = minimap;
+		changer.mapParent = minimap.mapContent;
+		changer.map = Img("MapPicture", minimap.mapContent.gameObject);
+		changer.maps = new Image[2];
+		for (int i = 0; i < changer.maps.Length; i++)
+		{
+			changer.maps[i] = Img("MapThumb" + (i + 1), go);
+			changer.maps[i].sprite = Resources.Load<Sprite>("Map/scene" + (i + 1));
+			changer.maps[i].rectTransform.sizeDelta = new Vector2(400, 400);
+			changer.maps[i].rectTransform.anchoredPosition = new Vector2(i * 500, i * -300);
+		}
+		go.SetActive(true);
 	}
 
 	static MiniMap MiniMapOf(string name, GameObject parent, bool drivingView)
