@@ -400,6 +400,7 @@ public static class Scenes
 		rule.MusicList = rule.MusicList_FreeMode = rule.MusicList_LevelMode = new[] { "Track1", "Track2" };
 		rule.ingameMission = new GameObject("InGameMission").AddComponent<InGameMission>();
 		new GameObject("BusStations").AddComponent<SetBus>();
+		Passengers();
 
 		var cam = new GameObject("FollowCamera");
 		cam.AddComponent<Camera>();
@@ -496,6 +497,13 @@ public static class Scenes
 		rule.blackPanel = Child("BlackPanel", ui).AddComponent<Image>();
 		SessionAround(rule, hud, cam);
 		ruleObject.SetActive(true);
+	}
+
+	/// <summary>The session's passengers: BusContainer hands the stops the people prefab loader (peoplePrefabLoader from
+	/// Resources), whose passenger prefabs the stops spawn at their waiting spots.</summary>
+	static void Passengers()
+	{
+		new GameObject("BusContainer").AddComponent<BusContainer>().peoplePrefabLoader = PeoplePrefabLoader.GetSington();
 	}
 
 	/// <summary>A panel's way out of the session: again, the menu and level select.</summary>
