@@ -65,10 +65,15 @@ public static class Program
 				var seen = EngineLoop.SceneObjects().FirstOrDefault(g => g.name == arg);
 				output.Write(seen == null ? "no object " + arg + "\n" : Inspector.Describe(seen));
 				return true;
+			case "axis":
+				int at = arg.LastIndexOf(' ');
+				if (at < 0) output.WriteLine("axis NAME VALUE");
+				else { Input.SetAxis(arg.Substring(0, at), float.Parse(arg.Substring(at + 1), CultureInfo.InvariantCulture)); EngineLoop.Frame(); }
+				return true;
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, hold NAME SECONDS, gui TEXT, inspect NAME, quit");
+				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, hold NAME SECONDS, gui TEXT, inspect NAME, axis NAME VALUE, quit");
 				return true;
 		}
 	}

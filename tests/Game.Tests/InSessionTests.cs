@@ -122,11 +122,18 @@ public class InSessionTests
 		ModeInfo.GetSington().gameMode = NowGameMode.FreeMode;
 		var rule = Session(false);
 		Assert.Equal("Freemode", MasterAudio.OnlyPlaylistController.PlaylistName);
-		Assert.Contains(GameObject.Find("FreeStop").transform, rule.ingameMission.mainTarget);
+		var stop = GameObject.Find("FreeStop").GetComponent<GetOnBusNode>();
+		Assert.Contains(stop.transform, rule.ingameMission.mainTarget);
+		var waiting = stop.getInList.ToArray();
+		Assert.Equal(2, waiting.Length);
 		Assert.Contains("RewardText: +1000", Do("hold Gas 2", "screen"));
+		Assert.True(waiting[0].danceAnimator.GetCurrentAnimatorStateInfo(0).IsName("HandUp"));
 		Do("wait 5");
 		Assert.Equal(2, rule.getNum);
-		Do("tap OpenDoorButton", "wait 1", "tap CloseDoorButton", "hold Brake 3", "wait 2");
+		Do("tap OpenDoorButton", "wait 10");
+		Assert.Empty(stop.getInList);
+		Assert.All(waiting, p => Assert.Equal(rule.userCar.transform, p.transform.root));
+		Do("tap CloseDoorButton", "hold Brake 3", "wait 2");
 		Assert.InRange(rule.userCar.transform.position.z, -5f, 5f);
 		Assert.Equal(2, rule.getNum);
 		Assert.Contains("ResultMoney: 400", Do("tap FreeExitButton", "wait 5", "screen"));
@@ -150,11 +157,34 @@ public class InSessionTests
 		Assert.Equal(Vector3.one, rule.arrow.transform.localScale);
 		Do("hold Gas 2", "wait 1");
 		Assert.Equal(Vector3.zero, rule.arrow.transform.localScale);
-		Do("wait 4", "tap OpenDoorButton", "wait 1", "tap CloseDoorButton", "hold Gas 2", "wait 1");
+		Do("wait 4", "tap OpenDoorButton", "wait 10", "tap CloseDoorButton", "hold Gas 2", "wait 1");
 		Assert.False(rule.userCar.canControl);
 		Assert.True(rule.userCarRigidbody.isKinematic);
 		Do("wait 3");
 		Assert.True(Vector3.Distance(rule.userCar.transform.position, new Vector3(0, 3, 64)) < 0.01f);
 		Assert.True(rule.userCar.canControl);
+	}
+
+	[Fact]
+	public void TheBusBrakesHarderAtSpeedItsHeadFollowsTheSteeringItsTrailerTakesItsPlaceAndItsRoofGoodsAreCounted()
+	{
+		World.Fresh();
+		Main.Sington().GetUserData().nowcar = "car2";
+		var rule = Session(false);
+		Assert.Equal(14f, rule.followCamera.nowFollowData.distance);
+		var trailer = GameObject.Find("Trailer").transform;
+		Assert.Null(trailer.parent);
+		Assert.True(Vector3.Distance(rule.userCar.transform.TransformPoint(0, 0, -9), trailer.position) < 0.01f);
+		var goods = GameObject.Find("Cargo").GetComponent<GoodTriger>();
+		Assert.Equal(2, goods.totleGoods);
+		Do("axis Horizontal 1", "wait 0.5");
+		Assert.Equal(10f, GameObject.Find("Head").transform.localEulerAngles.y, 1);
+		Do("axis Horizontal 0");
+
+		Do("hold Gas 3");
+		Assert.Equal(0, goods.totleGoods);
+		Do("hold Brake 0.5");
+		Assert.True(rule.userCar.GetComponentInChildren<VehicleAdditionBrake>().inAdditionBrakeInputPercent > 0.5f);
+		Assert.InRange(rule.userCarRigidbody.velocity.magnitude, 1f, 13f);
 	}
 }
