@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityEngine.UI;
