@@ -1,4 +1,3 @@
-using System.IO;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,19 +5,12 @@ using Xunit;
 
 public class InSessionTests
 {
-	static string Do(params string[] lines)
-	{
-		var output = new StringWriter();
-		foreach (string line in lines) Program.Command(line, output);
-		return output.ToString();
-	}
-
 	/// <summary>Level 1's session (saved data set first by the caller's fresh world) with the engine started.</summary>
 	static CarParkGameRule Session(bool fresh = true)
 	{
 		if (fresh) World.Fresh();
 		World.Load("ingame");
-		Do("wait 1", "tap EngineStartButton", "wait 1.5");
+		World.Do("wait 1", "tap EngineStartButton", "wait 1.5");
 		return CarParkGameRule.single;
 	}
 
@@ -30,24 +22,24 @@ public class InSessionTests
 		var follow = Session().followCamera;
 		var busInfo = GameObject.Find("UIBusInfo").transform;
 		var snow = GameObject.Find("Snow").GetComponent<ParticleSystem>();
-		Do("tap CameraButton");
+		World.Do("tap CameraButton");
 		Assert.Equal("FristCamera", follow.nowFollowData.name);
 		Assert.Equal(1, PlayerPrefs.GetInt("NowCamera"));
 		Assert.Equal(Vector3.zero, busInfo.localScale);
-		Do("tap CameraButton", "hold Brake 1");
+		World.Do("tap CameraButton", "hold Brake 1");
 		Assert.Equal("CarReverse", follow.nowFollowData.name);
-		Do("hold Gas 2");
+		World.Do("hold Gas 2");
 		Assert.Equal("CarTop", follow.nowFollowData.name);
 		Assert.Equal(Vector3.one, busInfo.localScale);
 
-		Do("hold Gas 1.2");
+		World.Do("hold Gas 1.2");
 		Assert.Equal("CameraSui", follow.nowFollowData.name);
 		Assert.False(snow.isPlaying);
-		Do("tap CameraButton", "wait 2");
+		World.Do("tap CameraButton", "wait 2");
 		Assert.Equal("CarTop", follow.nowFollowData.name);
 		Assert.True(snow.isPlaying);
 
-		Do("tap CarBackButton", "tap BackFarButton", "tap BackAngle45Button");
+		World.Do("tap CarBackButton", "tap BackFarButton", "tap BackAngle45Button");
 		Assert.Equal("CarBack2", follow.nowFollowData.name);
 		Assert.Equal(45f, follow.extraAngle);
 		Assert.Equal(2, PlayerPrefs.GetInt("NowCamera"));
@@ -60,12 +52,12 @@ public class InSessionTests
 		PlayerPrefs.SetInt("nowOil", 0);
 		PlayerPrefs.SetFloat("OilRemainTime", 4);
 		Session(false);
-		string screen = Do("screen");
+		string screen = World.Do("screen");
 		Assert.Contains("OilPercent: 0%", screen);
 		Assert.Contains("OilRefillTime: 00:03", screen);
 		Assert.Contains("OilTip(Clone): Low fuel!", screen);
 		Assert.True(GameObject.Find("OilPanel").GetComponent<AudioSource>().isPlaying);
-		screen = Do("wait 4", "screen");
+		screen = World.Do("wait 4", "screen");
 		Assert.Contains("OilPercent: 20%", screen);
 		Assert.DoesNotContain("OilTip", screen);
 
@@ -73,12 +65,12 @@ public class InSessionTests
 		PlayerPrefs.SetInt("nowOil", 4);
 		PlayerPrefs.SetFloat("OilRemainTime", 1);
 		Session(false);
-		screen = Do("wait 2", "screen");
+		screen = World.Do("wait 2", "screen");
 		Assert.True(screen.Contains("OilPercent: 100%"), screen);
-		Assert.Contains("OilRefillTime: 10:00", Do("screen"));
-		Do("tap OilBuyButton", "tap OilWatchAdButton", "wait 0.5");
+		Assert.Contains("OilRefillTime: 10:00", World.Do("screen"));
+		World.Do("tap OilBuyButton", "tap OilWatchAdButton", "wait 0.5");
 		Assert.True(GameObject.Find("OilAddCanvas(Clone)"));
-		Assert.Contains(InfoWindowsCtrl.noAdInfo, Do("screen"));
+		Assert.Contains(InfoWindowsCtrl.noAdInfo, World.Do("screen"));
 	}
 
 	[Fact]
@@ -90,11 +82,11 @@ public class InSessionTests
 		Session(false);
 		Assert.True(On("Life2"));
 		Assert.False(On("Life3"));
-		Assert.Contains("LifeRefillTime: 00:01", Do("screen"));
-		Do("wait 2");
+		Assert.Contains("LifeRefillTime: 00:01", World.Do("screen"));
+		World.Do("wait 2");
 		Assert.Equal(3, Main.Sington().GetUserData().gamePP);
 		Assert.True(On("Life3"));
-		Assert.Contains("PPAddTitle: Lives", Do("tap LifeBuyButton", "screen"));
+		Assert.Contains("PPAddTitle: Lives", World.Do("tap LifeBuyButton", "screen"));
 	}
 
 	[Fact]
@@ -103,13 +95,13 @@ public class InSessionTests
 		Session();
 		var playlist = MasterAudio.OnlyPlaylistController;
 		Assert.Equal("LevelMode", playlist.PlaylistName);
-		Do("tap MusicBackButton");
+		World.Do("tap MusicBackButton");
 		Assert.Equal("Track2", playlist.clipName);
-		Do("tap MusicBackButton");
+		World.Do("tap MusicBackButton");
 		Assert.Equal("Track1", playlist.clipName);
-		Do("tap MusicNextButton", "tap MusicNextButton");
+		World.Do("tap MusicNextButton", "tap MusicNextButton");
 		Assert.Equal(PlaylistController.PlaylistStates.Stopped, playlist.PlaylistState);
-		Do("tap MusicNextButton");
+		World.Do("tap MusicNextButton");
 		Assert.Equal("Track1", playlist.clipName);
 		Assert.Equal(PlaylistController.PlaylistStates.Playing, playlist.PlaylistState);
 	}
@@ -125,17 +117,17 @@ public class InSessionTests
 		Assert.Contains(stop.transform, rule.ingameMission.mainTarget);
 		var waiting = stop.getInList.ToArray();
 		Assert.Equal(2, waiting.Length);
-		Assert.Contains("RewardText: +1000", Do("hold Gas 2", "screen"));
+		Assert.Contains("RewardText: +1000", World.Do("hold Gas 2", "screen"));
 		Assert.True(waiting[0].danceAnimator.GetCurrentAnimatorStateInfo(0).IsName("HandUp"));
-		Do("wait 5");
+		World.Do("wait 5");
 		Assert.Equal(2, rule.getNum);
-		Do("tap OpenDoorButton", "wait 10");
+		World.Do("tap OpenDoorButton", "wait 10");
 		Assert.Empty(stop.getInList);
 		Assert.All(waiting, p => Assert.Equal(rule.userCar.transform, p.transform.root));
-		Do("tap CloseDoorButton", "hold Brake 3", "wait 2");
+		World.Do("tap CloseDoorButton", "hold Brake 3", "wait 2");
 		Assert.InRange(rule.userCar.transform.position.z, -5f, 5f);
 		Assert.Equal(2, rule.getNum);
-		Assert.Contains("ResultMoney: 400", Do("tap FreeExitButton", "wait 5", "screen"));
+		Assert.Contains("ResultMoney: 400", World.Do("tap FreeExitButton", "wait 5", "screen"));
 	}
 
 	[Fact]
@@ -143,23 +135,23 @@ public class InSessionTests
 	{
 		var rule = Session();
 		var snow = GameObject.Find("Snow").GetComponent<ParticleSystem>();
-		Do("hold Brake 6");
+		World.Do("hold Brake 6");
 		Assert.False(snow.isPlaying);
-		Do("hold Brake 2");
+		World.Do("hold Brake 2");
 		Assert.True(snow.isPlaying);
 
 		World.Fresh();
 		Main.Sington().GetUserData().nowlevel = 2;
 		rule = Session(false);
-		Do("wait 1");
+		World.Do("wait 1");
 		Assert.Equal("Stop1", rule.arrow.lookTarget.name);
 		Assert.Equal(Vector3.one, rule.arrow.transform.localScale);
-		Do("hold Gas 2", "wait 1");
+		World.Do("hold Gas 2", "wait 1");
 		Assert.Equal(Vector3.zero, rule.arrow.transform.localScale);
-		Do("wait 4", "tap OpenDoorButton", "wait 10", "tap CloseDoorButton", "hold Gas 2", "wait 1");
+		World.Do("wait 4", "tap OpenDoorButton", "wait 10", "tap CloseDoorButton", "hold Gas 2", "wait 1");
 		Assert.False(rule.userCar.canControl);
 		Assert.True(rule.userCarRigidbody.isKinematic);
-		Do("wait 3");
+		World.Do("wait 3");
 		Assert.True(Vector3.Distance(rule.userCar.transform.position, new Vector3(0, 3, 64)) < 0.01f);
 		Assert.True(rule.userCar.canControl);
 	}
@@ -176,13 +168,13 @@ public class InSessionTests
 		Assert.True(Vector3.Distance(rule.userCar.transform.TransformPoint(0, 0, -9), trailer.position) < 0.01f);
 		var goods = GameObject.Find("Cargo").GetComponent<GoodTriger>();
 		Assert.Equal(2, goods.totleGoods);
-		Do("axis Horizontal 1", "wait 0.5");
+		World.Do("axis Horizontal 1", "wait 0.5");
 		Assert.Equal(10f, GameObject.Find("Head").transform.localEulerAngles.y, 1);
-		Do("axis Horizontal 0");
+		World.Do("axis Horizontal 0");
 
-		Do("hold Gas 3");
+		World.Do("hold Gas 3");
 		Assert.Equal(0, goods.totleGoods);
-		Do("hold Brake 0.5");
+		World.Do("hold Brake 0.5");
 		Assert.True(rule.userCar.GetComponentInChildren<VehicleAdditionBrake>().inAdditionBrakeInputPercent > 0.5f);
 		Assert.InRange(rule.userCarRigidbody.velocity.magnitude, 1f, 13f);
 	}

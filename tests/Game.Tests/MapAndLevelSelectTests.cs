@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -12,12 +11,7 @@ public class MapAndLevelSelectTests
 		EngineLoop.Run(seconds);
 	}
 
-	static string Screen()
-	{
-		var w = new StringWriter();
-		Program.Command("screen", w);
-		return w.ToString();
-	}
+	static string Screen() { return World.Do("screen"); }
 
 	static GameDataEditor.GDELevelDataData Level(int n) { return Main.Sington().GetNowLevelData(n); }
 

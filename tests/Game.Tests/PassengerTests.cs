@@ -1,24 +1,16 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class PassengerTests
 {
-	static string Do(params string[] lines)
-	{
-		var output = new StringWriter();
-		foreach (string line in lines) Program.Command(line, output);
-		return output.ToString();
-	}
-
 	/// <summary>Level mode session of the level with the engine started.</summary>
 	static CarParkGameRule Session(int level)
 	{
 		World.Fresh();
 		Main.Sington().GetUserData().nowlevel = level;
 		World.Load("ingame");
-		Do("wait 1", "tap EngineStartButton", "wait 1.5");
+		World.Do("wait 1", "tap EngineStartButton", "wait 1.5");
 		return CarParkGameRule.single;
 	}
 
@@ -57,7 +49,7 @@ public class PassengerTests
 		var rule = Session(1);
 		var waiting = Stop("Stop1").getInList.ToList();
 		var seats = rule.busRoadInfo.seatManager;
-		Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 3");
+		World.Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 3");
 		Assert.Equal(5, seats.usedSeatPositions.Count);
 		Assert.Single(seats.emptySeatPositions);
 		Assert.Equal(2, seats.forbiddenSeatPositions.Count);
@@ -65,7 +57,7 @@ public class PassengerTests
 		Assert.Equal(1, waiting.Count(p => p.walkPoints[0].name == "BackDoorOut"));
 		Assert.Contains(waiting, p => p.walkingState == DancePeople.WalkingState.GetOn);
 
-		Do("wait 7");
+		World.Do("wait 7");
 		Assert.Equal(waiting.OrderBy(p => p.GetInstanceID()), rule.busRoadInfo.peopleInBus.OrderBy(p => p.GetInstanceID()));
 		foreach (var seat in seats.usedSeatPositions)
 		{
@@ -74,7 +66,7 @@ public class PassengerTests
 			Assert.Equal(seat.transform, seat.people.walkPoints.Last());
 			Assert.True(Vector3.Distance(seat.seatedStatePotiion.position, seat.people.transform.position) < 0.1f);
 		}
-		Assert.Contains("GoodInfo: x5,x100", Do("tap CloseDoorButton", "hold Gas 2", "wait 10", "screen"));
+		Assert.Contains("GoodInfo: x5,x100", World.Do("tap CloseDoorButton", "hold Gas 2", "wait 10", "screen"));
 	}
 
 	[Fact]
@@ -82,7 +74,7 @@ public class PassengerTests
 	{
 		var rule = Session(3);
 		var seats = rule.busRoadInfo.seatManager;
-		Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 10", "tap CloseDoorButton", "hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 14");
+		World.Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 10", "tap CloseDoorButton", "hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 14");
 		var stop = Stop("Stop2");
 		Assert.Equal(5, stop.getOutList.Count);
 		Assert.Empty(rule.busRoadInfo.peopleInBus);
@@ -96,14 +88,14 @@ public class PassengerTests
 			Assert.Equal(stop.transform, people.transform.parent);
 			IdlesOnItsSpot(people, stop.peoplePositions.usedGetOffPositionList);
 		}
-		Assert.Contains("GoodInfo: x5,x100", Do("tap CloseDoorButton", "hold Gas 2", "wait 10", "screen"));
+		Assert.Contains("GoodInfo: x5,x100", World.Do("tap CloseDoorButton", "hold Gas 2", "wait 10", "screen"));
 	}
 
 	[Fact]
 	public void SkipPutsEveryWalkingPassengerAtTheEndOfItsWalkAtOnce()
 	{
 		var rule = Session(1);
-		Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 1.2", "tap SkipWalkButton", "wait 1.5");
+		World.Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 1.2", "tap SkipWalkButton", "wait 1.5");
 		Assert.Equal(5, rule.busRoadInfo.peopleInBus.Count);
 		foreach (var seat in rule.busRoadInfo.seatManager.usedSeatPositions)
 		{
@@ -128,7 +120,7 @@ public class PassengerTests
 	public void AnArrayWalkAfterAFinishedWalkStartsAtItsFirstPoint()
 	{
 		var rule = Session(1);
-		Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 10");
+		World.Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 10");
 		var people = rule.busRoadInfo.peopleInBus[0];
 		var first = new GameObject("First").transform;
 		first.position = new Vector3(4, 0, 28);
@@ -136,7 +128,7 @@ public class PassengerTests
 		last.position = new Vector3(4, 0, 25);
 		people.WalkToTarget(new[] { first, last }, false);
 		Assert.Equal(0, people.nowPoint);
-		Do("wait 4");
+		World.Do("wait 4");
 		Assert.Equal(DancePeople.WalkingState.None, people.walkingState);
 	}
 }

@@ -72,16 +72,11 @@ public class RouteTests
 		Assert.Contains("TrafficCross_0 --> Error At diretion 0", log.ToString());
 	}
 
-	static void Do(params string[] lines)
-	{
-		foreach (string line in lines) Program.Command(line, TextWriter.Null);
-	}
-
 	/// <summary>Level 1's session with the engine started and a route set, as a mission sets it, to a target near the far junction.</summary>
 	static TrafficNavigationPath RouteToTheFarCorner()
 	{
 		World.Load("ingame");
-		Do("wait 1", "tap EngineStartButton", "wait 2");
+		World.Do("wait 1", "tap EngineStartButton", "wait 2");
 		var target = new GameObject("FarTarget");
 		target.transform.position = new Vector3(190, 0, 210);
 		CarParkGameRule.single.GoTarget(target);
@@ -101,7 +96,7 @@ public class RouteTests
 		Assert.All(route.matchPaths, path => Assert.True(path.GetWorldPathLength(false) >= route.currentPath.GetWorldPathLength(false)));
 		Assert.Contains(route.currentPath.points, point => Vector3.Distance(point, new Vector3(15, 0, 198)) < 3);
 		Vector3 start = route.currentPath.points[0];
-		Do("hold Gas 2", "wait 1");
+		World.Do("hold Gas 2", "wait 1");
 		float driven = CarParkGameRule.single.userCar.transform.position.z;
 		Assert.InRange(route.currentPath.points[0].z, start.z + 1, driven + 1);
 	}

@@ -6,7 +6,7 @@ using Xunit;
 
 public class SceneFlowTests
 {
-	static string Screen() { var w = new StringWriter(); Program.Command("screen", w); return w.ToString(); }
+	static string Screen() { return World.Do("screen"); }
 	static void Tap(string name) { Assert.True(GameObject.Find(name), name); Program.Command("tap " + name, TextWriter.Null); }
 	static void Restart(string dir) { EngineLoop.Reset(dir); Scenes.Register(); World.Load("Cover"); EngineLoop.Run(0.5f); }
 

@@ -1,30 +1,22 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
 public class SessionTests
 {
-	static string Do(params string[] lines)
-	{
-		var output = new StringWriter();
-		foreach (string line in lines) Program.Command(line, output);
-		return output.ToString();
-	}
-
 	/// <summary>Level mode session of level 1 with the engine started.</summary>
 	static CarParkGameRule Session()
 	{
 		World.Fresh();
 		World.Load("ingame");
-		Do("wait 1", "tap EngineStartButton", "wait 1.5");
+		World.Do("wait 1", "tap EngineStartButton", "wait 1.5");
 		return CarParkGameRule.single;
 	}
 
 	/// <summary>Drives to the first stop (32 m ahead), parks there and lets the doors run.</summary>
 	static void ServeFirstStop()
 	{
-		Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 10", "tap CloseDoorButton");
+		World.Do("hold Gas 2", "wait 5", "tap OpenDoorButton", "wait 10", "tap CloseDoorButton");
 	}
 
 	[Fact]
@@ -38,15 +30,15 @@ public class SessionTests
 		Assert.Equal("level3(Clone)", rule.levelCreator.name);
 		Assert.Equal("car2(Clone)", rule.userCar.name);
 		Assert.Equal(new Vector3(0, 3, 0), rule.userCar.transform.position);
-		string screen = Do("wait 1", "screen");
+		string screen = World.Do("wait 1", "screen");
 		Assert.Contains("GameTime: 03:00", screen);
 		Assert.Contains("BestTime: 02:00", screen);
-		Do("tap EngineStartButton", "wait 11");
+		World.Do("tap EngineStartButton", "wait 11");
 		Assert.InRange(rule.time, 169f, 171f);
 
 		World.Fresh();
 		World.Load("Cover");
-		Do("wait 0.5", "tap ProModeButton", "wait 3.5");
+		World.Do("wait 0.5", "tap ProModeButton", "wait 3.5");
 		rule = CarParkGameRule.single;
 		Assert.Equal("Level_SandBoxMode_scene1(Clone)", rule.levelCreator.name);
 		Assert.Equal(MultiSceneManage.GetSingle().nowScene.oldCarPosition() + Vector3.up * 3, rule.userCar.transform.position);
@@ -64,16 +56,16 @@ public class SessionTests
 	{
 		var rule = Session();
 		var bay = GameObject.Find("Stop1").GetComponent<GetOnAndOffBusFreemode>().parkAre;
-		Do("hold Gas 2", "wait 3");
+		World.Do("hold Gas 2", "wait 3");
 		Assert.Equal(0f, rule.userCar.speed);
 		Assert.InRange(bay.progress, 0.1f, 0.9f);
 		Assert.True(GameObject.Find("ParkInfo(Clone)"));
-		Do("wait 1.5");
+		World.Do("wait 1.5");
 		Assert.True(bay.succeed);
 		Assert.True(GameObject.Find("OpenDoorButton"));
 		Assert.Equal(0, rule.ingameMission.parkFailTimes);
 
-		Do("tap OpenDoorButton", "wait 10", "tap CloseDoorButton", "hold Gas 3", "wait 2");
+		World.Do("tap OpenDoorButton", "wait 10", "tap CloseDoorButton", "hold Gas 3", "wait 2");
 		Assert.Equal(1, rule.ingameMission.parkFailTimes);
 		Assert.False(GameObject.Find("FinalPoint").GetComponent<ParkArea>().succeed);
 	}
@@ -83,14 +75,14 @@ public class SessionTests
 	{
 		var rule = Session();
 		ServeFirstStop();
-		Do("hold Gas 2", "wait 4.5");
+		World.Do("hold Gas 2", "wait 4.5");
 		Assert.True(rule.isWin);
 		Assert.Equal(0.5f, Time.timeScale);
-		Do("wait 4");
+		World.Do("wait 4");
 		Assert.Equal(0f, Time.timeScale);
 		int left = (int)rule.time;
 		Assert.InRange(left, 81, 119);
-		string screen = Do("wait 2", "screen");
+		string screen = World.Do("wait 2", "screen");
 		Assert.Contains("StarInfo: x3,x50", screen);
 		Assert.Contains("TimeMoney: " + left * 2, screen);
 		Assert.Equal(1000 + 3 * 50 + left * 2 + 5 * 100, Main.Sington().GetUserData().money);
@@ -98,10 +90,10 @@ public class SessionTests
 		Assert.True(Main.Sington().GetNowLevelData(2).isunlock);
 		Assert.Equal(Vector3.one, GameObject.Find("WinButtons").transform.localScale);
 
-		Assert.Contains(InfoWindowsCtrl.noAdInfo, Do("tap VideoRewardButton", "wait 1", "screen"));
-		Do("tap InfoYes");
+		Assert.Contains(InfoWindowsCtrl.noAdInfo, World.Do("tap VideoRewardButton", "wait 1", "screen"));
+		World.Do("tap InfoYes");
 		IronSource.FillForTest(true, false);
-		Do("wait 1", "tap VideoRewardButton", "wait 1");
+		World.Do("wait 1", "tap VideoRewardButton", "wait 1");
 		Assert.Equal(1000 + 3 * 50 + left * 4 + 10 * 100, Main.Sington().GetUserData().money);
 		Assert.Null(GameObject.Find("VideoRewardButton"));
 	}
@@ -110,20 +102,20 @@ public class SessionTests
 	public void TheClockRunningOutFailsTheLevelAndAnAccidentFailsItAtHalfSpeedFirst()
 	{
 		var rule = Session();
-		Do("wait 119");
+		World.Do("wait 119");
 		Assert.Null(GameObject.Find("FailPanel"));
-		Assert.Contains("InfoText: Time Out!", Do("wait 1", "screen"));
-		Do("wait 1");
+		Assert.Contains("InfoText: Time Out!", World.Do("wait 1", "screen"));
+		World.Do("wait 1");
 		Assert.True(GameObject.Find("FailPanel"));
 		Assert.Equal(0f, Time.timeScale);
 
 		rule = Session();
 		rule.CarDead();
-		Do("wait 1");
+		World.Do("wait 1");
 		Assert.Equal(0.5f, Time.timeScale);
-		Assert.Contains("InfoText: Accident!", Do("screen"));
+		Assert.Contains("InfoText: Accident!", World.Do("screen"));
 		Assert.Null(GameObject.Find("FailPanel"));
-		Do("wait 4");
+		World.Do("wait 4");
 		Assert.True(GameObject.Find("FailPanel"));
 		Assert.Equal(0f, Time.timeScale);
 	}
@@ -132,28 +124,28 @@ public class SessionTests
 	public void PauseStopsTheClockAndThePanelsLeaveThroughLoading()
 	{
 		var rule = Session();
-		Do("hold Gas 1", "wait 3");
+		World.Do("hold Gas 1", "wait 3");
 		Vector3 recorded = rule.userCar.transform.position;
 		rule.userCar.transform.eulerAngles = new Vector3(0, 0, 90);
-		Do("wait 2", "tap ResetPositionButton");
+		World.Do("wait 2", "tap ResetPositionButton");
 		Assert.Equal(recorded + Vector3.up * 3, rule.userCar.transform.position);
 		Assert.Equal(Vector3.zero, rule.userCar.transform.eulerAngles);
 
 		float time = rule.time;
-		Do("tap PauseButton", "wait 2");
+		World.Do("tap PauseButton", "wait 2");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(time, rule.time);
 		Assert.True(GameObject.Find("PausePanel"));
-		Do("tap ResumeButton", "wait 1");
+		World.Do("tap ResumeButton", "wait 1");
 		Assert.Null(GameObject.Find("PausePanel"));
 		Assert.True(rule.time < time);
 
 		foreach (var (button, scene) in new[] { ("PauseResetButton", "ingame"), ("PauseMenuButton", "Cover"), ("PauseLevelSelectButton", "Garage") })
 		{
 			Session();
-			Do("tap PauseButton", "tap " + button, "wait 1");
+			World.Do("tap PauseButton", "tap " + button, "wait 1");
 			Assert.Equal("Loading", Application.loadedLevelName);
-			Do("wait 3");
+			World.Do("wait 3");
 			Assert.Equal(scene, Application.loadedLevelName);
 			Assert.Equal(1f, Time.timeScale);
 		}
@@ -164,23 +156,23 @@ public class SessionTests
 	{
 		World.Fresh();
 		World.Load("ingame");
-		Assert.Contains("no active object Gas", Do("wait 1", "hold Gas 1"));
-		Do("tap EngineStartButton", "wait 0.5");
+		Assert.Contains("no active object Gas", World.Do("wait 1", "hold Gas 1"));
+		World.Do("tap EngineStartButton", "wait 0.5");
 		Assert.False(CarParkGameRule.single.CarControl);
-		Do("wait 0.6");
+		World.Do("wait 0.6");
 		Assert.True(CarParkGameRule.single.CarControl);
 		Assert.Null(GameObject.Find("EngineStartButton"));
 
-		Do("hold Gas 2", "wait 2.1");
+		World.Do("hold Gas 2", "wait 2.1");
 		var wheel = GameObject.Find("Left").GetComponent<CnControls.DpadAxis>();
 		EventSystem.Press(wheel.gameObject);
-		Do("wait 3");
+		World.Do("wait 3");
 		Assert.False(CarParkGameRule.single.CarControl);
 		Assert.Equal(-1, wheel.LastFingerId);
 		Assert.Null(GameObject.Find("Controls"));
-		Do("tap OpenDoorButton", "wait 10");
+		World.Do("tap OpenDoorButton", "wait 10");
 		Assert.Null(GameObject.Find("OpenDoorButton"));
-		Do("tap CloseDoorButton");
+		World.Do("tap CloseDoorButton");
 		Assert.True(CarParkGameRule.single.CarControl);
 		Assert.True(GameObject.Find("Controls"));
 		Assert.Null(CarParkGameRule.single.closeDoorAction);
@@ -191,12 +183,12 @@ public class SessionTests
 	public void SkipWalkFadesToBlackAndEndsTheWalk()
 	{
 		var rule = Session();
-		Do("hold Gas 2", "wait 5", "tap OpenDoorButton");
+		World.Do("hold Gas 2", "wait 5", "tap OpenDoorButton");
 		rule.SkipWalk();
 		Assert.Null(GameObject.Find("SkipWalkButton"));
-		Do("wait 0.2");
+		World.Do("wait 0.2");
 		Assert.True(GameObject.Find("BlackEffect"));
-		Do("wait 0.8");
+		World.Do("wait 0.8");
 		Assert.Null(GameObject.Find("BlackEffect"));
 		Assert.True(GameObject.Find("CloseDoorButton"));
 	}
@@ -210,7 +202,7 @@ public class SessionTests
 		Assert.Equal(2, paths.Length);
 		foreach (var path in paths) path.mapNavigation.items.Add(new GameObject("RouteItem").AddComponent<UnityEngine.UI.Image>());
 		rule.ClearExtraPoint();
-		Do("wait 0.1");
+		World.Do("wait 0.1");
 		Assert.Null(GameObject.Find("RouteItem"));
 		Assert.Empty(rule.trafficNavitation.targetNavigationList);
 	}

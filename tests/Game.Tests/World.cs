@@ -22,4 +22,12 @@ public static class World
 		EngineLoop.LoadScene(scene);
 		EngineLoop.Frame();
 	}
+
+	/// <summary>Runs typed host lines, as a player types them; returns what they printed.</summary>
+	public static string Do(params string[] lines)
+	{
+		var output = new StringWriter();
+		foreach (string line in lines) Program.Command(line, output);
+		return output.ToString();
+	}
 }
