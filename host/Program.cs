@@ -1,6 +1,6 @@
 // The start: does Unity's part. Loads a scene (default Cover), runs frames at 30 a second of game time and
 // reads typed lines on standard input, the stand-in for the touch screen:
-//   tap NAME | key NAME | wait SECONDS | screen | menu NAME ITEM | hold NAME SECONDS | gui TEXT | inspect NAME | quit
+//   tap NAME | key NAME | wait SECONDS | screen | menu NAME ITEM | hold NAME SECONDS | gui TEXT | inspect NAME | pick NAME ITEM | quit
 using System;
 using System.Globalization;
 using System.IO;
@@ -70,10 +70,18 @@ public static class Program
 				if (at < 0) output.WriteLine("axis NAME VALUE");
 				else { Input.SetAxis(arg.Substring(0, at), float.Parse(arg.Substring(at + 1), CultureInfo.InvariantCulture)); EngineLoop.Frame(); }
 				return true;
+			case "pick":
+				int gap = arg.IndexOf(' ');
+				var box = gap < 0 ? null : GameObject.Find(arg.Substring(0, gap));
+				var list = box == null ? null : box.GetComponent<DropDownItem>();
+				int index = list == null ? -1 : list.options.IndexOf(arg.Substring(gap + 1).Trim());
+				if (index < 0) output.WriteLine("no drop-down item " + arg);
+				else { list.OnValueChanged(index); EngineLoop.Frame(); }
+				return true;
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, hold NAME SECONDS, gui TEXT, inspect NAME, axis NAME VALUE, quit");
+				output.WriteLine("commands: tap NAME, key NAME, wait SECONDS, screen, menu NAME ITEM, hold NAME SECONDS, gui TEXT, inspect NAME, axis NAME VALUE, pick NAME ITEM, quit");
 				return true;
 		}
 	}

@@ -86,6 +86,7 @@ public static class Scenes
 		top.photosButton = State("PhotoButton", "Photos");
 		top.firstPuechaseButton = State("FirstPurchaseButton", "First Purchase");
 		top.newsButton = State("NewsButton", "News");
+		top.outletsButton = State("OutletsButton", "Outlets");
 		top.cashButton = Plain("CashButton", bar, "Coins");
 		Tween(Child("CoinAdder", top.cashButton.gameObject), "CoinAdder");
 		top.golaButton = Plain("GoldButton", bar, "Gold");
@@ -702,7 +703,7 @@ public static class Scenes
 
 	/// <summary>The level designer's tools on the city map, away from the roads, run with `menu NAME ITEM`: a level node
 	/// rebuilt from its saved list, a road level of tiles and its weather, selectors over some props, placement tools, a
-	/// junction's trash variants, the on-screen log. Built inactive and woken together, as a loaded scene is.</summary>
+	/// junction's trash variants, the on-screen log and the tester's scene switcher. Built inactive and woken together, as a loaded scene is.</summary>
 	static void DesignerTools(GameObject map)
 	{
 		var tools = Child("DesignerTools", map);
@@ -777,6 +778,16 @@ public static class Scenes
 		log.textCompoment.fontSize = 20;
 		log.fontSizeScale = new Vector2(0.5f, 1f);
 		log.scrollbar = Child("ScreenLogScrollbar", log.gameObject).AddComponent<Scrollbar>();
+
+		// The tester's scene switcher: a drop-down of the game's scenes; picking one loads it behind the progress panel.
+		var switcher = Child("SceneSwitcher", tools).AddComponent<SceneLoading>();
+		switcher.sceneListPrefa = Child("SceneList", switcher.gameObject).AddComponent<SceneLoadingList>();
+		switcher.sceneListPrefa.sceneList.AddRange(new[] { "Cover", "Garage", "LevelSelect", "Help", "ingame" });
+		switcher.changeButton.Add(Child("SceneDropDown", switcher.gameObject).AddComponent<DropDownItem>());
+		var progress = Child("SceneLoadingProgress", switcher.gameObject);
+		switcher.loadingProcessInfoRoot = progress.transform;
+		switcher.loadingPercentText = Label("SceneLoadingPercent", progress);
+		switcher.loadingSprite = Img("SceneLoadingBar", progress);
 		tools.SetActive(true);
 	}
 
@@ -879,7 +890,10 @@ public static class Scenes
 		holder.SetActive(false);
 		var g = holder.AddComponent<Garage>();
 		g.busSpace = Child("BusSpace", holder).transform;
-		g.ccamera = Child("GarageCamera", holder).AddComponent<Camera>().transform;
+		var cam = new GameObject("GarageCamera") { tag = "MainCamera" }; // awake before the views that move it
+		cam.AddComponent<Camera>();
+		cam.transform.localPosition = new Vector3(0, 3, -10);
+		g.ccamera = cam.transform;
 		new GameObject("FirstPurchaseSingleton").AddComponent<FirstPurchaseSingleton>();
 
 		var bar = Child("TopBar", ui);
@@ -930,6 +944,9 @@ public static class Scenes
 		Main.Sington().GetGameDate().TryGetCustom("unlock_upgrade", out g.upgradeTypePanel.unLockItem);
 		g.upgradeTypePanel.watchUnlockRoot = Btn("WatchAdUpgradeButton", upgrade, g.upgradeTypePanel, "UnLockByWatchAd", "Upgrade by ad").gameObject;
 
+		// The views move the camera to their spot as they show; the upgrade view's spot is the camera's own, the whole bus.
+		foreach (var (view, spot) in new[] { ("PaintBanner", new Vector3(-6, 2, 0)), ("WheelBanner", new Vector3(-4, 0.8f, 2)), ("SkinBanner", new Vector3(6, 2.5f, 0)), ("UpgardeBanner", cam.transform.localPosition) })
+			ui.transform.Find(view).gameObject.AddComponent<ShowCarCameraInfo>().targetPosition = spot;
 		ui.SetActive(true);
 		carLock.SetActive(false);
 		holder.SetActive(true);
