@@ -14,10 +14,10 @@ public class BGMStayCtrl : MonoBehaviour
     void PlayBGM()
     {
         // Starts the playlist when nothing is playing, or when a different playlist is playing; if
-        // both apply, StartPlaylist is called twice.
+        // both apply, StartPlaylist is called once.
         if (MasterAudio.OnlyPlaylistController.PlaylistState != PlaylistController.PlaylistStates.Playing)
             MasterAudio.StartPlaylist(MusicName);
-        if (MasterAudio.OnlyPlaylistController.PlaylistName != MusicName)
+        else if (MasterAudio.OnlyPlaylistController.PlaylistName != MusicName)
             MasterAudio.StartPlaylist(MusicName);
     }
 }

@@ -374,8 +374,8 @@ public class BusSeatManager : MonoBehaviour
 	public List<BusSeatPosition> GetSeatPositionList(bool getOnFlag, int count, int doorIndex = -1)
 	{//沒禁用座位情況下，長度應該相同
 		// Forbidden seats are released only when empty seats alone fall short and empty plus
-		// forbidden is strictly more than the count.
-		if (getOnFlag && emptySeatPositions.Count < count && emptySeatPositions.Count + forbiddenSeatPositions.Count > count)	//禁用座位(長度大於需求) 鎖定座位
+		// forbidden cover the count.
+		if (getOnFlag && emptySeatPositions.Count < count && emptySeatPositions.Count + forbiddenSeatPositions.Count >= count)	//禁用座位(長度大於需求) 鎖定座位
 		{
 			emptySeatPositions.AddRange(forbiddenSeatPositions);
 			forbiddenSeatPositions.Clear();

@@ -22,12 +22,12 @@ public class ButtonScaleTween_FlyReward : MonoBehaviour, IPointerDownHandler, IP
 	}
     void CheckScaleValue()
     {
-        // In relative mode both scales are rebased once on the object's real scale: at localScale
+        // In relative mode both scales are rebased once on the animated object's real scale: at localScale
         // 2 with target 1.1 and old scale 1, the target becomes 2.2 and the old scale 2.
         if (isRelative && (!hasCaculateScaleValue))
         {
             hasCaculateScaleValue = true;
-            Vector3 rawOldScale = transform.localScale;
+            Vector3 rawOldScale = (animRoot != null ? animRoot : transform).localScale;
             Vector3 rawNewScale = new Vector3(
                 rawOldScale.x * scaleTarget.x / oldScale.x,
                 rawOldScale.y * scaleTarget.y / oldScale.y,

@@ -347,7 +347,7 @@ public class CurvySplineSectionAssetMaker : CurvySplineMeshMaker
     /// caculate the uv value of a point on the section.
     /// in FixLength mode the unit length is divided by uvTileValue and the residue is moved by uvAlign,
     /// otherwise the whole length is used as unit length.
-    /// the offset is added and the result is scaled by uvTileValue.
+    /// the offset is added and, outside FixLength, the result is scaled by uvTileValue.
     /// </summary>
     /// <returns>caculate uv value fo the texture. </returns>
     /// <param name="distance">end position for section</param>
@@ -382,8 +382,9 @@ public class CurvySplineSectionAssetMaker : CurvySplineMeshMaker
 		// add offset 
 		uvValue +=uvOffset;
 
-        // size change
-        uvValue *= uvTileValue;
+        // size change; FixLength has already tiled through its unit length
+        if (uvMode != SectionHorizontalUvMode.FixLength)
+            uvValue *= uvTileValue;
 
         return uvValue;
 

@@ -571,8 +571,11 @@ public class DancePeople : MonoBehaviour
                 }
             });
         }
-        currentDistanceVector = transform.position - walkPoints [walkPoints.Length - 1].position;
-        currentDistanceVector.y = 0;
+        // A forward walk may have no points to measure from.
+        if (walkPoints.Length > 0) {
+            currentDistanceVector = transform.position - walkPoints [walkPoints.Length - 1].position;
+            currentDistanceVector.y = 0;
+        }
         walkingState = WalkingState.None;
 
     }
@@ -654,7 +657,7 @@ public class DancePeople : MonoBehaviour
                     midVector.y = 0;
                     targetDistance -= midVector.magnitude;
                 } else {
-                    if (i - 1 >= 0) {
+                    if (i >= 0) {
                         midVector = transform.position - walkPoints [i].position;
                     }
                     midVector.y = 0;

@@ -78,7 +78,7 @@ public class FirstPurchaseItem : SDKComponent
 			{
 				// Percent off, floored on the ratio: promotion "$2.99" against "$4.99" gives 100 -
 				// floor(59.9) = 41. Both prices must parse once "$" is stripped.
-				promotionInfoValueText.text = (100- Mathf.FloorToInt (100* (float.Parse(sellPromotionInfoItem.usd.Replace ("$", string.Empty))/float.Parse(data.usd.Replace ("$", string.Empty))))).ToString ();
+				promotionInfoValueText.text = (100- Mathf.FloorToInt (100* (float.Parse(sellPromotionInfoItem.usd.Replace ("$", string.Empty), System.Globalization.CultureInfo.InvariantCulture)/float.Parse(data.usd.Replace ("$", string.Empty), System.Globalization.CultureInfo.InvariantCulture)))).ToString ();
 			}
 		}
 		// Must run before the sprite is set, because SetIconState may swap which Image "icon"

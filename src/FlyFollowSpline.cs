@@ -114,9 +114,9 @@ public class FlyFollowSpline : MonoBehaviour
             getInterpolatedSourcePosition(Spline, mTF, out targetPos, out targetTan, out targetUp);
             transform.position = targetPos;
             Dir = mDir;
-            // Reaching 0.99 counts as done, since a clamped spline may never land exactly on 1.
-            // Movement stops after this.
-            if (mTF>=0.99f)
+            // Reaching 0.99 (0.01 when moving backward) counts as done, since a clamped spline may
+            // never land exactly on the end. Movement stops after this.
+            if (mTF>=0.99f || (!Forward && mTF<=0.01f))
             {
                 MoveOver();
             }
@@ -153,6 +153,8 @@ public class FlyFollowSpline : MonoBehaviour
         {
             getInterpolatedSourcePosition(Spline, InitialF, out targetPos, out targetTan, out targetUp);
         }
+        else
+            targetPos = mTransform.position;
         mTransform.position = targetPos;
     }
 }

@@ -194,11 +194,11 @@ public class Garage : SDKComponent
 
    public void PaintDragEnd(int i)
    {
-	   // Compares against active cells 3 and then 2, the slots that can hold the centred item. If
-	   // neither matches, nothing is selected, but the page still refreshes. Fewer than four
-	   // active cells throws.
+	   // Compares against active cells 3 and then 2, the slots that can hold the centred item; an
+	   // item near the start (i below 3) has no more cells before it than its own index. If
+	   // neither matches, nothing is selected, but the page still refreshes.
 	   GDEItemData data = cars[nowCar].paint_list[i];
-	   var temp =  (CarItemsView)paintScroller.activeCellViews[3];
+	   var temp =  (CarItemsView)paintScroller.activeCellViews[Mathf.Min(3, i)];
 	   if(temp._data.Key == data.Key)
 	   {
 		   temp.type = CarItemsView.ItemType.paint;
@@ -206,7 +206,7 @@ public class Garage : SDKComponent
 	   }
 	   else
 	   {
-		   temp = (CarItemsView)paintScroller.activeCellViews[2];
+		   temp = (CarItemsView)paintScroller.activeCellViews[Mathf.Min(2, i)];
 		   if(temp._data.Key == data.Key)
 		   {
 			   temp.type = CarItemsView.ItemType.paint;
@@ -219,7 +219,7 @@ public class Garage : SDKComponent
    public void WheelDragEnd(int i)
    {
 	   GDEItemData data = cars[nowCar].wheel_list[i];
-	   var temp =  (CarItemsView)wheelScroller.activeCellViews[3];
+	   var temp =  (CarItemsView)wheelScroller.activeCellViews[Mathf.Min(3, i)];
 	   if(temp._data.Key == data.Key)
 	   {
 		   temp.type = CarItemsView.ItemType.wheel;
@@ -227,7 +227,7 @@ public class Garage : SDKComponent
 	   }
 	   else
 	   {
-		   temp = (CarItemsView)wheelScroller.activeCellViews[2];
+		   temp = (CarItemsView)wheelScroller.activeCellViews[Mathf.Min(2, i)];
 		   if(temp._data.Key == data.Key)
 		   {
 			   temp.type = CarItemsView.ItemType.wheel;
@@ -239,7 +239,7 @@ public class Garage : SDKComponent
    public void SkinDragEnd(int i)
    {
 	   GDEItemData data = cars[nowCar].skin_list[i];
-	   var temp =  (CarItemsView)skinScroller.activeCellViews[3];
+	   var temp =  (CarItemsView)skinScroller.activeCellViews[Mathf.Min(3, i)];
 	   if(temp._data.Key == data.Key)
 	   {
 		   temp.type = CarItemsView.ItemType.skin;
@@ -247,7 +247,7 @@ public class Garage : SDKComponent
 	   }
 	   else
 	   {
-		   temp = (CarItemsView)skinScroller.activeCellViews[2];
+		   temp = (CarItemsView)skinScroller.activeCellViews[Mathf.Min(2, i)];
 		   if(temp._data.Key == data.Key)
 		   {
 			   temp.type = CarItemsView.ItemType.skin;
@@ -304,7 +304,6 @@ public class Garage : SDKComponent
 		// The purchase result comes back through BuySucceeded, which tells a car unlock from a
 		// full upgrade by the car's isunlock state.
 		SDKManager.Instance().BillItem (this , GetNowCar().unLockItem.purchaseId);
-		AnalyticsEvent.LogItemSuccessEvent ("unlock car", "ByDollar");
 	}
 
    /// <summary>
@@ -316,6 +315,7 @@ public class Garage : SDKComponent
 	   
 	   if (!GetNowCar ().isunlock) {
 		   UnlockVehicleSuccess ();
+		   AnalyticsEvent.LogItemSuccessEvent ("unlock car", "ByDollar");
 	   } else {
 		   cars [nowCar].nowLevel = 10;
 		   FreashPage();

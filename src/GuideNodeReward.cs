@@ -16,7 +16,8 @@ public class GuideNodeReward : MonoBehaviour
 		// Use this for initialization
 		void Start ()
 		{
-		
+				if (giftAnimation != null)
+						giftPosition = giftAnimation.transform.localPosition;
 		}
 	
 		public void OnTriggerEnter (Collider other)
@@ -40,9 +41,9 @@ public class GuideNodeReward : MonoBehaviour
 						// trigger callback instead of inside it.
 						DOVirtual.DelayedCall (0.01f, () => {
 								GameObject.Instantiate (eatEffect, transform.position, transform.rotation);
-								// Only replaces playerObj when one is already set, so an empty
-								// field stays empty.
-								if (playerObj != null) {
+								// An empty playerObj takes the entering vehicle's root; one
+								// already set is kept.
+								if (playerObj == null) {
 										playerObj = other.transform.root.gameObject;
 								}
 								SendEnterMessage ();

@@ -62,12 +62,14 @@ public class ImageSpriteSizeSetter : MonoBehaviour
     void GetTargetComponent()
     {
         _view = GetComponent<Image>();
-        UpdateViewSizeize();
+        if (_view != null)
+            UpdateViewSizeize();
     }
 
     public void OnEnable()
     {
-        preSprite = view.sprite;
+        if (view != null)
+            preSprite = view.sprite;
     }
 
     void Awake()

@@ -173,8 +173,9 @@ public class IronSourceAdsManagers : MonoBehaviour
 		// Init SDK
 		this.InitIronSource ();
 		// Runs after init so the first loads reach an initialized SDK; the banner loads hidden
-		// unless a show was already requested.
-		FetchAds ();
+		// unless a show was already requested. A duplicate, destroyed by init, fetches nothing.
+		if (inited)
+			FetchAds ();
 	}
 
 	// Use this for initialization

@@ -150,8 +150,8 @@ public class ItemFollowSpline : MonoBehaviour
             try
             {
                 // Uses unscaled time, so the object keeps moving while the game is slowed or
-                // paused.
-                Spline.MoveFast(ref mTF, ref dir, Speed * Time.unscaledDeltaTime, Clamping);
+                // paused; in the fixed step it moves by the fixed step's time.
+                Spline.MoveFast(ref mTF, ref dir, Speed * (UpdateIn == FluffyUnderware.Curvy.CurvyUpdateMethod.FixedUpdate ? Time.fixedDeltaTime : Time.unscaledDeltaTime), Clamping);
                 getInterpolatedSourcePosition(Spline, mTF,out targetPos,out targetTan,out targetUp);
             }
             catch (System.Exception)

@@ -29,12 +29,13 @@ public class ItemsTipW : Widget
     protected virtual void Start()
     {
         // Timed with DOVirtual rather than a coroutine, so the calls keep running after this
-        // object is disabled.
-        DOVirtual.DelayedCall(itemAnimDelay, PlayAnim);
+        // object is disabled; they carry this tip as their id and are killed when it is destroyed.
+        DOVirtual.DelayedCall(itemAnimDelay, PlayAnim).SetId(this);
     }
 
     void OnDestroy()
     {
+        DOTween.Kill(this);
         DestroyWidget();
     }
 
@@ -57,7 +58,7 @@ public class ItemsTipW : Widget
         if (uiAnimation != null)
             uiAnimation.StartPlay();
         // Second stage begins once the info has been on screen for infoShowDuration.
-        DOVirtual.DelayedCall(infoShowDuration, () => { PlayItemAnim(); });
+        DOVirtual.DelayedCall(infoShowDuration, () => { PlayItemAnim(); }).SetId(this);
     }
 
     protected virtual void PlayItemAnim()
@@ -90,7 +91,7 @@ public class ItemsTipW : Widget
         // An empty tween name skips hiding.
         if (!string.IsNullOrEmpty(hideItemTweenName))
             UITween.HideTween(hideItemTweenName);
-        DOVirtual.DelayedCall(itemAnimDuration, () => { PlayItemAnimFinish(); });
+        DOVirtual.DelayedCall(itemAnimDuration, () => { PlayItemAnimFinish(); }).SetId(this);
     }
 
     /// <summary>
@@ -104,7 +105,7 @@ public class ItemsTipW : Widget
 
     public void CloseTip()
     {
-        // Pops whatever widget is on top of the stack, which is assumed to be this tip.
-        wSingleton<WidgetManager>.Instance.Pop();
+        // Pops this tip only, so a tip already closed leaves other widgets alone.
+        wSingleton<WidgetManager>.Instance.Pop(Id);
     }
 }

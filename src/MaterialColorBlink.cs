@@ -14,7 +14,9 @@ public class MaterialColorBlink : MonoBehaviour {
 	    // The material accessor gives this renderer its own instance, so renderers sharing the
 	    // material do not blink.
 	    material = GetComponent<MeshRenderer>().material;
-        // Tweens _TintColor to endColor and back over time seconds each way, for 10000 loops.
+	    material.SetColor("_TintColor", startColor);
+        // Tweens _TintColor from startColor to endColor and back over time seconds each way, for
+        // 10000 loops.
         material.DOColor(endColor, "_TintColor", time).SetLoops(10000, LoopType.Yoyo);
     }
 	

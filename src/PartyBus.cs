@@ -112,7 +112,7 @@ public class PartyBus : MonoBehaviour
         Main.Sington().GetGameDate().TryGetCustom(CarName, out carData);
         if (carData != null)
         {
-            Texture tex = (Texture)Resources.Load("CarTex/" + carData.temppaint.resouce);
+            Texture tex = (Texture)Resources.Load("CarTex/" + (carData.number + 1) + "/" + carData.temppaint.resouce);
             body.SetTexture("_MainTex", tex);
         }
     }
@@ -123,7 +123,7 @@ public class PartyBus : MonoBehaviour
         Main.Sington().GetGameDate().TryGetCustom(CarName, out carData);
         if (carData != null)
         {
-            Texture tex = (Texture)Resources.Load("CarTex/" + carData.tempskin.resouce);
+            Texture tex = (Texture)Resources.Load("CarTex/skin/" + carData.tempskin.resouce);
             body.SetTexture("_Detail", tex);
         }
     }

@@ -86,7 +86,7 @@ public class RoadMapCreator : MonoBehaviour {
 		mediumCountSave=mediumCount;
 		hardCountSave=hardCount;
 		int safeIndex=1000;
-		while(easyCountSave>=0&&mediumCountSave>=0&&hardCountSave>=0){
+		while(easyCountSave>0||mediumCountSave>0||hardCountSave>0){
 			CreatOne ();
 			safeIndex--;
 			if(safeIndex<=0){

@@ -129,9 +129,9 @@ public class ScrollableText : MonoBehaviour
                 // Trailing whitespace is trimmed, and blank source lines add no output line.
                 string StrList = wordBreakSplit[s].TrimEnd();
                 bool isAddTab = false;
-                // Requires widthCharLimit above zero, or this loop never ends. E.g. 90 characters
+                // A zero limit (no width measured yet) keeps the line whole. E.g. 90 characters
                 // at limit 40 give 40, then "    " + 40, then "    " + 10.
-                while (StrList.Length > widthCharLimit)
+                while (widthCharLimit > 0 && StrList.Length > widthCharLimit)
                 {
                     nowMessage.Add(GetStringLine(StrList.Substring(0, widthCharLimit), isAddTab));
                     isAddTab = true;

@@ -31,6 +31,7 @@ public class SetIKPosition : MonoBehaviour {
         weight = Mathf.MoveTowards(weight, 1, 2 * Time.deltaTime);
         animator.SetIKPositionWeight(type, weight);
         animator.SetIKPosition(type, pos);
+        animator.SetIKRotationWeight(type, weight);
         animator.SetIKRotation(type, target.rotation);
     }
 

@@ -13,7 +13,8 @@ public class ShopWacthAd : SDKComponent
     public bool wait;
     public int coinCount=1000;
     /// <summary>
-    /// Seconds, counted as day of year × 86400 plus seconds of the day.
+    /// Seconds, counted as days since 1 January of year 1 × 86400 plus seconds of the day, so the
+    /// count keeps growing across New Year.
     /// </summary>
     public double lastTime;
     public Text text;
@@ -74,7 +75,7 @@ public class ShopWacthAd : SDKComponent
         {
             // Seconds left. Day 100 at 12:00 gives 8,683,200, so a saved 8,683,800 leaves 600,
             // shown as 10 minutes. Ceil shows 61 s as 2.
-            float x = Convert.ToSingle(lastTime - ((Convert.ToDouble(DateTime.Now.DayOfYear) * 86400) + DateTime.Now.TimeOfDay.TotalSeconds));
+            float x = Convert.ToSingle(lastTime - ((Convert.ToDouble(DateTime.Now.Ticks / TimeSpan.TicksPerDay) * 86400) + DateTime.Now.TimeOfDay.TotalSeconds));
             int onSecondsFloor = (int)Mathf.Ceil((x / 60));
             text.text = "" + onSecondsFloor;
             if (x <= 0)
@@ -110,7 +111,7 @@ public class ShopWacthAd : SDKComponent
 
         // Cooldown end is now plus 600 seconds, written on every view; the view counter resets on
         // the third.
-        PlayerPrefs.SetString("LastReTime", (Convert.ToDouble(DateTime.Now.DayOfYear) * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + (10 * 60)).ToString());
+        PlayerPrefs.SetString("LastReTime", (Convert.ToDouble(DateTime.Now.Ticks / TimeSpan.TicksPerDay) * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + (10 * 60)).ToString());
         PlayerPrefs.SetInt("CanWatchTimes", PlayerPrefs.GetInt("CanWatchTimes", 0) + 1);//每隔10分休息 //促進購買
         if (PlayerPrefs.GetInt("CanWatchTimes", 0) >= 3)
         {

@@ -281,7 +281,7 @@ public class SpecialOffserScroll : AnalyticsEvent {
         {
             if (UnlockTypePanel.DollarUnlockAvailable(offer.items[i].unlockType))
             {
-                if (float.TryParse(offer.items[i].usd.Replace("$", string.Empty).Replace(" ", string.Empty), out tempCost))
+                if (float.TryParse(offer.items[i].usd.Replace("$", string.Empty).Replace(" ", string.Empty), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out tempCost))
                 {
                     ret += tempCost;
                 }
@@ -313,11 +313,12 @@ public class SpecialOffserScroll : AnalyticsEvent {
         }
         else//scene reload
         {
-            // Scene reload: restore the saved target. If the deadline has passed, CheckChangeState
-            // flips the phase itself; otherwise only the phase UI is reapplied and the target is
-            // kept.
+            // Scene reload: restore the saved target and the saved offer (the next one if it is no
+            // longer available): the search starts one slot, wrapped, before the saved index. If the
+            // deadline has passed, CheckChangeState flips the phase itself; otherwise only the phase
+            // UI is reapplied and the target is kept.
             nextTargetTime = float.Parse(PlayerPrefs.GetString("futureTime_30min", "0"));
-            currentOffsetData = GetNextAvailableData(preShowOffrerIndex);
+            currentOffsetData = GetNextAvailableData(preShowOffrerIndex + specialOfferList.Count - 1);
             UpdateTimeValue(currentOffsetData, true);
             if(!CheckChangeState())
                 ToggleShowingAndWaiting(inShowingTimer, false);

@@ -52,7 +52,7 @@ public class TopBarW : Widget
         NotificationCenter.DefaultCenter.AddObserver(this, "FreshRedPointSymbol");
         NotificationCenter.DefaultCenter.AddObserver(this, "FreshDailySpinButton");
 
-        // Static event; this bar stays subscribed after it is destroyed.
+        // Static event; OnDestroy unsubscribes this bar.
         DailyBonusControl.OnGetReward += FreshRedPointSymbol;
 
         FreshDailyLightState();
@@ -102,6 +102,7 @@ public class TopBarW : Widget
         RemoveListener(firstPuechaseButton, OnFirstPuechaseClick);
         RemoveListener(settingButton, OnSettingClick);
         RemoveListener(cashButton, OnCashClick);
+        DailyBonusControl.OnGetReward -= FreshRedPointSymbol;
 
         DestroyWidget();
     }

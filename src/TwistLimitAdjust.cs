@@ -6,7 +6,7 @@ public class TwistLimitAdjust : MonoBehaviour {
  
  
 	private Rigidbody preConnectedBody;
-	void OnReset()
+	void Reset()
 	{
 		targetJoint = GetComponent<CharacterJoint>();
 	}
@@ -23,12 +23,13 @@ public class TwistLimitAdjust : MonoBehaviour {
 	[ContextMenu("CheckConnectedBody")]
 	public void CheckConnectedBody()
 	{
-		// Limits are recomputed only when the connected body changes, not on every frame.
+		// Limits are recomputed only when the connected body changes to another body, not on every frame.
 		if(preConnectedBody!=targetJoint.connectedBody)
 		{
 			preConnectedBody = targetJoint.connectedBody;
 			 
-			CaculateTwistLimit(targetJoint);
+			if (preConnectedBody != null)
+				CaculateTwistLimit(targetJoint);
 		}
 	}
 
@@ -37,7 +38,7 @@ public class TwistLimitAdjust : MonoBehaviour {
 		SoftJointLimit lowTwistLimit=targetJoint.lowTwistLimit;
 		SoftJointLimit highTwistLimit=targetJoint.highTwistLimit;
 		// The total twist range is kept. For example, low -30 and high 50 give 80.
-		float maxAngle=Mathf.Abs(lowTwistLimit.limit)+Mathf.Abs(highTwistLimit.limit);
+		float maxAngle=highTwistLimit.limit-lowTwistLimit.limit;
 	 
 		float newLLimit;
 		float newHLimit;

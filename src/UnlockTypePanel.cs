@@ -635,7 +635,7 @@ public class UnlockTypePanel : SDKComponent
             usd = usd.Remove(0, 1);
         }
         Debug.Log(usd);
-        return float.Parse(usd);
+        return float.Parse(usd, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static void AddList<T>(ref List<T> showList, ref List<T> hideList, List<T> items, bool flag)

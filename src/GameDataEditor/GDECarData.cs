@@ -708,7 +708,7 @@ namespace GameDataEditor
             // the object differs from the one now held. The nested object is then reset as well,
             // so its own fields return to their defaults too.
             unLockItem = GDEDataManager.GetCustom<GDEUnLockItemData>(_key + "_" + unLockItemKey, _unLockItem  );
-            unLockItem.ResetAll();
+            if (unLockItem != null) unLockItem.ResetAll();
             
         }
         
@@ -729,7 +729,7 @@ namespace GameDataEditor
             // link is preferred over it. The result is assigned through the setter, and only then
             // is the item's own data reset.
             nowpaint = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + nowpaintKey, _nowpaint  );
-            nowpaint.ResetAll();
+            if (nowpaint != null) nowpaint.ResetAll();
             
         }
         
@@ -747,7 +747,7 @@ namespace GameDataEditor
             GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _temppaint );
             
             temppaint = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + temppaintKey, _temppaint  );
-            temppaint.ResetAll();
+            if (temppaint != null) temppaint.ResetAll();
             
         }
         
@@ -765,7 +765,7 @@ namespace GameDataEditor
             GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _nowwheel );
             
             nowwheel = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + nowwheelKey, _nowwheel  );
-            nowwheel.ResetAll();
+            if (nowwheel != null) nowwheel.ResetAll();
             
         }
         
@@ -783,7 +783,7 @@ namespace GameDataEditor
             GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _tempwheel );
             
             tempwheel = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + tempwheelKey, _tempwheel  );
-            tempwheel.ResetAll();
+            if (tempwheel != null) tempwheel.ResetAll();
             
         }
         
@@ -801,7 +801,7 @@ namespace GameDataEditor
             GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _nowskin );
             
             nowskin = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + nowskinKey, _nowskin  );
-            nowskin.ResetAll();
+            if (nowskin != null) nowskin.ResetAll();
             
         }
         
@@ -819,7 +819,7 @@ namespace GameDataEditor
             GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _tempskin );
             
             tempskin = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + tempskinKey, _tempskin  );
-            tempskin.ResetAll();
+            if (tempskin != null) tempskin.ResetAll();
             
         }
         

@@ -30,6 +30,7 @@ namespace UnityEngine
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public int GetInteger(string name) { return Get<int>(name); }
 		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
+		public void SetIKRotationWeight(AvatarIKGoal goal, float value) { }
 		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { }
 		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { }
 	}

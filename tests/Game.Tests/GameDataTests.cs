@@ -90,6 +90,20 @@ public class GameDataTests
 	}
 
 	[Fact]
+	public void ACarResetWithoutATempPaintLinkResetsTheRestToo()
+	{
+		World.Fresh();
+		Main.Sington();
+		((System.Collections.Generic.Dictionary<string, object>)GDEDataManager.DataDictionary["car2"])["temppaint"] = "";
+		var car = GDEDataExtensions.TryGetCustom<GDECarData>("car2");
+		car.nowLevel = 5;
+		car.tempskin = car.skin_list[2];
+		car.ResetAll();
+		Assert.Null(car.temppaint);
+		Assert.Equal((0, "skin_1"), (car.nowLevel, car.tempskin.Key));
+	}
+
+	[Fact]
 	public void ModeUnlocksPersistAndModeChangesAreAnnounced()
 	{
 		string dir = World.Fresh();

@@ -120,6 +120,29 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void UncommittedPaintAndDecalPreviewFromTheFoldersOfTheSavedOnes()
+	{
+		var g = Open();
+		var bus = GameObject.Find("PartyBus1(Clone)").GetComponent<PartyBus>();
+		g.cars[0].temppaint = g.cars[0].paint_list[2];
+		g.cars[0].tempskin = g.cars[0].skin_list[1];
+		NotificationCenter.DefaultCenter.PostNotification(g, "FreashPartyBusSurface_Temp_Color");
+		NotificationCenter.DefaultCenter.PostNotification(g, "FreashPartyBusSurface_Temp_Skin");
+		Assert.Equal(("CarTex/1/paint3", "CarTex/skin/skin2"), (bus.body.GetTexture("_MainTex").name, bus.body.GetTexture("_Detail").name));
+	}
+
+	[Fact]
+	public void ACarWithFewPaintsOpensItsTabAndTheDraggedPaintIsPicked()
+	{
+		var g = Open();
+		g.cars[0].paint_list.RemoveRange(2, 2);
+		g.paintItemControl.FreshView(true);
+		Tap("PaintTab");
+		g.paintScroller.DragEndEvent(1);
+		Assert.Equal("paint_2", g.cars[0].nowpaint.Key);
+	}
+
+	[Fact]
 	public void PlayRevertsLockedPartsSavesTheCarAndGoesOnFromTheModeSelectPanel()
 	{
 		Open();
@@ -151,6 +174,10 @@ public class GarageTests
 			EngineLoop.Run(0.5f);
 			Assert.Equal(new[] { banners[i] }, banners.Where(Shown));
 		}
+		Tap("SkinTab");
+		Tap("BuyCarTab");
+		EngineLoop.Run(0.5f);
+		Assert.Equal(new[] { "BuyCarBanner" }, banners.Where(Shown));
 
 		World.Fresh();
 		typeof(DailyBonusControl).GetField("firstEnterDay", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);

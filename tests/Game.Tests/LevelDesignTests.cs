@@ -196,5 +196,10 @@ public class LevelDesignTests
 		Menu("ScreenLog ClearMessage");
 		Assert.Equal("", log.textCompoment.text);
 		Assert.True(log.messages.Count == 0 && log.scrollbar.value == 1);
+
+		log.textCompoment.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 1);
+		EngineLoop.Frame();
+		log.Append("narrow");
+		Assert.Equal(new[] { "<color=#FFFFFFFF>narrow</color>" }, log.messages);
 	}
 }

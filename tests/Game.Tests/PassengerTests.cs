@@ -103,6 +103,13 @@ public class PassengerTests
 			Assert.True(Flat(seat.transform.position - seat.people.transform.position) < 0.05f);
 		}
 		Assert.True(GameObject.Find("CloseDoorButton"));
+
+		var walker = Object.Instantiate(Resources.Load<GameObject>("People/Passenger1")).GetComponent<DancePeople>();
+		walker.walkPoints = new Transform[0];
+		walker.WalkToForward();
+		World.Do("wait 0.5");
+		walker.SkipWalk();
+		Assert.Equal(DancePeople.WalkingState.None, walker.walkingState);
 	}
 
 	[Fact]
@@ -114,6 +121,9 @@ public class PassengerTests
 		Assert.Equal(5, seats.GetSeatPositionList(true, 5).Count);
 		Assert.Empty(seats.forbiddenSeatPositions);
 		Assert.Equal(7, seats.usedSeatPositions.Count);
+		seats.GetSeatPositionArray();
+		seats.ForbiddenLastSeats(0.75f);
+		Assert.Equal(8, seats.GetSeatPositionList(true, 8).Count);
 	}
 
 	[Fact]

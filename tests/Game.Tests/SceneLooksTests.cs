@@ -155,6 +155,14 @@ public class SceneLooksTests
 		joint.connectedBody = other;
 		EngineLoop.Frame();
 		Assert.Equal((-20, 60), (Mathf.RoundToInt(joint.lowTwistLimit.limit), Mathf.RoundToInt(joint.highTwistLimit.limit)));
+		var third = new GameObject("Third", typeof(Rigidbody)).GetComponent<Rigidbody>();
+		third.transform.eulerAngles = new Vector3(0, -50, 0);
+		joint.connectedBody = third;
+		EngineLoop.Frame();
+		Assert.Equal((10, 90), (Mathf.RoundToInt(joint.lowTwistLimit.limit), Mathf.RoundToInt(joint.highTwistLimit.limit)));
+		joint.connectedBody = other;
+		EngineLoop.Frame();
+		Assert.Equal((-20, 60), (Mathf.RoundToInt(joint.lowTwistLimit.limit), Mathf.RoundToInt(joint.highTwistLimit.limit)));
 
 		EventSystem.Tap(GameObject.Find("SoundButton"));
 		Assert.Equal("Horn", MasterAudio.playedSounds.Last());

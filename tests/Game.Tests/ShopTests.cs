@@ -14,6 +14,14 @@ public class ShopTests
 	static WidgetManager Widgets { get { return WidgetManager.Instance; } }
 	static int Money { get { return Main.Sington().GetUserData().money; } }
 
+	static double Seconds(System.DateTime t) { return t.Ticks / System.TimeSpan.TicksPerDay * 86400.0 + t.TimeOfDay.TotalSeconds; }
+
+	static int RewardListeners()
+	{
+		var d = (System.Delegate)typeof(DailyBonusControl).GetField("OnGetReward", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		return d == null ? 0 : d.GetInvocationList().Length;
+	}
+
 	static void Menu()
 	{
 		SpecialOffserScroll.hasInit = false;
@@ -91,6 +99,8 @@ public class ShopTests
 		Assert.StartsWith("02:5", Text("SpecialOfferWaitTime"));
 		EngineLoop.Run(180);
 		Assert.Equal("Map and coins", Text("OfferText21"));
+		World.Load("Cover");
+		Assert.Equal("Map and coins", Text("OfferText21"));
 		EngineLoop.Run(360);
 		Assert.Equal("Coin chest", Text("OfferText11"));
 
@@ -133,6 +143,9 @@ public class ShopTests
 		EngineLoop.Run(2);
 		Assert.Equal(101000, Money);
 		Assert.Null(Widgets.GetWidget(WidgetName.FirstPurchaseTipPanel));
+		Widgets.Push(WidgetName.ShopPanle);
+		EngineLoop.Run(5);
+		Assert.True(Widgets.CheckTopWidget(WidgetName.ShopPanle));
 	}
 
 	[Fact]
@@ -182,6 +195,10 @@ public class ShopTests
 		SDKManager.Instance().CloseAdMobeInterstitialAllTheTime();
 		Tap("RemoveAdButton");
 		Assert.Equal(0, Widgets.nowStackSize);
+		int listeners = RewardListeners();
+		World.Load("Garage");
+		World.Load("Cover");
+		Assert.Equal(listeners, RewardListeners());
 	}
 
 	[Fact]
@@ -209,7 +226,7 @@ public class ShopTests
 	public void FreeCoinsWaitIsKeptAcrossARestartUntilItRunsOut()
 	{
 		World.Fresh();
-		double now = System.DateTime.Now.DayOfYear * 86400.0 + System.DateTime.Now.TimeOfDay.TotalSeconds;
+		double now = Seconds(System.DateTime.Now);
 		PlayerPrefs.SetInt("CanWatch", 0);
 		PlayerPrefs.SetString("LastReTime", (now + 90).ToString());
 		Menu();
@@ -219,5 +236,28 @@ public class ShopTests
 		Menu();
 		Tap("CashButton");
 		Assert.Equal((1, Vector3.one), (PlayerPrefs.GetInt("CanWatch"), Go("NoAdToWatch").transform.localScale));
+		PlayerPrefs.SetInt("CanWatch", 0);
+		PlayerPrefs.SetString("LastReTime", (Seconds(new System.DateTime(System.DateTime.Now.Year - 1, 12, 31, 23, 55, 0)) + 600).ToString());
+		Menu();
+		Tap("CashButton");
+		Assert.Equal(1, PlayerPrefs.GetInt("CanWatch"));
+	}
+
+	[Fact]
+	public void DotPricesReadTheSameWhereTheLocaleWritesDecimalsWithAComma()
+	{
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+		try
+		{
+			World.Fresh();
+			PlayerPrefs.SetString(RatemeLevelHandler.nowLevelPrefsKey, "1,2,3");
+			Menu();
+			var scroll = SpecialOffserScroll.Instance;
+			Assert.Equal(2.98f, scroll.GetOldPrices(scroll.currentOffsetData), 3);
+			Tap("FirstPurchaseButton");
+			Assert.Equal("61", Text("DiscountPercent"));
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 	}
 }

@@ -90,6 +90,9 @@ public class SplineTests
 		Assert.Equal(-1f, mesh.vertices[2].x, 3);
 		float length = section.targetCurvySpline.Length;
 		Assert.Equal(length / 4 + (4 - length) / 8, mesh.uv[0].x, 3);
+		section.uvTileValue = 2;
+		Assert.Equal(length / 2 + (2 - length) / 4, Build(section).uv[0].x, 3);
+		section.uvTileValue = 1;
 		Assert.Equal(mesh.vertices[0], mesh.vertices[6]);
 
 		section.preViewDistance = 2;

@@ -67,6 +67,36 @@ public class UiFrameworkTests
 	}
 
 	[Fact]
+	public void RelativePressFeedbackScalesItsAnimatedRootFromThatRootsOwnSize()
+	{
+		World.Fresh();
+		var press = Add<ButtonScaleTween_FlyReward>("Gift");
+		press.animRoot = new GameObject("GiftRoot").transform;
+		press.animRoot.localScale = Vector3.one * 2;
+		press.isRelative = true;
+		var down = EventSystem.Press(press.gameObject);
+		EngineLoop.Run(0.5f);
+		Assert.Equal(2.2f, press.animRoot.localScale.x, 3);
+		EventSystem.Release(down);
+		EngineLoop.Run(0.5f);
+		Assert.Equal(2f, press.animRoot.localScale.x, 3);
+	}
+
+	[Fact]
+	public void AnIconFitterWithoutAnImageIsEnabledWithoutFault()
+	{
+		World.Fresh();
+		var log = new System.IO.StringWriter();
+		var stdout = System.Console.Out;
+		System.Console.SetOut(log);
+		var fitter = new GameObject("Icon").AddComponent<ImageSpriteSizeSetter>();
+		EngineLoop.Frame();
+		System.Console.SetOut(stdout);
+		Assert.Null(fitter.view);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
+	[Fact]
 	public void NamedTweensShowAndHideEveryObjectOfTheirName()
 	{
 		World.Fresh();
