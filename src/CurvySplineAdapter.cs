@@ -46,8 +46,8 @@ public class CurvySplineAdapter : MonoBehaviour
             return -1;
         }
         float dis = float.MaxValue,
-        _dis,
-        nearestTF = 0;
+        localF,
+        nearestLocalF = 0;
 
         CurvySplineSegment closestSegment = null;
         if (stopSegmentIndex == -1)
@@ -59,24 +59,24 @@ public class CurvySplineAdapter : MonoBehaviour
         // covers every segment.
         stopSegmentIndex = Mathf.Clamp(stopSegmentIndex + 1, startSegmentIndex + 1, road.Count);
 
-        Vector3 b;
+        Vector3 point;
         for (int i = startSegmentIndex; i < stopSegmentIndex; i++)
         {
-            _dis = road[i].GetNearestPointF(p);
-            b = (road[i].Interpolate(_dis));
-            float tempdis = (b - p).sqrMagnitude;
+            localF = road[i].GetNearestPointF(p);
+            point = (road[i].Interpolate(localF));
+            float tempdis = (point - p).sqrMagnitude;
             // Using <= means a tie goes to the later segment.
             if (tempdis <= dis)
             {
                 closestSegment = road[i];
-                nearestTF = _dis;
-                nearest = b;
+                nearestLocalF = localF;
+                nearest = point;
                 dis = tempdis;
             }
         }
 
         // If every distance were NaN, closestSegment would stay null and this would throw.
-        return SegmentToTF(closestSegment, nearestTF);
+        return SegmentToTF(closestSegment, nearestLocalF);
     }
 
     /// <summary>
