@@ -71,7 +71,6 @@ public class BusSeatManager : MonoBehaviour
 		// Seats from index Limit onward are forbidden. With 20 seats and 0.75, seats 15 to 19 move
 		// to forbiddenSeatPositions.
 		int Limit = (int)(emptySeatPositions.Count * valuePercent);
-		int limit = (int)(walkOnPath.Count * valuePercent);
 		for (int i = 0; i < emptySeatPositions.Count; i++)
 		{
 			BusSeatPosition seat = emptySeatPositions[i];
