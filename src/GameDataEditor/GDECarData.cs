@@ -496,27 +496,27 @@ namespace GameDataEditor
             // Custom fields are stored in the dictionary as the data key of another entry. That
             // key is read as a string, then resolved to an object through DataDictionary. This one
             // variable is reused for every lookup, and each TryGetString overwrites it.
-            string tempTrygetDataKeyorGDEcost_per_add;
-            dict.TryGetString(unLockItemKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _unLockItem );
+            string customKey;
+            dict.TryGetString(unLockItemKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _unLockItem );
             
-            dict.TryGetString(nowpaintKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _nowpaint );
+            dict.TryGetString(nowpaintKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _nowpaint );
             
-            dict.TryGetString(temppaintKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _temppaint );
+            dict.TryGetString(temppaintKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _temppaint );
             
-            dict.TryGetString(nowwheelKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _nowwheel );
+            dict.TryGetString(nowwheelKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _nowwheel );
             
-            dict.TryGetString(tempwheelKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _tempwheel );
+            dict.TryGetString(tempwheelKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _tempwheel );
             
-            dict.TryGetString(nowskinKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _nowskin );
+            dict.TryGetString(nowskinKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _nowskin );
             
-            dict.TryGetString(tempskinKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _tempskin );
+            dict.TryGetString(tempskinKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _tempskin );
             
             // Lists are read straight from the dictionary without a key lookup step, unlike the
             // single custom fields above.
@@ -700,9 +700,9 @@ namespace GameDataEditor
 			Dictionary<string, object> dict;
             GDEDataManager.Get(_key, out dict);
             
-            string tempTrygetDataKeyorGDEcost_per_add;
-            dict.TryGetString(unLockItemKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _unLockItem );
+            string customKey;
+            dict.TryGetString(unLockItemKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _unLockItem );
             
             // This goes through the property, not the field, so the setter saves the link again if
             // the object differs from the one now held. The nested object is then reset as well,
@@ -721,9 +721,9 @@ namespace GameDataEditor
 			Dictionary<string, object> dict;
             GDEDataManager.Get(_key, out dict);
             
-            string tempTrygetDataKeyorGDEcost_per_add;
-            dict.TryGetString(nowpaintKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _nowpaint );
+            string customKey;
+            dict.TryGetString(nowpaintKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _nowpaint );
             
             // The order matters. The key is reset, the default link is resolved, and any saved
             // link is preferred over it. The result is assigned through the setter, and only then
@@ -742,9 +742,9 @@ namespace GameDataEditor
 			Dictionary<string, object> dict;
             GDEDataManager.Get(_key, out dict);
             
-            string tempTrygetDataKeyorGDEcost_per_add;
-            dict.TryGetString(temppaintKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _temppaint );
+            string customKey;
+            dict.TryGetString(temppaintKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _temppaint );
             
             temppaint = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + temppaintKey, _temppaint  );
             if (temppaint != null) temppaint.ResetAll();
@@ -760,9 +760,9 @@ namespace GameDataEditor
 			Dictionary<string, object> dict;
             GDEDataManager.Get(_key, out dict);
             
-            string tempTrygetDataKeyorGDEcost_per_add;
-            dict.TryGetString(nowwheelKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _nowwheel );
+            string customKey;
+            dict.TryGetString(nowwheelKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _nowwheel );
             
             nowwheel = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + nowwheelKey, _nowwheel  );
             if (nowwheel != null) nowwheel.ResetAll();
@@ -778,9 +778,9 @@ namespace GameDataEditor
 			Dictionary<string, object> dict;
             GDEDataManager.Get(_key, out dict);
             
-            string tempTrygetDataKeyorGDEcost_per_add;
-            dict.TryGetString(tempwheelKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _tempwheel );
+            string customKey;
+            dict.TryGetString(tempwheelKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _tempwheel );
             
             tempwheel = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + tempwheelKey, _tempwheel  );
             if (tempwheel != null) tempwheel.ResetAll();
@@ -796,9 +796,9 @@ namespace GameDataEditor
 			Dictionary<string, object> dict;
             GDEDataManager.Get(_key, out dict);
             
-            string tempTrygetDataKeyorGDEcost_per_add;
-            dict.TryGetString(nowskinKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _nowskin );
+            string customKey;
+            dict.TryGetString(nowskinKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _nowskin );
             
             nowskin = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + nowskinKey, _nowskin  );
             if (nowskin != null) nowskin.ResetAll();
@@ -814,9 +814,9 @@ namespace GameDataEditor
 			Dictionary<string, object> dict;
             GDEDataManager.Get(_key, out dict);
             
-            string tempTrygetDataKeyorGDEcost_per_add;
-            dict.TryGetString(tempskinKey, out tempTrygetDataKeyorGDEcost_per_add);
-            GDEDataManager.DataDictionary.TryGetCustom( tempTrygetDataKeyorGDEcost_per_add, out _tempskin );
+            string customKey;
+            dict.TryGetString(tempskinKey, out customKey);
+            GDEDataManager.DataDictionary.TryGetCustom( customKey, out _tempskin );
             
             tempskin = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + tempskinKey, _tempskin  );
             if (tempskin != null) tempskin.ResetAll();
