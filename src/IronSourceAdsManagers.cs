@@ -55,14 +55,14 @@ public class IronSourceAdsManagers : MonoBehaviour
 
 	public bool CheckIsLockBanner()
 	{
-		bool canShow = false;
+		bool isLocked = false;
 		// Destroyed lock holders compare equal to null in Unity and are pruned first, so they
 		// never keep the banner hidden.
 		ClearNullLockBannerItems ();
 		if (lockBannerItems.Count > 0) {
-			canShow = true;
+			isLocked = true;
 		}
-		return canShow;
+		return isLocked;
 
 	}
 
