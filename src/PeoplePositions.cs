@@ -42,7 +42,7 @@ public class PeoplePositions : MonoBehaviour
 		// different objects.
 		emptyGetInPosition.Clear ();
 		for (int i = 0; i < transform.childCount; i++) {
-			emptyGetInPosition.Add (transform.GetChild(i) as Transform);
+			emptyGetInPosition.Add (transform.GetChild(i));
 		}
 	}
 
@@ -50,7 +50,7 @@ public class PeoplePositions : MonoBehaviour
 	public void GetGetOffPositions(){
 		emptyGetOffPosition.Clear ();
 		for (int i = 0; i < transform.childCount; i++) {
-			emptyGetOffPosition.Add (transform.GetChild(i) as Transform);
+			emptyGetOffPosition.Add (transform.GetChild(i));
 		}
 	}
 
