@@ -94,8 +94,8 @@ public class LevelIcon : MonoBehaviour
     /// </summary>
     void SetLevelText()
     {
-        int num = level / 10;
-        if (num == 0)
+        int tens = level / 10;
+        if (tens == 0)
         {
             // The tens image is only ever deactivated here and never reactivated, so a reused icon
             // stays single-digit.
@@ -103,7 +103,7 @@ public class LevelIcon : MonoBehaviour
         }
         else
         {
-            levelText1.sprite = levelIcon[num];
+            levelText1.sprite = levelIcon[tens];
         }
         levelText2.sprite = levelIcon[level % 10];
     }
