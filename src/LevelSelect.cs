@@ -37,25 +37,25 @@ public class LevelSelect : GameWindowInterface
     // Use this for initialization
     void Start()
     {
-        List<string> l = new List<string>();
+        List<string> keys = new List<string>();
         foreach (var key in GDEDataExtensions.GetKeysList<GameDataEditor.GDELevelDataData>())
         {
             GameDataEditor.GDELevelDataData lvData;
             Main.Sington().GetGameDate().TryGetCustom(key, out lvData);
-            l.Add(key);
+            keys.Add(key);
         }
-        Debug.Log("key length----" + l.Count);
+        Debug.Log("key length----" + keys.Count);
         // Page count rounds up. For example, 25 levels at 12 per page give 3 pages.
-        int maxpage = Mathf.CeilToInt(l.Count / (float)maker.GetPageCountPer());
+        int maxpage = Mathf.CeilToInt(keys.Count / (float)maker.GetPageCountPer());
         pageSelect.maxPage = maxpage;
         pageSelect.nowPage = maker.GetLevelPage(Main.Sington().GetUserData().nowlevel);
         // Icons are matched to keys by list position, so the key order decides where each level
         // sits.
-        List<GameObject> list = maker.MakeList(l.Count);
+        List<GameObject> list = maker.MakeList(keys.Count);
         for (int i = 0; i < list.Count; i++)
         {
             GameDataEditor.GDELevelDataData lvData = null;
-            Main.Sington().GetGameDate().TryGetCustom(l[i], out lvData);
+            Main.Sington().GetGameDate().TryGetCustom(keys[i], out lvData);
             // The level number is read from the key after its first five characters, so "level12"
             // gives 12. This matches Main.GetLevelDataKey.
             list[i].GetComponent<LevelIcon>().level = int.Parse(lvData.Key.Remove(0, 5));
