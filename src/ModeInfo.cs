@@ -64,16 +64,14 @@ public class ModeInfo : MonoBehaviour
 	}
 
 	public Vector3 oldCarPosition(){
-		Vector3 newT=new Vector3(PlayerPrefs.GetFloat(carPosition_X),
+		return new Vector3(PlayerPrefs.GetFloat(carPosition_X),
 			PlayerPrefs.GetFloat(carPosition_Y),
 			PlayerPrefs.GetFloat(carPosition_Z));
-		return newT;
 	}
 	public Vector3 oldCarAngle(){
-		Vector3 newT=new Vector3(PlayerPrefs.GetFloat(carAngle_X),
+		return new Vector3(PlayerPrefs.GetFloat(carAngle_X),
 			PlayerPrefs.GetFloat(carAngle_Y),
 			PlayerPrefs.GetFloat(carAngle_Z));
-		return newT;
 	}
 
 	void Start () {
