@@ -89,8 +89,7 @@ public class MultiSceneManage : MonoBehaviour
     {
         // Updated when loading starts, before the scene exists.
         nowSceneName =_sceneName;
-        AsyncOperation ao = Application.LoadLevelAdditiveAsync(_sceneName);
-        return ao;
+        return Application.LoadLevelAdditiveAsync(_sceneName);
     }
 
     static public MultiSceneManage GetSingle()
