@@ -229,9 +229,9 @@ public class SpecialOffserScroll : AnalyticsEvent {
     {
         List<Sprite> ret = new List<Sprite>();
 
-        string tot = UnlockTypePanel.GetIconPath<GDESpecialOfferData>(offer);
+        string iconPath = UnlockTypePanel.GetIconPath<GDESpecialOfferData>(offer);
 
-        if (string.IsNullOrEmpty(tot))
+        if (string.IsNullOrEmpty(iconPath))
         {
             for (int i = 0; i < offer.items.Count; i++)
             {
@@ -240,7 +240,7 @@ public class SpecialOffserScroll : AnalyticsEvent {
         }
         else
         {
-            ret.Add(UnlockTypePanel.GetIcon(tot));
+            ret.Add(UnlockTypePanel.GetIcon(iconPath));
         }
 
         return ret;
