@@ -127,19 +127,19 @@ public class ScrollableText : MonoBehaviour
             for (int s = 0; s < wordBreakSplit.Length; s++)
             {
                 // Trailing whitespace is trimmed, and blank source lines add no output line.
-                string StrList = wordBreakSplit[s].TrimEnd();
+                string line = wordBreakSplit[s].TrimEnd();
                 bool isAddTab = false;
                 // A zero limit (no width measured yet) keeps the line whole. E.g. 90 characters
                 // at limit 40 give 40, then "    " + 40, then "    " + 10.
-                while (widthCharLimit > 0 && StrList.Length > widthCharLimit)
+                while (widthCharLimit > 0 && line.Length > widthCharLimit)
                 {
-                    nowMessage.Add(GetStringLine(StrList.Substring(0, widthCharLimit), isAddTab));
+                    nowMessage.Add(GetStringLine(line.Substring(0, widthCharLimit), isAddTab));
                     isAddTab = true;
-                    StrList = StrList.Substring(widthCharLimit);
+                    line = line.Substring(widthCharLimit);
                 }
-                if (StrList.Length > 0)
+                if (line.Length > 0)
                 {
-                    nowMessage.Add( GetStringLine(StrList, isAddTab));
+                    nowMessage.Add( GetStringLine(line, isAddTab));
                 }
             }
             if (nowMessage.Count > 0)
