@@ -75,10 +75,10 @@ public class ShopWacthAd : SDKComponent
         {
             // Seconds left. Day 100 at 12:00 gives 8,683,200, so a saved 8,683,800 leaves 600,
             // shown as 10 minutes. Ceil shows 61 s as 2.
-            float x = Convert.ToSingle(lastTime - ((Convert.ToDouble(DateTime.Now.Ticks / TimeSpan.TicksPerDay) * 86400) + DateTime.Now.TimeOfDay.TotalSeconds));
-            int onSecondsFloor = (int)Mathf.Ceil((x / 60));
-            text.text = "" + onSecondsFloor;
-            if (x <= 0)
+            float secondsLeft = Convert.ToSingle(lastTime - ((Convert.ToDouble(DateTime.Now.Ticks / TimeSpan.TicksPerDay) * 86400) + DateTime.Now.TimeOfDay.TotalSeconds));
+            int minutesLeft = (int)Mathf.Ceil((secondsLeft / 60));
+            text.text = "" + minutesLeft;
+            if (secondsLeft <= 0)
             {
                 wait = false;
                 PlayerPrefs.SetInt("CanWatch", 1);
