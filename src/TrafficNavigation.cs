@@ -945,7 +945,7 @@ public partial class TrafficNavigation : MonoBehaviour {
             // The distance along the segment is cos(angle) times the distance to the closer end.
             // For example, with a distance of 10 and an angle of 60 degrees, the point lands 5
             // units along the segment.
-            nearstForwardDistance = Mathf.Cos(0.017453292f * angle) * distance1;//Math.PI / 180 = 0.017453292
+            nearstForwardDistance = Mathf.Cos(Mathf.Deg2Rad * angle) * distance1;//Math.PI / 180 = 0.017453292
             return closePoint1 + pointForward.normalized * nearstForwardDistance;
         }
     }
