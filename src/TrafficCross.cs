@@ -402,8 +402,7 @@ public class TrafficCross : MonoBehaviour
     public bool ConnectedCross(TrafficCross nextCross, CurvySpline road)
     {
         // Also needs nextCross's roads, which its own InitTrafficCross fills.
-        bool reault = this.connectCrossList.Contains(nextCross) && nextCross.ConnectedRoads(road);
-        return reault;
+        return this.connectCrossList.Contains(nextCross) && nextCross.ConnectedRoads(road);
     }
     public bool ConnectedCross(CurvySpline road1, CurvySpline road2)
     {
