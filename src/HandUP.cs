@@ -5,7 +5,7 @@ public class HandUP : MonoBehaviour {
 	public bool HandUpFlag=true;
 	public DancePeople[] person;
 	public GetOnBusNode getOnBusNode;
-	public int aa;
+	public int handUpCount;
 	
 	void OnTriggerEnter(Collider other){
 		if(other.tag=="Player"&&HandUpFlag){
@@ -13,7 +13,7 @@ public class HandUP : MonoBehaviour {
 			// The maximum is exclusive, so the last person never raises a hand. With 0 or 1 people
 			// the count is 0, or 1 with an empty list, which fails at person[0].
 			int personCount=Random.Range(1,person.Length);
-			aa=personCount;
+			handUpCount=personCount;
 			for(int i=0;i<personCount;i++){
 				person[i].HandUp();
 			}

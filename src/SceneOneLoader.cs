@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Setrssss.
+/// Scene one loader.
 /// </summary>
-public class setrssss : MonoBehaviour {
+public class SceneOneLoader : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class triggrttrrtrt : MonoBehaviour {
+public class TriggerEnterLog : MonoBehaviour {
 	/// <summary>
 	/// Logs every trigger entry, whatever the collider.
 	/// </summary>
